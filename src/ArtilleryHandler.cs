@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ArtilleryHandler : MonoBehaviour
+{
+    public Projectile projPf;
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Pool specialised for damage popups; its behaviour comes from the generic base.
+/// </summary>
+public class DmgPopupPool : GenericObjectPool<DmgPopup>
+{
+    
+}

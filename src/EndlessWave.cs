@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public abstract class EndlessWave : ScriptableObject
+{
+    public abstract Wave CreateWave();
+}

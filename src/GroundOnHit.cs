@@ -1,0 +1,34 @@
+using UnityEngine;
+using System.Collections;
+
+[CreateAssetMenu(fileName = "New Modifier", menuName = "Upgrades/OnHit/Ground")]
+public class GroundOnHit : OnHitModifier
+{
+    /// <summary>
+    /// The ready flag lives on the shared asset, so one cooldown covers every tower using it.
+    /// </summary>
+    public float cooldown;
+    bool ready = true;
+
+    public override void HandleHit(Enemy enemy)
+    {
+        if (ready)
+        {
+            Grounder.I.GroundFlier(enemy);
+            ready = false;
+            onHitGroup.StartCoroutine(Cooldown());
+        }
+    }
+
+    IEnumerator Cooldown()
+    {
+        yield return new WaitForSeconds(cooldown);
+        ready = true;
+    }
+
+    private void OnEnable()
+    {
+        // Resets the flag when the asset loads, so a stale cooldown does not carry over.
+        ready = true;
+    }
+}

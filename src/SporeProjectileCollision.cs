@@ -1,0 +1,12 @@
+using UnityEngine;
+
+
+
+/// <summary>
+/// Has no members.
+/// </summary>
+public class SporeProjectileCollision : MonoBehaviour
+
+{
+
+}

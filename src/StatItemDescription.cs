@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component. It does nothing by itself.
+/// </summary>
+public class StatItemDescription : MonoBehaviour
+{
+}
