@@ -2,8 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum HexOrientation { Pointy, Flat }
-public enum MapShape { Hexagon, Rectangle, Parrallelogram, Triangle }
 
 /// <summary>
 /// Singleton component that builds the tile map, stores it keyed by cube index, and answers lookups

@@ -3,8 +3,6 @@ using UnityEngine.Events;
 
 public interface IClickable { void onClickAction(); }
 
-public interface ITileType { string SpiritName{get;} bool Walkable { get; set; } bool Buildable { get; set; } }
-public interface IBuyableTile { int SoulCost{get; set;} }
 /// <summary>
 /// Exposes resale both as a float property and as an int from GetResaleValue. Implementers must
 /// supply both.

@@ -37,9 +37,4 @@ public class TerrainTile : MonoBehaviour
         }
     }
 }
-public enum SpawnType
-{
-    All,
-    Ground,
-    Flier
-}
+

@@ -1,0 +1,132 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.InputSystem;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// The start: does Unity's part of booting the game, then reads typed input lines (wait, key,
+/// click, hover, screen, quit) and runs the player loop.
+/// </summary>
+public static class Program
+{
+    public static int Main()
+    {
+        Boot();
+        string line;
+        while ((line = Console.ReadLine()) != null && Execute(line, Console.Out))
+        {
+        }
+        return 0;
+    }
+
+    /// <summary>Registers the scenes, runs the [RuntimeInitializeOnLoadMethod] methods as Unity does, and loads the first scene.</summary>
+    public static void Boot()
+    {
+        Scenes.Register();
+        RunInitializers(t => t != RuntimeInitializeLoadType.AfterSceneLoad);
+        SceneManager.LoadScene(Scenes.First);
+        RunInitializers(t => t == RuntimeInitializeLoadType.AfterSceneLoad);
+    }
+
+    static void RunInitializers(Func<RuntimeInitializeLoadType, bool> when)
+    {
+        var methods = typeof(MonoBehaviour).Assembly.GetTypes()
+            .SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+            .Select(m => (m, a: m.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>()))
+            .Where(x => x.a != null && when(x.a.loadType))
+            .OrderByDescending(x => x.a.loadType);
+        foreach (var (m, _) in methods)
+            m.Invoke(null, null);
+    }
+
+    /// <summary>Carries out one typed input line; false once the program should end.</summary>
+    public static bool Execute(string line, TextWriter output)
+    {
+        int hash = line.IndexOf('#');
+        string[] words = (hash >= 0 ? line.Substring(0, hash) : line).Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0)
+            return true;
+        string arg = words.Length > 1 ? words[1].Trim() : "";
+        switch (words[0])
+        {
+            case "wait":
+                Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture));
+                break;
+            case "key":
+                Key(arg);
+                break;
+            case "click":
+                Click(arg, true);
+                break;
+            case "hover":
+                Click(arg, false);
+                break;
+            case "screen":
+                foreach (TMP_Text text in UnityEngine.Object.FindObjectsOfType<TMP_Text>())
+                    output.WriteLine(text.gameObject.name + ": " + text.text);
+                break;
+            case "quit":
+                return false;
+            default:
+                Debug.LogError("Unknown input: " + line);
+                break;
+        }
+        return !Application.hasQuit;
+    }
+
+    static InputAction Action(string name) => InputManager.inputActions.asset.FindAction(name);
+
+    static void Key(string name)
+    {
+        InputAction action = Action(name);
+        if (action == null)
+        {
+            Debug.LogError("No such action: " + name);
+            return;
+        }
+        action.Press();
+        Engine.Frame();
+        action.Release();
+        Engine.Frame();
+    }
+
+    static GameObject hovered;
+
+    static void Click(string name, bool click)
+    {
+        GameObject target = GameObject.Find(name);
+        if (target == null)
+        {
+            Debug.LogError("No active object named " + name);
+            return;
+        }
+        var data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, pointerEnter = target };
+        bool ui = target.GetComponent<IEventSystemHandler>() != null;
+        if (ui)
+        {
+            if (hovered != null && hovered != target)
+                foreach (var h in hovered.GetComponents<IPointerExitHandler>())
+                    h.OnPointerExit(data);
+            if (hovered != target)
+                foreach (var h in target.GetComponents<IPointerEnterHandler>())
+                    h.OnPointerEnter(data);
+            hovered = target;
+            if (click)
+                foreach (var h in target.GetComponents<IPointerClickHandler>())
+                    h.OnPointerClick(data);
+        }
+        else
+        {
+            Mouse.current.position.value = Camera.main.WorldToScreenPoint(target.transform.position);
+            if (click)
+                Action("Click")?.Trigger();
+        }
+        Engine.Frame();
+    }
+}

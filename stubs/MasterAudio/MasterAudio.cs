@@ -1,0 +1,33 @@
+// Stand-in for Master Audio (DarkTonic.MasterAudio): nothing is played; sounds and playlists are
+// recorded so the game's audio calls can be observed.
+using System.Collections.Generic;
+
+namespace DarkTonic.MasterAudio
+{
+    public static class MasterAudio
+    {
+        /// <summary>Every sound group asked to play, in order.</summary>
+        public static readonly List<string> PlayedSounds = new List<string>();
+        /// <summary>Sound groups started with PlaySound and not yet stopped or faded out.</summary>
+        public static readonly List<string> PlayingSounds = new List<string>();
+        public static string CurrentPlaylist;
+
+        public static void PlaySoundAndForget(string sType) => PlayedSounds.Add(sType);
+
+        public static void PlaySound(string sType)
+        {
+            PlayedSounds.Add(sType);
+            PlayingSounds.Add(sType);
+        }
+
+        public static void StopAllOfSound(string sType) => PlayingSounds.RemoveAll(s => s == sType);
+        public static void FadeOutAllOfSound(string sType, float fadeTime) => StopAllOfSound(sType);
+        public static void StartPlaylist(string playlistName) => CurrentPlaylist = playlistName;
+
+        public static void StopEverything()
+        {
+            PlayingSounds.Clear();
+            CurrentPlaylist = null;
+        }
+    }
+}

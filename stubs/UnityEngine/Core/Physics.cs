@@ -1,0 +1,212 @@
+// Stand-in for Unity's physics: sphere, capsule and box colliders (boxes axis-aligned), trigger
+// enter/exit for overlapping pairs checked each fixed step, OverlapSphere and Raycast with layer
+// masks. Rigidbody and Collision hold values.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public struct LayerMask
+    {
+        public int value;
+        public static implicit operator int(LayerMask mask) => mask.value;
+        public static implicit operator LayerMask(int value) => new LayerMask { value = value };
+        public static int NameToLayer(string name) => Array.IndexOf(names, name);
+        public static string LayerToName(int layer) => layer >= 0 && layer < names.Length ? names[layer] : "";
+        public static int GetMask(params string[] layers) => layers.Select(NameToLayer).Where(l => l >= 0).Aggregate(0, (m, l) => m | (1 << l));
+        static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+    }
+
+    public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
+
+    public class Collider : Component
+    {
+        bool on = true;
+        public bool enabled { get => on; set => on = value; }
+        public bool isTrigger { get; set; }
+        public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
+        internal bool Live => on && !isDestroyed && gameObject.activeInHierarchy;
+        internal virtual float Reach => 0f;
+        /// <summary>Distance from a point to the shape's surface; zero or less inside.</summary>
+        internal virtual float Distance(Vector3 p) => Vector3.Distance(p, transform.position) - Reach;
+        public Bounds bounds
+        {
+            get
+            {
+                float r = Reach;
+                return new Bounds(Centre, new Vector3(2 * r, 2 * r, 2 * r));
+            }
+        }
+        internal virtual Vector3 Centre => transform.position;
+        public Vector3 ClosestPoint(Vector3 p)
+        {
+            float d = Distance(p);
+            return d <= 0f ? p : Vector3.MoveTowards(p, Centre, d);
+        }
+        static float MaxScale(Vector3 s) => Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
+        internal float Scale => MaxScale(transform.lossyScale);
+    }
+
+    public class SphereCollider : Collider
+    {
+        public float radius { get; set; } = 0.5f;
+        public Vector3 center { get; set; }
+        internal override Vector3 Centre => transform.TransformPoint(center);
+        internal override float Reach => radius * Scale;
+        internal override float Distance(Vector3 p) => Vector3.Distance(p, Centre) - Reach;
+    }
+
+    public class CapsuleCollider : Collider
+    {
+        public float radius { get; set; } = 0.5f;
+        public float height { get; set; } = 2f;
+        public int direction { get; set; } = 1;
+        public Vector3 center { get; set; }
+        internal override Vector3 Centre => transform.TransformPoint(center);
+        internal override float Reach => Mathf.Max(radius, height / 2f) * Scale;
+        internal override float Distance(Vector3 p)
+        {
+            Vector3 axis = direction == 0 ? Vector3.right : direction == 2 ? Vector3.forward : Vector3.up;
+            axis = transform.TransformDirection(axis).normalized;
+            float half = Mathf.Max(0f, height / 2f - radius) * Scale;
+            float along = Mathf.Clamp(Vector3.Dot(p - Centre, axis), -half, half);
+            return Vector3.Distance(p, Centre + axis * along) - radius * Scale;
+        }
+    }
+
+    public class BoxCollider : Collider
+    {
+        public Vector3 size { get; set; } = Vector3.one;
+        public Vector3 center { get; set; }
+        internal override Vector3 Centre => transform.TransformPoint(center);
+        Vector3 Half => Vector3.Scale(size, transform.lossyScale) / 2f;
+        internal override float Reach => Half.magnitude;
+        internal override float Distance(Vector3 p)
+        {
+            Vector3 d = p - Centre, h = Half;
+            var outside = new Vector3(Mathf.Max(Mathf.Abs(d.x) - Mathf.Abs(h.x), 0f), Mathf.Max(Mathf.Abs(d.y) - Mathf.Abs(h.y), 0f), Mathf.Max(Mathf.Abs(d.z) - Mathf.Abs(h.z), 0f));
+            return outside.magnitude;
+        }
+    }
+
+    public class MeshCollider : Collider
+    {
+        public Mesh sharedMesh { get; set; }
+        internal override float Reach => sharedMesh == null ? 0.5f * Scale : sharedMesh.bounds.extents.magnitude * Scale;
+    }
+
+    public class Rigidbody : Component
+    {
+        public bool isKinematic { get; set; }
+        public bool useGravity { get; set; } = true;
+        public Vector3 velocity { get; set; }
+    }
+
+    public struct ContactPoint
+    {
+        public Vector3 point { get; internal set; }
+    }
+
+    public class Collision
+    {
+        public Collider collider { get; internal set; }
+        public ContactPoint[] contacts { get; internal set; } = new ContactPoint[0];
+        public GameObject gameObject => collider?.gameObject;
+        public Transform transform => collider?.transform;
+    }
+
+    public struct RaycastHit
+    {
+        public Collider collider { get; internal set; }
+        public Vector3 point { get; internal set; }
+        public float distance { get; internal set; }
+        public Transform transform => collider?.transform;
+    }
+
+    public static class Physics
+    {
+        static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+
+        static IEnumerable<Collider> All() => Engine.FindObjects(typeof(Collider), false).Cast<Collider>().Where(c => c.Live);
+
+        static bool InMask(Collider c, int mask) => (mask & (1 << c.gameObject.layer)) != 0;
+
+        static bool Overlap(Collider a, Collider b) => a.Distance(b.Centre) <= b.Reach && b.Distance(a.Centre) <= a.Reach;
+
+        /// <summary>One fixed step's trigger checks: OnTriggerEnter/Exit on both sides of a pair.</summary>
+        internal static void Step()
+        {
+            Collider[] all = All().ToArray();
+            var now = new HashSet<(Collider, Collider)>();
+            for (int i = 0; i < all.Length; i++)
+                for (int j = i + 1; j < all.Length; j++)
+                {
+                    Collider a = all[i], b = all[j];
+                    if ((a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject && Overlap(a, b))
+                        now.Add(a.instanceId < b.instanceId ? (a, b) : (b, a));
+                }
+            foreach (var pair in touching.Except(now).ToArray())
+            {
+                touching.Remove(pair);
+                Message(pair, "OnTriggerExit");
+            }
+            foreach (var pair in now.Except(touching).ToArray())
+            {
+                touching.Add(pair);
+                if (pair.Item1.Live && pair.Item2.Live)
+                    Message(pair, "OnTriggerEnter");
+            }
+        }
+
+        static void Message((Collider a, Collider b) pair, string message)
+        {
+            foreach (var (self, other) in new[] { (pair.a, pair.b), (pair.b, pair.a) })
+                if (!self.isDestroyed && self.gameObject != null)
+                    foreach (MonoBehaviour mb in self.gameObject.GetComponents<MonoBehaviour>())
+                        if (mb.running)
+                            Engine.Send(mb, message, other);
+        }
+
+        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = ~0)
+            => All().Where(c => InMask(c, layerMask) && c.Distance(position) <= radius).ToArray();
+
+        public static int OverlapSphereNonAlloc(Vector3 position, float radius, Collider[] results, int layerMask = ~0, QueryTriggerInteraction query = QueryTriggerInteraction.UseGlobal)
+        {
+            int n = 0;
+            foreach (Collider c in OverlapSphere(position, radius, layerMask))
+            {
+                if (n == results.Length)
+                    break;
+                if (query != QueryTriggerInteraction.Ignore || !c.isTrigger)
+                    results[n++] = c;
+            }
+            return n;
+        }
+
+        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance = float.PositiveInfinity, int layerMask = ~0)
+        {
+            hit = default;
+            float best = maxDistance;
+            foreach (Collider c in All().Where(c => InMask(c, layerMask)))
+            {
+                // March along the ray by the distance to the shape until the surface is reached.
+                float t = 0f;
+                for (int i = 0; i < 64 && t <= best; i++)
+                {
+                    float d = c.Distance(ray.GetPoint(t));
+                    if (d <= 1e-3f)
+                    {
+                        best = t;
+                        hit = new RaycastHit { collider = c, point = ray.GetPoint(t), distance = t };
+                        break;
+                    }
+                    t += d;
+                }
+            }
+            return hit.collider != null;
+        }
+
+        public static bool Raycast(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = ~0) => Raycast(ray, out _, maxDistance, layerMask);
+    }
+}
