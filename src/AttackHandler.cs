@@ -195,7 +195,7 @@ public class AttackHandler : MonoBehaviour
         int atkIndex = attackAnimator.DetermineAnimationStyle();
 
         // Unlike Attack, this needs attackAnimator and raises onSpecialAttack, not onAttack.
-        projectileHandler.ProjectileTo(e, attackAnimator, atkIndex, null, isSpecial: true);
+        projectileHandler.ProjectileTo(e, attackAnimator, atkIndex, null, overrideTriggerOnTarget: true);
 
         onSpecialAttack?.Invoke(e);
     }

@@ -73,7 +73,7 @@ public class AttackSpeedGroup : ModifierGroup
         {
             if (modifiers[i].speedType == AttackSpeedType.Multiplier)
             {
-                if (modifiers[i].multiType == AttackSpeedMultiType.Adding)
+                if (modifiers[i].multiType == AttackSpeedMultiType.Additive)
                 {
                     attackRate += modifiers[i].multiplier;
                 }

@@ -53,7 +53,7 @@ public class CombinedAttackSpeedGroup : AttackSpeedGroup
         {
             if (modifiers[i].speedType == AttackSpeedType.Multiplier)
             {
-                if (modifiers[i].multiType == AttackSpeedMultiType.Adding)
+                if (modifiers[i].multiType == AttackSpeedMultiType.Additive)
                 {
                     attackRate += modifiers[i].multiplier;
                 }

@@ -219,7 +219,7 @@ public class DifficultyPanel : MonoBehaviour
     for (int i = 0; i < scoreBoard.Count; i++)
     {
       // Score slot i is shown with key i - 3; for example, slot 0 uses -3.
-      scoreBoard[i].DisplayScore(scores,i - 3);
+      scoreBoard[i].DisplayScore(scores,i - 3, false);
     }
   }
 

@@ -124,7 +124,7 @@ public class DivineJudgement : Ability
             }
             float xDev = xDeviations[devIndeces[devIndex]];
             float zDev = zDeviations[devIndeces[devIndex]];
-            AreaOfEffect.GetEnemiesIn(new Vector3(basePos.x + xDev, 0, basePos.z + zDev), aoeRadius, eList, ignoreFlight: true);
+            AreaOfEffect.GetEnemiesIn(new Vector3(basePos.x + xDev, 0, basePos.z + zDev), aoeRadius, eList, includeFliers: true);
 
             for (int j = 0; j < eList.Count; j++)
             {

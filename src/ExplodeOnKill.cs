@@ -26,7 +26,7 @@ public class ExplodeOnKill : TowerModifier, IUniqueModifier
         int damage = Mathf.CeilToInt(e.stats.health * healthPercentage);
         for (int i = 0; i < enemiesInRange.Count; i++)
         {
-            enemiesInRange[i].health.DamageBy(damage);
+            enemiesInRange[i].health.DamageBy(damage, 0);
         }
         if (explosionVFX != null)
         {

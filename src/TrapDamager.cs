@@ -117,7 +117,7 @@ public class TrapDamager : MonoBehaviour
         for (int i = 0; i < enemies.Count; i++)
         {
             damage = Mathf.RoundToInt(damageGroup.EvaluateEnemy(enemies[i]) * damageGroup.GetMultiplier(enemies[i]) * sporesReleased);
-            totalDmg += enemies[i].health.DamageBy(damage);
+            totalDmg += enemies[i].health.DamageBy(damage, 0);
             for (int j = 0; j < onHitGroup.modifiers.Count; j++)
             {
                 // Checked per modifier because an earlier modifier or the damage itself can kill

@@ -22,6 +22,8 @@ namespace UnityEngine
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
         public Texture mainTexture { get; set; }
         public int renderQueue { get; set; }
+        public Vector2 mainTextureOffset { get; set; }
+        public void SetTextureOffset(string name, Vector2 value) => values[name + "_ST"] = value;
         static string Key(int id) => "#" + id;
         public void SetColor(string name, Color value) => values[name] = value;
         public void SetColor(int id, Color value) => values[Key(id)] = value;
@@ -83,6 +85,20 @@ namespace UnityEngine
             vertices = new Vector3[0];
             triangles = new int[0];
         }
+        public void CombineMeshes(CombineInstance[] combine)
+        {
+            vertices = combine.SelectMany(c => c.mesh.vertices.Select(v => c.transform.MultiplyPoint3x4(v))).ToArray();
+            var tris = new List<int>();
+            int offset = 0;
+            foreach (CombineInstance c in combine)
+            {
+                tris.AddRange(c.mesh.triangles.Select(t => t + offset));
+                offset += c.mesh.vertices.Length;
+            }
+            triangles = tris.ToArray();
+            RecalculateBounds();
+        }
+
         public void RecalculateBounds()
         {
             if (vertices.Length == 0)
@@ -97,6 +113,12 @@ namespace UnityEngine
             normals = vertices.Select(_ => Vector3.up).ToArray();
             RecalculateBounds();
         }
+    }
+
+    public struct CombineInstance
+    {
+        public Mesh mesh { get; set; }
+        public Matrix4x4 transform { get; set; }
     }
 
     public class MeshFilter : Component
@@ -131,6 +153,8 @@ namespace UnityEngine
     public class SkinnedMeshRenderer : Renderer
     {
         public Mesh sharedMesh { get; set; }
+        public Transform[] bones { get; set; } = new Transform[0];
+        public Transform rootBone { get; set; }
     }
 
     public class SpriteRenderer : Renderer
@@ -203,7 +227,7 @@ namespace UnityEngine
         float durationValue = 5f;
         MinMaxCurve speed = 5f, size = 1f, lifetime = 5f;
         MinMaxGradient colour = Color.white;
-        float shapeRadius = 1f;
+        float shapeRadius = 1f, shapeAngle = 25f;
         public bool isPlaying { get; private set; }
         public bool isStopped => !isPlaying;
         public int particleCount { get; private set; }
@@ -224,6 +248,7 @@ namespace UnityEngine
             readonly ParticleSystem ps;
             internal ShapeModule(ParticleSystem ps) => this.ps = ps;
             public float radius { get => ps.shapeRadius; set => ps.shapeRadius = value; }
+            public float angle { get => ps.shapeAngle; set => ps.shapeAngle = value; }
         }
 
         public MainModule main => new MainModule(this);
@@ -249,6 +274,8 @@ namespace UnityEngine
         public bool orthographic { get; set; } = true;
         public float orthographicSize { get; set; } = 10f;
         float PixelsPerUnit => Screen.height / (2f * orthographicSize);
+        public int pixelWidth => Screen.width;
+        public int pixelHeight => Screen.height;
 
         public Ray ScreenPointToRay(Vector3 screen)
         {
@@ -318,6 +345,7 @@ namespace UnityEngine
         public Animator() => animators.Add(this);
 
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+        public bool applyRootMotion { get; set; }
         public float speed { get; set; } = 1f;
 
         public static int StringToHash(string name)

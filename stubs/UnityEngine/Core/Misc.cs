@@ -101,16 +101,8 @@ namespace UnityEngine
 
     public struct Resolution
     {
-        public int width, height;
-        public RefreshRate refreshRateRatio;
-        public int refreshRate => (int)refreshRateRatio.value;
+        public int width, height, refreshRate;
         public override string ToString() => width + " x " + height + " @ " + refreshRate + "Hz";
-    }
-
-    public struct RefreshRate
-    {
-        public uint numerator, denominator;
-        public double value => denominator == 0 ? 0 : (double)numerator / denominator;
     }
 
     public static class Screen
@@ -121,7 +113,7 @@ namespace UnityEngine
         public static bool fullScreen { get => fullScreenMode != FullScreenMode.Windowed; set => fullScreenMode = value ? FullScreenMode.FullScreenWindow : FullScreenMode.Windowed; }
         public static Resolution[] resolutions => new[] { Res(1280, 720), Res(1600, 900), Res(1920, 1080) };
         public static Resolution currentResolution => Res(width, height);
-        static Resolution Res(int w, int h) => new Resolution { width = w, height = h, refreshRateRatio = new RefreshRate { numerator = 60, denominator = 1 } };
+        static Resolution Res(int w, int h) => new Resolution { width = w, height = h, refreshRate = 60 };
         public static void SetResolution(int w, int h, FullScreenMode mode)
         {
             width = w;
@@ -163,6 +155,26 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) => held.Contains(key) && pressedAt[key] == Time.frameCount;
         public static float GetAxis(string axisName) => 0f;
         public static bool GetButtonDown(string buttonName) => false;
+    }
+
+    /// <summary>The immediate-mode GUI: nothing is drawn, so no button is ever pressed.</summary>
+    public static class GUI
+    {
+        public static GUISkin skin { get; set; }
+        public static void Box(Rect position, string text) { }
+        public static void Label(Rect position, string text) { }
+        public static bool Button(Rect position, string text) => false;
+    }
+
+    public static class GUILayout
+    {
+        public static void BeginArea(Rect screenRect) { }
+        public static void EndArea() { }
+    }
+
+    public static class StaticBatchingUtility
+    {
+        public static void Combine(GameObject staticBatchRoot) { }
     }
 
     public static class Gizmos

@@ -96,11 +96,19 @@ namespace UnityEngine
         internal override float Reach => sharedMesh == null ? 0.5f * Scale : sharedMesh.bounds.extents.magnitude * Scale;
     }
 
+    [Flags]
+    public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64 }
+
     public class Rigidbody : Component
     {
         public bool isKinematic { get; set; }
         public bool useGravity { get; set; } = true;
         public Vector3 velocity { get; set; }
+        public Vector3 angularVelocity { get; set; }
+        public float angularDrag { get; set; }
+        public RigidbodyConstraints constraints { get; set; }
+        public void AddForce(Vector3 force) => velocity += force * Time.fixedDeltaTime;
+        public void AddTorque(Vector3 torque) => angularVelocity += torque * Time.fixedDeltaTime;
     }
 
     public struct ContactPoint
