@@ -23,6 +23,8 @@ public static class ES3
     static readonly Dictionary<string, UObject> live = new Dictionary<string, UObject>();
     static Dictionary<Type, ES3ScriptableObjectType> userTypes;
 
+    static ES3() => Engine.Resetting += live.Clear;
+
     internal static readonly JsonSerializer Json = JsonSerializer.Create(new JsonSerializerSettings
     {
         ContractResolver = new UnityFieldResolver(),

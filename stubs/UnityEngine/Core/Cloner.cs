@@ -153,6 +153,38 @@ namespace UnityEngine
             return result;
         }
 
+        /// <summary>
+        /// Unity's serializer never leaves a serialized field of the game's own types null: strings
+        /// become empty, lists and arrays empty, [Serializable] classes new instances.
+        /// </summary>
+        internal static void FillDefaults(object target, int depth = 0)
+        {
+            if (depth > 7)
+                return;
+            foreach (FieldInfo f in Fields(target.GetType()))
+            {
+                Type t = f.FieldType;
+                if ((f.DeclaringType.Namespace ?? "").StartsWith("UnityEngine") || f.GetValue(target) != null)
+                    continue;
+                object value = null;
+                if (t == typeof(string))
+                    value = "";
+                else if (t.IsArray && t.GetArrayRank() == 1)
+                    value = Array.CreateInstance(t.GetElementType(), 0);
+                else if (t.IsClass && !t.IsAbstract && t.IsSerializable && !typeof(Object).IsAssignableFrom(t)
+                         && !typeof(Delegate).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null)
+                {
+                    value = Activator.CreateInstance(t);
+                    if (!(value is IEnumerable))
+                        FillDefaults(value, depth + 1);
+                }
+                else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+                    value = Activator.CreateInstance(t);
+                if (value != null)
+                    f.SetValue(target, value);
+            }
+        }
+
         static IEnumerable<FieldInfo> AllFields(Type type)
         {
             for (Type t = type; t != null && t != typeof(object) && t != typeof(ValueType); t = t.BaseType)

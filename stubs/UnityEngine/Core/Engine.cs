@@ -25,6 +25,8 @@ namespace UnityEngine
         internal static int frame;
         internal static bool inFrame;
 
+        internal static event Action Resetting;
+
         public static void AddTicker(Action<float> tick) => tickers.Add(tick);
         static List<GameObject> built;
 
@@ -463,6 +465,7 @@ namespace UnityEngine
             toDestroy.Clear();
             Time.Reset();
             SceneManager.Reset();
+            Resetting?.Invoke();
             fixedAccumulator = 0f;
             frame = 0;
         }

@@ -63,6 +63,7 @@ namespace UnityEngine
                 return transform is RectTransform rt ? rt : transform.BecomeRect();
             var c = (Component)Activator.CreateInstance(type, true);
             c.owner = this;
+            Cloner.FillDefaults(c);
             components.Add(c);
             if (c is MonoBehaviour mb)
                 Engine.Refresh(mb);
