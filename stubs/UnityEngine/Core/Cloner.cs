@@ -164,9 +164,17 @@ namespace UnityEngine
             foreach (FieldInfo f in Fields(target.GetType()))
             {
                 Type t = f.FieldType;
-                if ((f.DeclaringType.Namespace ?? "").StartsWith("UnityEngine") || f.GetValue(target) != null)
+                if ((f.DeclaringType.Namespace ?? "").StartsWith("UnityEngine"))
                     continue;
-                object value = null;
+                object value = f.GetValue(target);
+                if (t.IsValueType && t.Namespace == null && !t.IsPrimitive && !t.IsEnum && t.IsSerializable)
+                {
+                    FillDefaults(value, depth + 1);
+                    f.SetValue(target, value);
+                    continue;
+                }
+                if (value != null)
+                    continue;
                 if (t == typeof(string))
                     value = "";
                 else if (t.IsArray && t.GetArrayRank() == 1)
