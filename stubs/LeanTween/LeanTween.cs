@@ -35,7 +35,12 @@ public class LTDescr
 public static class LeanTween
 {
     static readonly List<LTDescr> tweens = new List<LTDescr>();
-    static GameObject runner;
+
+    static LeanTween()
+    {
+        Engine.AddTicker(Tick);
+        Engine.Resetting += tweens.Clear;
+    }
 
     public static LTDescr move(GameObject go, Vector3 to, float time)
     {
@@ -114,14 +119,6 @@ public static class LeanTween
 
     static LTDescr Add(GameObject target, float time, Action<float> apply)
     {
-        // The runner object marks the ticker as live; Engine.Reset destroys it and drops the ticker.
-        if (runner == null)
-        {
-            tweens.Clear();
-            runner = new GameObject("~LeanTween");
-            UnityEngine.Object.DontDestroyOnLoad(runner);
-            Engine.AddTicker(Tick);
-        }
         var d = new LTDescr { target = target, time = time, apply = apply };
         tweens.Add(d);
         return d;

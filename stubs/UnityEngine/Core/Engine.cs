@@ -459,7 +459,6 @@ namespace UnityEngine
                     DestroyNow(go);
             objects.Clear();
             behaviours.Clear();
-            tickers.Clear();
             routines.Clear();
             invocations.Clear();
             toDestroy.Clear();
