@@ -9,28 +9,116 @@ using UnityEngine.UI;
 /// <summary>The "Game Scene": a level's map, waves, enemies and HUD, and the assets a level is built from.</summary>
 public static partial class Scenes
 {
-    /// <summary>The prefabs and assets a level is built from: tiles, spawn, base, souls and the enemy type.</summary>
+    public static GameObject EnemyPf;
+    public static StageData EndlessStages;
+    static (PlayerModCollection player, EnemyModCollection enemy) breachMods;
+
+    /// <summary>The prefabs and assets a level is built from: tiles, spawn, base, souls, the enemy and its model, breach mods.</summary>
     static void CreateLevelAssets()
     {
         Souls = Asset<Resource>("Souls", ("label", "Souls"));
-        Grunt = Asset<EnemyStats>("Grunt Stats", ("ID", "Grunt"), ("enemyLabel", "Grunt"), ("health", 20), ("speed", 1f), ("soulValue", 2));
+        Grunt = Asset<EnemyStats>("Grunt Stats", ("ID", "Grunt"), ("enemyLabel", "Grunt"), ("health", 20), ("speed", 8f), ("soulValue", 2),
+            ("scalesToStage", true), ("healthScales", new[] { 20, 40 }), ("regenScales", new[] { 0, 2 }), ("armorScales", new[] { 0, 2 }),
+            ("model", EnemyModel("Grunt")));
+        EnemyPf = EnemyPrefab();
         BaseHex = Prefab("Hex", go =>
         {
-            Add<BoxCollider>(go).size = new Vector3(1.7f, 0.2f, 1.5f);
+            Add<BoxCollider>(go).size = new Vector3(8.5f, 1f, 7.5f);
             Add<EnemyContainer>(go);
             Add<TileMovementHandler>(go);
         });
         TileData = Prefab("Terrain Data", go => Add<TerrainTile>(go, ("outlineObj", Obj("Outline", go.transform, false))));
-        BaseTile = Prefab("Base", null);
+        BaseTile = Prefab("Base", go =>
+        {
+            GameObject crystal = Obj("Base Crystal", go.transform);
+            crystal.tag = "Base Crystal";
+            Animated(crystal, ("Crystal Idle", 1f, null), ("Crystal Damage", 0.5f, null));
+        });
         SpawnAll = Prefab("Spawn ALL", go =>
         {
             GameObject features = Obj("Tile Features <1>", go.transform);
             EnemyPath runner = Path("Runner Path", features.transform, false), flier = Path("Flier Path", features.transform, true);
-            var spawner = Add<EnemySpawner>(Obj("Enemy Spawner", go.transform), ("runnerPath", runner), ("flierPath", flier));
+            var spawner = Add<EnemySpawner>(Obj("Enemy Spawner", go.transform), ("enemyPf", EnemyPf.GetComponent<Enemy>()),
+                ("runnerPath", runner), ("flierPath", flier));
             Add<SpawnTile>(go, ("spawner", spawner), ("enemyPath", runner),
                 ("pathDrawer", runner.GetComponent<PathDrawer>()));
         });
+
+        // Breach mods: souls for the player, extra health for the enemies, one collection a stage.
+        var souls = Enumerable.Range(1, 3).Select(i => (PlayerEventMod)Asset<GetSoulsEventMod>("Souls Mod " + i, ("range", new Vector2(10 * i, 20 * i)))).ToList();
+        var health = Asset<HealthEventMod>("Health Mod", ("modRange", new Vector2(0.1f, 0.3f)));
+        var pTitles = Asset<PmodTitleInitializer>("Player Mod Titles", ("onlySouls", new PmodTitleInitializer.TitleSet { title = "BREACHMODS.TITLE.SOULS" }));
+        var eTitles = Asset<EmodTitleInitializer>("Enemy Mod Titles", ("healthSetsSingle", new[] { new EmodTitleInitializer.TitleSet { title = "BREACHMODS.TITLE.HEALTH" } }));
+        var playerMods = Asset<PlayerModCollection>("Player Mods", ("pModTitleInit", pTitles),
+            ("groups", new[] { new PlayerModGroup { mods1 = souls.Take(1).ToList(), mods2 = souls.Skip(1).Take(1).ToList(), mods3 = souls.Skip(2).ToList() } }));
+        var enemyMods = Asset<EnemyModCollection>("Enemy Mods", ("eModTitleInit", eTitles), ("groups", new[] { new EnemyModGroup
+            { mods1 = new List<EnemyEventMod> { health }, mods2 = new List<EnemyEventMod> { health }, mods3 = new List<EnemyEventMod> { health } } }));
+        breachMods = (playerMods, enemyMods);
+        EndlessStages = Asset<StageData>("Endless Stage Data", ("stages", new[] { Asset<Stage>("Endless Stage", ("waves", new List<Wave>())) }));
     }
+
+    /// <summary>An animator whose controller holds the given clips, each with an optional event at its end.</summary>
+    static Animator Animated(GameObject go, params (string clip, float length, string evt)[] clips)
+    {
+        var animator = Add<Animator>(go);
+        animator.runtimeAnimatorController = new RuntimeAnimatorController
+        {
+            name = go.name + " Controller",
+            animationClips = clips.Select(c =>
+            {
+                var clip = new AnimationClip { name = c.clip, length = c.length };
+                if (c.evt != null)
+                    clip.AddEvent(new AnimationEvent { functionName = c.evt, time = c.length });
+                return clip;
+            }).ToArray(),
+        };
+        return animator;
+    }
+
+    /// <summary>An enemy's model: its hit collider, the animator whose "Spawn" clip ends in the "Spawned" event, and its effect points.</summary>
+    static EnemyCollider EnemyModel(string name) => Prefab(name + " Model", go =>
+    {
+        Add<CapsuleCollider>(go);
+        Animated(go, ("Spawn", 0.5f, "Spawned"), ("Die", 1f, null));
+        Transform center = Obj("Center", go.transform).transform;
+        Add<EnemyCollider>(go, ("center", center), ("healthBarTransform", Obj("Health Bar Point", go.transform).transform), ("initialPoolSize", 5));
+        Add<EnemyAnimator>(go);
+        Add<EliteSizeScaler>(go, ("normalSize", 1f), ("eliteSize", 1.5f));
+        Add<VFXHandler>(go, ("vfxTransform", center));
+    }).GetComponent<EnemyCollider>();
+
+    /// <summary>The pooled enemy: health, movement, armour, regen, loot, abilities, buffs, effects and damage popups.</summary>
+    static GameObject EnemyPrefab() => Prefab("Enemy", go =>
+    {
+        var trigger = Add<SphereCollider>(go);
+        trigger.isTrigger = true;
+        Add<Enemy>(go, ("initialPoolSize", 10));
+        Add<EnemyHealth>(go);
+        Add<EnemyMovement>(go);
+        Add<ArmorHandler>(go);
+        Add<RegenHandler>(go);
+        Add<LootHandler>(go);
+        Add<EnemyAbilityHandler>(go);
+        Add<EnemyBuffHandler>(go);
+        Add<EffectTracker>(go);
+        Add<EnemyRotator>(go);
+        DmgPopupManager.PopupList Popups(string kind)
+        {
+            GameObject popup = Obj(kind + " Popup", go.transform);
+            Animated(popup, ("Reset", 1f, "DisablePopup"));
+            var p = Add<DmgPopup>(popup, ("dmgTmp", Add<TextMeshPro>(popup)));
+            return new DmgPopupManager.PopupList { popups = new List<DmgPopup> { p }, listCt = 1 };
+        }
+        Add<DmgPopupManager>(go, ("standardList", Popups("Standard")), ("burnList", Popups("Burn")), ("shockList", Popups("Shock")), ("armorList", Popups("Armor")));
+    });
+
+    /// <summary>A pooled particle effect.</summary>
+    static VFX Vfx(string name) => Prefab(name, go =>
+    {
+        ParticleSystem.MainModule main = Add<ParticleSystem>(go).main;
+        main.duration = 1f;
+        Add<VFX>(go, ("initialPoolSize", 3));
+    }).GetComponent<VFX>();
 
     static EnemyPath Path(string name, Transform parent, bool flier)
     {
@@ -63,14 +151,22 @@ public static partial class Scenes
             ("blessings", data.blessings.ToList()), ("divineBlessings", data.divineBlessings.ToList()));
     }
 
-    /// <summary>Two stages of two waves of grunts.</summary>
+    /// <summary>
+    /// Stage 1: a wave of grunts, then its breach wave; stage 2: one breach wave, so its breach opens
+    /// as stage 1 ends. Victory comes after three short waves and two breach choices.
+    /// </summary>
     static StageData Stages(string name)
     {
-        var stages = Enumerable.Range(1, 2).Select(st => Asset<Stage>(name + " Stage " + st, ("waves", Enumerable.Range(1, 2).Select(w => new Wave
+        Wave Grunts(int count) => new Wave
         {
-            packs = new List<Pack> { new Pack { enemyType = Grunt, amountToSpawn = 2 + w + st, timeBetweenSpawns = 1f } },
+            packs = new List<Pack> { new Pack { enemyType = Grunt, amountToSpawn = count, timeBetweenSpawns = 0.5f } },
             elites = new List<Pack>(), waveSouls = 10,
-        })))).ToList();
+        };
+        var stages = new List<Stage>
+        {
+            Asset<Stage>(name + " Stage 1", ("waves", new[] { Grunts(2), Grunts(3) })),
+            Asset<Stage>(name + " Stage 2", ("waves", new[] { Grunts(3) })),
+        };
         var data = Asset<StageData>(name + " Stage Data", ("stages", stages), ("startingSouls", 100));
         data.CalculateSoulGain();
         return data;
@@ -86,7 +182,7 @@ public static partial class Scenes
         camera.tag = "MainCamera";
         camera.transform.position = new Vector3(0f, 20f, 0f);
         camera.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
-        Add<Camera>(camera);
+        Add<Camera>(camera).orthographicSize = 20f;
         Add<EventSystem>(Obj("EventSystem"));
 
         GameObject canvasGo = Ui("Game Canvas", null);
@@ -100,7 +196,8 @@ public static partial class Scenes
             ("baseGameObject", BaseTile), ("fireTileObj", TileFeature("Fire Tile")), ("lightningTileObj", TileFeature("Lightning Tile")),
             ("windTileObj", TileFeature("Wind Tile")), ("corruptedGameObject", TileFeature("Corrupted Tile")), ("airSpaceObj", TileFeature("Air Space")));
         Add<TileTypeSetter>(gridGo, ("baseHex", BaseHex));
-        var grid = Add<HexGrid>(gridGo, ("terrainBuilder", terrain), ("mapShape", MapShape.Hexagon), ("mapWidth", MapSize), ("mapHeight", MapSize));
+        var grid = Add<HexGrid>(gridGo, ("terrainBuilder", terrain), ("mapShape", MapShape.Hexagon), ("mapWidth", MapSize), ("mapHeight", MapSize),
+            ("hexRadius", 5f));
         Set(terrain, "hexGrid", grid);
 
         GameObject saveGo = Obj("Save and Load");
@@ -109,27 +206,52 @@ public static partial class Scenes
         var progressSaver = Add<ProgressSaver>(saveGo, ("mapSaver", Add<MapSaver>(saveGo, ("hexGrid", grid))));
         var levelLoader = Add<LevelLoader>(saveGo, ("mapLoader", mapLoader), ("progressSaver", progressSaver), ("playlistSelector", Add<PlaylistSelector>(saveGo)));
         MoveablePanel blessingPanel = Panel("Blessing Panel", hud, true);
-        Add<CheckpointLoader>(saveGo, ("levelLoader", levelLoader), ("blessingPanel", blessingPanel));
+        var checkpoints = Add<CheckpointLoader>(saveGo, ("levelLoader", levelLoader), ("blessingPanel", blessingPanel));
+
+        // The HUD panel that the end-game, escape and breach screens slide out, with the start-wave button.
+        MoveablePanel gamePanel = Panel("Game Panel", hud, true);
+        GameObject volumeGo = Obj("Global Volume");
+        var profile = ScriptableObject.CreateInstance<UnityEngine.Rendering.VolumeProfile>();
+        profile.Add<UnityEngine.Rendering.Universal.DepthOfField>();
+        Add<UnityEngine.Rendering.Volume>(volumeGo, ("profile", profile));
+        var blur = Add<VolumeBlur>(volumeGo, ("tintPanel", Panel("Blur Tint", hud, false)));
 
         GameObject waves = Obj("Wave Manager");
         Add<GameEndHandler>(Obj("Game End Handler"));
         Add<LureManager>(Obj("Lure Manager"));
         Add<PathChecker>(Obj("Path Checker"));
-        var elites = Add<EliteScaler>(waves);
+        var elites = Add<EliteScaler>(waves, ("stageEliteMods", new[] { new EliteScaler.EliteModList { mods = new List<EliteModifier>() } }));
         Add<EliteSpawner>(waves);
-        Add<EventModSelector>(waves);
-        Add<EventCanvasHandler>(waves, ("speedLinesMat", new Material((Shader)null) { name = "Speed Lines" }));
-        Add<EventModHandler>(waves, ("modTransform", waves.transform), ("eModTmp", Text("Event Mod Text", hud, "")));
+        Add<EventModSelector>(waves, ("playerModCollections", new[] { breachMods.player, breachMods.player }),
+            ("enemyModCollections", new[] { breachMods.enemy, breachMods.enemy }));
+        MoveablePanel modPanel = Panel("Event Mod Panel", hud, false);
+        GameObject hideButtons = Ui("Breach Buttons Hidden", hud, false);
+        MoveablePanel wavePreview = Panel("Wave Preview Panel", hud, true);
+        MoveablePanel breachPreview = Panel("Breach Preview Panel", hud, false);
+        Transform bp = breachPreview.transform;
+        var modPreviewer = Add<EventModPreviewer>(breachPreview.gameObject, ("pModImage", Add<Image>(Ui("Breach Player Icon", bp))),
+            ("eModImage", Add<Image>(Ui("Breach Enemy Icon", bp))), ("titleTmp", Text("Breach Title", bp, "")), ("pModTmp", Text("Breach Player Mod", bp, "")),
+            ("eModTmp", Text("Breach Enemy Mod", bp, "")), ("myPanel", breachPreview), ("wavePreviewPanel", wavePreview));
+        var eventCanvas = Add<EventCanvasHandler>(waves, ("speedLinesMat", new Material((Shader)null) { name = "Speed Lines" }),
+            ("mainPanels", new[] { gamePanel }), ("hideButtonsObj", hideButtons), ("eventModPanel", modPanel), ("volumeBlur", blur));
+        Add<EventModHandler>(waves, ("modTransform", modPanel.transform), ("eModTmp", Text("Event Mod Text", hud, "")), ("eventModPf", ModCard()),
+            ("modCount", 3), ("modPreviewer", modPreviewer));
         Add<EventWaveManager>(waves, ("eventPanel", Panel("Event Panel", hud, false)));
-        GameObject preview = Ui("Enemy Preview", hud);
+        GameObject preview = Ui("Enemy Preview", wavePreview.transform);
         var cards = Enumerable.Range(1, 3).Select(i => EnemyCardUi("Enemy Card " + i, preview.transform)).ToList();
         var enemyPreview = Add<EnemyPreview>(preview, ("cards", cards), ("warningAnimator", Add<Animator>(Ui("Flier Warning", preview.transform, false))),
             ("eliteCountTmp", Text("Elite Count", preview.transform, "")), ("moreEnemiesNotif", Ui("More Enemies", preview.transform, false)),
             ("enemyVidPlayerObj", Ui("Enemy Video", preview.transform, false)));
         GameObject trackerGo = Ui("Wave Tracker", hud);
         var waveTracker = Add<WaveTracker>(trackerGo, ("stageTmp", Text("Stage Text", trackerGo.transform, "")), ("waveTmp", Text("Wave Text", trackerGo.transform, "")));
-        Add<WaveManager>(waves, ("enemyPreview", enemyPreview), ("waveTracker", waveTracker));
+        var waveManager = Add<WaveManager>(waves, ("enemyPreview", enemyPreview), ("waveTracker", waveTracker));
+        Set(eventCanvas, "startBtnObj", Btn("Start Wave Button", gamePanel.transform, "START WAVE", waveManager.StartWave).gameObject);
         Add<SpawnManager>(Obj("Spawn Manager"), ("mapLoader", mapLoader), ("eliteScaler", elites));
+        GameObject enemies = Obj("Enemy Managers");
+        Add<EnemyStatSetter>(enemies);
+        Add<EnemyColliderManager>(enemies);
+        Add<GlobalEnemySpawner>(enemies, ("enemyPf", EnemyPf.GetComponent<Enemy>()));
+        Add<DmgPopupHandler>(enemies);
 
         GameObject diff = Obj("Difficulty Manager");
         Add<DiffModIconManager>(diff);
@@ -137,7 +259,7 @@ public static partial class Scenes
         Add<CheckpointResaleSetter>(diff, ("mapLoader", mapLoader), ("diffManager", diffManager));
         Add<ResourceManager>(Obj("Resource Manager"), ("souls", Souls));
         GameObject lives = Ui("Lives", hud);
-        Add<LifeTracker>(lives);
+        Add<LifeTracker>(lives, ("enemyPosVfx", Vfx("Enemy Hit VFX")), ("crystalHitVfx", Vfx("Crystal Hit VFX")), ("crystalHitEliteVfx", Vfx("Crystal Hit Elite VFX")));
         Add<TextUpdater>(lives, ("tmps", new[] { Text("Lives Text", lives.transform, "") }));
         GameObject soulsGo = Ui("Souls", hud);
         Add<TextUpdater>(soulsGo, ("tmps", new[] { Text("Souls Text", soulsGo.transform, "") }), ("resourceToTrack", Souls));
@@ -149,9 +271,16 @@ public static partial class Scenes
             ("pointsTmp", Text("Score Points Text", score.transform, "")), ("stageTmp", Text("Score Stage Text", score.transform, "")),
             ("diffTmp", Text("Score Difficulty Text", score.transform, "")), ("scoreGainTmp", Text("Score Gain Text", score.transform, "")),
             ("gainPanel", Panel("Score Gain Panel", score.transform, false)), ("multiPerDiff", 0.25f), ("stageMultipliers", new[] { 1f, 1.5f, 2f }));
-        Add<EndGameManager>(Obj("End Game Manager"));
+        BuildEndGame(hud, gamePanel, blur);
         Add<ChallengeManager>(Obj("Challenge Manager"), ("challengeDifficulty", Difficulties[2]));
-        Add<EndlessModeManager>(Obj("Endless Mode Manager"), ("progSaver", progressSaver), ("waveTracker", waveTracker), ("enemyPrev", enemyPreview));
+        GameObject endless = Obj("Endless Mode Manager");
+        GameObject scoring = Ui("Endless Record", hud, false);
+        Add<EndlessModeManager>(endless, ("progSaver", progressSaver), ("waveTracker", waveTracker), ("enemyPrev", enemyPreview),
+            ("stageConstructor", Add<StageConstructor>(endless, ("layoutPresets", new[] { EndlessLayout() }))), ("endlessStageData", EndlessStages),
+            ("baseStageCount", 2), ("recordObj", scoring), ("recordTmp", Text("Endless Record Text", scoring.transform, "")), ("scoringObj", score),
+            ("checkpointObjs", new[] { Ui("Checkpoint Button", gamePanel.transform) }));
+        Add<EndlessEnemyStatConstructor>(endless, ("baseGroundHealth", 30), ("basicGroundTypes", new[] { Grunt }), ("baseFlierHealth", 30), ("basicFlierTypes", new[] { Grunt }));
+        Add<EndlessSoulHandler>(endless, ("soulsPerWave", 50), ("waveEndPercentage", 0.5f));
         Add<EndlessScaler>(Obj("Endless Scaler"));
         GameObject tutorial = Ui("Tutorial", hud);
         Transform tt = tutorial.transform;
@@ -171,6 +300,11 @@ public static partial class Scenes
         var timeScale = Add<TimeScaleHandler>(speed, ("fastScale", 2), ("enabledBtn", Ui("Fast Forward On", speed.transform, false)),
             ("disabledBtn", Ui("Fast Forward Off", speed.transform)));
         Add<KeyboardInput>(Obj("Keyboard Input"), ("timeScaleHandler", timeScale), ("towerButtonTransform", Ui("Spirit Bar", hud).transform));
+        MoveablePanel escPanel = Panel("Esc Panel", hud, false);
+        var escMenu = Add<EscMenu>(Ui("Esc Menu", hud), ("escPanel", escPanel), ("gamePanel", gamePanel), ("volumeBlur", blur), ("timescale", timeScale));
+        Btn("Resume Button", escPanel.transform, "RESUME", escMenu.DisablePanel);
+        Btn("Esc Restart Button", escPanel.transform, "RESTART", checkpoints.QuickRestart, escMenu.DisablePanel);
+        Btn("Quit To Menu Button", escPanel.transform, "QUIT TO MENU", levelLoader.QuitToMainMenu);
         GameObject upgrade = Ui("Upgrade Panel", hud);
         Add<PanelDeselectionGroup>(upgrade);
         MoveablePanel upgradeBody = Panel("Upgrade Panel Body", upgrade.transform, false);
@@ -181,6 +315,95 @@ public static partial class Scenes
         MoveablePanel settings = Panel("Settings Panel", hud, false);
         Add<CanvasPanelManager>(Obj("Canvas Panel Manager"), ("settingsManager", SettingsUi(settings, settings.AnimateOut)));
         BuildSpirits(hud);
+        if (UnityEngine.Object.FindObjectOfType<UpgradeTreePanel>(true) == null)
+            UpgradeTreeFallback(hud, blur, wavePreview, upgradeBody);
+    }
+
+    /// <summary>
+    /// The upgrade tree's panel, hover panel and preview camera, for the breach and the escape menu
+    /// that close or check it; only where the spirits' part of the scene has not built them.
+    /// </summary>
+    static void UpgradeTreeFallback(Transform hud, VolumeBlur blur, MoveablePanel enemyPreview, MoveablePanel upgrade)
+    {
+        GameObject tree = Ui("Upgrade Tree", hud);
+        Add<PanelDeselectionGroup>(tree);
+        Add<UpgradeTreePanel>(tree, ("panel", Panel("Upgrade Tree Panel", tree.transform, false)), ("volumeBlur", blur), ("topPanel", Panel("Top Panel", hud, true)),
+            ("bottomPanel", Panel("Upgrade Tree Bottom Panel", hud, true)), ("previewPanel", Panel("Spirit Preview Panel", hud, false)),
+            ("enemyPreviewPanel", enemyPreview), ("upgradePanel", upgrade));
+        Add<UpgradeHoverPanel>(Ui("Upgrade Hover", hud), ("panel", Panel("Upgrade Hover Panel", hud, false)));
+        Add<SpiritPreviewCamera>(Obj("Spirit Preview Camera"));
+    }
+
+    /// <summary>
+    /// The end-of-game panel: victory, defeat and endless sets, the run's stats, the experience bar
+    /// and the buttons that continue to the menu, retry the checkpoint or end the run.
+    /// </summary>
+    static void BuildEndGame(Transform hud, MoveablePanel gamePanel, VolumeBlur blur)
+    {
+        MoveablePanel panel = Panel("End Game Panel", hud, false);
+        Transform p = panel.transform;
+        var stats = Add<GameStatTracker>(Obj("Game Stat Tracker"), ("statItems", Enumerable.Range(1, 7).Select(i =>
+        {
+            GameObject item = Ui("Stat " + i, p);
+            return Add<StatItem>(item, ("nameTmp", Text("Stat " + i + " Name", item.transform, "")), ("valueTmp", Text("Stat " + i + " Value", item.transform, "")));
+        })));
+        // A tracker outside any spirit, as the scene's own damage sources have; it keeps the best-spirit stat defined.
+        Add<TowerDamageTracker>(Obj("Environment Damage Tracker"));
+        MoveablePanel viewMap = Panel("View Map Panel", hud, false), endlessPanel = Panel("Endless Mode Panel", p, false);
+        var ui = Add<EndGameUiManager>(panel.gameObject, ("myPanel", panel), ("mainGamePanel", gamePanel), ("viewMapPanel", viewMap),
+            ("endlessModePanel", endlessPanel), ("volumeBlur", blur), ("statTracker", stats), ("scoreTmp", Text("End Score Text", p, "")),
+            ("newHighScoreObject", Icon("New High Score", p, "NEW HIGH SCORE")), ("endlessHighScoreObj", Icon("Endless High Score", p, "NEW RECORD")),
+            ("endlessNoHighScoreObj", Icon("Endless No High Score", p, "")));
+        GameObject victory = Icon("Victory", p, "VICTORY"), defeat = Icon("Defeat", p, "DEFEAT"), noRetry = Icon("Defeat No Retry", p, "RUN ENDED"),
+            endlessDefeat = Icon("Endless Defeat", p, "ENDLESS RUN ENDED"), tutorial = Icon("Tutorial Complete", p, "TUTORIAL COMPLETE"),
+            endlessPrompt = Icon("Endless Prompt", p, "ENDLESS MODE");
+        Btn("Continue To Menu Button", victory.transform, "MENU", ui.ContinueToMenu);
+        Btn("Endless Mode Button", victory.transform, "ENDLESS MODE", ui.SetEndlessPrompt);
+        Btn("Continue Endless Button", endlessPanel.transform, "CONTINUE", ui.ContinueToEndlessMode);
+        Btn("Retry Checkpoint Button", defeat.transform, "RETRY", ui.RetryCheckpoint);
+        Btn("End Run Button", defeat.transform, "END RUN", ui.EndWithNoRetry);
+        Btn("Defeat Menu Button", noRetry.transform, "MENU", ui.ContinueToMenu);
+        Btn("Endless Menu Button", endlessDefeat.transform, "MENU", ui.ContinueToMenu);
+        Btn("Tutorial Continue Button", tutorial.transform, "CONTINUE", ui.HandleTutorialContinue);
+        Btn("View Map Button", p, "VIEW MAP", ui.ViewMap);
+        Btn("Return From Map Button", viewMap.transform, "BACK", ui.ReturnFromViewMap);
+        Set(ui, "victoryObjs", new[] { victory });
+        Set(ui, "defeatObjs", new[] { defeat });
+        Set(ui, "defeatNoRetryObjs", new[] { noRetry });
+        Set(ui, "endlessDefeatObjs", new[] { endlessDefeat });
+        Set(ui, "tutorialObjs", new[] { tutorial });
+        Set(ui, "endlessObjs", new[] { endlessPrompt });
+        GameObject bar = Ui("Exp Bar", p);
+        Transform b = bar.transform;
+        var expBar = Add<ExpBar>(bar, ("xpAnimatedPerFrame", 100), ("animationStartDelay", 0.5f), ("currentLvlTmp", Text("Exp Level Text", b, "")),
+            ("nextLvlTmp", Text("Exp Next Level Text", b, "")), ("slider", Add<Slider>(Ui("Exp Slider", b))), ("continueButtons", Ui("Exp Continue Buttons", b)),
+            ("rewardDisplayers", Enumerable.Range(1, 5).Select(i =>
+            {
+                GameObject d = Ui("Reward " + i, b, false);
+                return Add<LevelRewardDisplayer>(d, ("image", Add<Image>(d)), ("labelTmp", Text("Reward " + i + " Text", d.transform, "")));
+            })));
+        Add<EndGameManager>(Obj("End Game Manager"), ("uiManager", ui), ("expBar", expBar));
+    }
+
+    /// <summary>A breach card: the player's and the enemies' mods; clicking it picks that pair.</summary>
+    static GameObject ModCard() => Prefab("Event Mod Card", go =>
+    {
+        go.AddComponent<RectTransform>();
+        Transform t = go.transform;
+        var item = Add<EventModItem>(go, ("outlineObj", Ui("Card Outline", t, false)), ("pModTitle", Text("Player Mod Title", t, "")),
+            ("pModIcon", Add<Image>(Ui("Player Mod Icon", t))), ("pModTmp", Text("Player Mod Text", t, "")), ("eModTitle", Text("Enemy Mod Title", t, "")),
+            ("eModIcon", Add<Image>(Ui("Enemy Mod Icon", t))), ("eModTmp", Text("Enemy Mod Text", t, "")));
+        Add<Image>(go);
+        Add<Button>(go).onClick.AddListener(item.SelectMod);
+    });
+
+    /// <summary>The endless stage layout: two basic waves of grunts.</summary>
+    static StageLayoutPreset EndlessLayout()
+    {
+        var density = Asset<PackDensityPreset>("Low Density", ("basicPacks", new[] { new Pack { timeBetweenSpawns = 1f } }), ("elitePacks", new Pack[0]));
+        var wave = Asset<BasicEndlessWave>("Basic Endless Wave", ("groundPacks", new[] { new EndlessWavePack { density = EndlessPackDensity.Low, packDuration = 3f } }),
+            ("lowDensityGroundPresets", new[] { density }));
+        return Asset<StageLayoutPreset>("Endless Layout", ("myWaves", new[] { EndlessWaveType.Basic, EndlessWaveType.Basic }), ("basicWaves", new[] { wave }));
     }
 
     /// <summary>A stat bar of five pips, each with a fill child that shows when the stat reaches it.</summary>

@@ -107,7 +107,7 @@ public static class Program
             return;
         }
         var data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, pointerEnter = target };
-        bool ui = target.GetComponent<IEventSystemHandler>() != null;
+        bool ui = target.transform is RectTransform;
         if (ui)
         {
             if (hovered != null && hovered != target)

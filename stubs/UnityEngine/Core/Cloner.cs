@@ -118,8 +118,12 @@ namespace UnityEngine
                 case Object o:
                     return map.TryGetValue(o, out Object mapped) ? mapped : o;
                 case string _:
-                case Delegate _:
                     return value;
+                case Delegate d:
+                    // A persistent listener (a UnityEvent call) on an object inside the copied tree
+                    // calls the copy, as Unity remaps it.
+                    return d.Target is Object target && map.TryGetValue(target, out Object to)
+                        ? Delegate.CreateDelegate(d.GetType(), to, d.Method) : value;
             }
             Type type = value.GetType();
             if (type.IsPrimitive || type.IsEnum || depth > 10)

@@ -1,0 +1,147 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// A level from the main menu: waves start, enemies spawn and walk to the base, lives drop,
+/// damaged enemies die for souls, breaches open, and the run ends in victory or defeat; fast
+/// forward and the escape menu.
+/// </summary>
+public class LevelTests
+{
+    /// <summary>Main menu → Play → Map1 → the difficulty → Confirm: a new game of the Game Scene.</summary>
+    static Session NewGame(string difficulty = "Imp")
+    {
+        var s = new Session();
+        s.Run("wait 2", "click Play Button", "wait 2", "click Map1", "wait 2", "click " + difficulty + " Button", "wait 1", "click Confirm Button", "wait 3");
+        return s;
+    }
+
+    static int Souls(Session s) => ResourceManager.I.souls.Count;
+
+    [Fact]
+    public void AWaveOfEnemiesWalksToTheBaseCostsLivesThenEndsWithItsSouls()
+    {
+        using var s = NewGame();
+        Assert.Contains("Lives Text: 30", s.Run("screen"));
+        s.Run("key StartWave", "wait 1");
+        Assert.True(WaveManager.I.waveHasStarted);
+        Assert.NotEmpty(EnemyCollection.enemyCollection);
+        Assert.Equal(HexGrid.inst.homeBaseTile.transform.position, EnemyCollection.enemyCollection[0].movement.path.Last());
+        string screen = s.Run("wait 8", "screen");
+        Assert.Contains("Lives Text: 28", screen);
+        Assert.Contains("Souls Text: 210", screen);
+        Assert.False(WaveManager.I.waveHasStarted);
+        Assert.Empty(s.Errors);
+    }
+
+    [Fact]
+    public void ADamagedEnemyDiesAndDropsSouls()
+    {
+        using var s = NewGame();
+        s.Run("key StartWave", "wait 1.5");
+        Enemy enemy = EnemyCollection.enemyCollection[0];
+        int souls = Souls(s);
+        Assert.Equal(5, enemy.health.DamageBy(5, 0));
+        Assert.Equal(15, enemy.health.currentHealth);
+        enemy.health.DamageBy(100, 0);
+        Assert.True(enemy.health.isDead);
+        Assert.Equal(souls + 2, Souls(s));
+        Assert.DoesNotContain(enemy, EnemyCollection.enemyCollection);
+        s.Run("wait 8");
+        Assert.Contains("Lives Text: 29", s.Run("screen"));
+        Assert.Empty(s.Errors);
+    }
+
+    [Fact]
+    public void EnemiesTakeNoDamageBeforeSpawningAndArmourReducesDamage()
+    {
+        using var s = NewGame();
+        s.Run("key StartWave", "wait 0.1");
+        Enemy enemy = EnemyCollection.enemyCollection[0];
+        Assert.False(enemy.movement.spawned);
+        Assert.Equal(0, enemy.health.DamageBy(10, 0));
+        s.Run("wait 1");
+        enemy.armorHandler.armor = 3;
+        Assert.Equal(7, enemy.health.DamageBy(10, 0));
+        Assert.Equal(10, enemy.health.DamageBy(10, 3));
+        Assert.Equal(1, enemy.health.DamageBy(2, 0));
+        Assert.Empty(s.Errors);
+    }
+
+    [Fact]
+    public void StartWaveIsIgnoredWhileAWaveRuns()
+    {
+        using var s = NewGame();
+        s.Run("key StartWave", "wait 0.1");
+        int left = EnemyCollection.leftToSpawn + EnemyCollection.enemiesLeft;
+        s.Run("click Start Wave Button", "key StartWave", "wait 0.1");
+        Assert.Equal(left, EnemyCollection.leftToSpawn + EnemyCollection.enemiesLeft);
+        Assert.Empty(s.Errors);
+    }
+
+    [Fact]
+    public void LosingTheLastLifeEndsTheRunInDefeatAndNoWaveStartsAfter()
+    {
+        using var s = NewGame("Diablo");
+        string screen = s.Run("key StartWave", "wait 6", "screen");
+        Assert.Contains("Lives Text: 0", screen);
+        Assert.Contains("Defeat Text: DEFEAT", screen);
+        Assert.False(GameEndHandler.I.playerIsAlive);
+        s.Run("wait 3");
+        Assert.False(WaveManager.I.waveHasStarted && EnemyCollection.leftToSpawn > 0);
+        WaveManager.I.waveHasStarted = false;
+        s.Run("key StartWave", "wait 1");
+        Assert.False(WaveManager.I.waveHasStarted);
+        Assert.Empty(s.Errors);
+    }
+
+    [Fact]
+    public void FastForwardRunsOnlyDuringAWave()
+    {
+        using var s = NewGame();
+        s.Run("key ToggleFastForward");
+        Assert.Equal(1f, Time.timeScale);
+        s.Run("key StartWave", "wait 0.5", "key ToggleFastForward");
+        Assert.Equal(2f, Time.timeScale);
+        s.Run("wait 8");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(WaveManager.I.waveHasStarted);
+        Assert.Empty(s.Errors);
+    }
+
+    [Fact]
+    public void TheEscapeMenuPausesResumesAndQuitsToTheMainMenu()
+    {
+        using var s = NewGame();
+        s.Run("key StartWave", "wait 0.5", "key EnterEscMenu");
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Contains("Resume Button Text: RESUME", s.Run("screen"));
+        s.Run("click Resume Button", "wait 1");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.DoesNotContain("Resume Button Text", s.Run("screen"));
+        s.Run("key EnterEscMenu", "click Quit To Menu Button", "wait 3");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Contains("Title: MAIN MENU", s.Run("screen"));
+        Assert.Empty(s.Errors);
+    }
+}
+
+public class LevelDebug
+{
+    [Fact]
+    public void Breach()
+    {
+        var s = new Session();
+        s.Run("wait 2", "click Play Button", "wait 2", "click Map1", "wait 2", "click Imp Button", "wait 1", "click Confirm Button", "wait 3");
+        s.Run("key StartWave", "wait 8", "wait 1.5");
+        var go = GameObject.Find("Event Mod Card(Clone)");
+        var item = go.GetComponent<EventModItem>();
+        var btn = go.GetComponent<UnityEngine.UI.Button>();
+        System.Console.WriteLine("DBG " + go.activeInHierarchy + " " + item.pModTmp.text + "|" + btn.onClick.GetPersistentEventCount() + " wait=" + EventWaveManager.I.waveIsEvent);
+        var h = EventModHandler.I;
+        System.Console.WriteLine("DBG1 " + h.modItems.Count + " in=" + h.modItems.Contains(item) + " " + string.Join(",", h.modItems.Select(m => m.pModTmp.text + "/" + m.gameObject.activeInHierarchy + "/" + (m.pModTmp.gameObject.transform.parent == m.transform))));
+        s.Run("click Event Mod Card(Clone)");
+        System.Console.WriteLine("DBG2 " + string.Join(";", s.Errors) + " start=" + GameObject.Find("Start Wave Button"));
+    }
+}
