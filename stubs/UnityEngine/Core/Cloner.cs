@@ -184,6 +184,7 @@ namespace UnityEngine
                 else if (t.IsArray && t.GetArrayRank() == 1)
                     value = Array.CreateInstance(t.GetElementType(), 0);
                 else if (t.IsClass && !t.IsAbstract && t.IsSerializable && !typeof(Object).IsAssignableFrom(t)
+                         && !(t.IsGenericType && t.GetGenericTypeDefinition() == typeof(Dictionary<,>))
                          && !typeof(Delegate).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null)
                 {
                     value = Activator.CreateInstance(t);
