@@ -9,101 +9,209 @@ using UnityEngine.UI;
 /// <summary>The spirits (towers): their assets and prefabs, and the Game Scene's building and blessing parts.</summary>
 public static partial class Scenes
 {
-    public static GameObject Forest;
-    public static UpgradeTree ForestTree;
-    public const int ForestCost = 50;
+    public static GameObject Forest, Explosive, Sniper;
+    public static UpgradeTree ForestTree, ExplosiveTree, SniperTree;
+    public const int ForestCost = 50, ExplosiveCost = 75, SniperCost = 100;
+    /// <summary>The spirits with a prefab, in spirit-id order: the spirit bar's tabs and the ghost followers.</summary>
+    public static readonly List<GameObject> SpiritPrefabs = new List<GameObject>();
     static PooledObject blessFx, divineFx, highlightFx;
-    static VFX poofFx;
+    static VFX poofFx, placementFx;
+    static GameObject fireTile, lightningTile, windTile;
+    static AnimationClip attackClip;
 
-    /// <summary>The Forest spirit: a projectile spirit with range 2, 5 damage, 1 attack a second, and a three-tier upgrade tree.</summary>
+    /// <summary>
+    /// The spirits the player starts with. Forest: a homing arrow (range 2, 5 damage, 1 attack a second).
+    /// Explosive: a lobbed shell that splashes (range 2, 4 damage in radius 3, one shell every 2 seconds).
+    /// Sniper: a piercing shot past the end of its range (range 3, 12 damage, 3 hits, one shot every 2.5 seconds).
+    /// Each has a three-tier upgrade tree whose upgrades carry the spirit's mechanics, and fire, lightning and wind placement bonuses.
+    /// </summary>
     static void CreateSpiritAssets()
     {
         blessFx = Pooled<PooledObject>("Blessed Ground Fx");
         divineFx = Pooled<PooledObject>("Divine Blessed Ground Fx");
         highlightFx = Pooled<PooledObject>("Range Highlight");
         poofFx = Prefab("Poof Vfx", go => { Add<ParticleSystem>(go); Add<VFX>(go, ("initialPoolSize", 2)); }).GetComponent<VFX>();
+        placementFx = Prefab("Hellement Placement Vfx", go => { Add<ParticleSystem>(go); Add<VFX>(go, ("initialPoolSize", 2)); }).GetComponent<VFX>();
+        var terrain = TileData.GetComponent<TerrainTile>();
+        Set(terrain, "firePlacementVFX", placementFx);
+        Set(terrain, "lightningPlacementVFX", placementFx);
+        Set(terrain, "windPlacementVFX", placementFx);
+        attackClip = new AnimationClip { name = "Attack 0", length = 0.3f };
+        attackClip.AddEvent(new AnimationEvent { functionName = "ReleaseProjectile", time = 0.1f });
 
-        Modifier Damage(string n, int d) => Asset<DamageModifier>(n, ("damage", d));
-        ForestTree = Asset<UpgradeTree>("Forest Upgrade Tree", ("initialModifiers", new Modifier[]
+        ForestTree = Tree("Forest", 2, 5, 1f, (t, i) => null);
+        ExplosiveTree = Tree("Explosive", 2, 4, 0.5f, (t, i) => (t, i) switch
         {
-            Asset<RangeModifier>("Forest Base Range", ("range", 2)), Damage("Forest Base Damage", 5),
-            Asset<AttackSpeedModifier>("Forest Base Speed", ("speedType", AttackSpeedType.Flat), ("attacksPerSecond", 1f)),
-            Asset<TargetCountModifier>("Forest Base Targets", ("count", 1)),
-        }));
-        // Three tiers of three upgrades; each upgrade of the last tier leads to a tier-4 branch.
-        UpgradeTier Tier(string n, int cost, Func<int, UpgradeTier> next) => Asset<UpgradeTier>(n, ("upgrades", Enumerable.Range(0, 3).Select(i => new Upgrade
+            (1, 0) => Asset<AoeModifier>("Explosive Tier 1 1 Radius", ("radiusToAdd", 2f)),
+            (1, 1) => Asset<ApplyEffect>("Explosive Tier 1 2 Stun", ("effectToApply", EffectToApply.Stun), ("effectTime", 1f)),
+            (3, 0) => Asset<SetToMeteorMode>("Explosive Tier 3 1 Meteors"),
+            _ => null,
+        }, Asset<AoeModifier>("Explosive Base Radius", ("radiusToAdd", 3f)));
+        SniperTree = Tree("Sniper", 3, 12, 0.4f, (t, i) => (t, i) switch
         {
-            label = n + " " + (i + 1), desc = n + " " + (i + 1) + " adds " + (i + 1) * 2 + " damage", descLong = "", cost = cost + i * 10, nextTier = next?.Invoke(i),
-            modifiers = new List<Modifier> { Damage(n + " " + (i + 1) + " Damage", (i + 1) * 2) },
-        })));
-        Set(ForestTree, "upgradeTiers", new[]
-        {
-            Tier("Forest Tier 1", 50, null), Tier("Forest Tier 2", 100, null),
-            Tier("Forest Tier 3", 150, b => Asset<UpgradeTier>("Forest Tier 4 " + b, ("upgrades", new[] { new Upgrade { label = "Forest Tier 4 " + b, desc = "", descLong = "", cost = 300 } }))),
+            (1, 0) => Asset<AddGlobalSpiritMod>("Sniper Tier 1 1 Forest Range", ("spiritType", TowerType.Forest),
+                ("mods", new[] { Asset<RangeModifier>("Sniper Tier 1 1 Forest Range Mod", ("range", 1)) })),
+            (1, 1) => Asset<ApplyEffect>("Sniper Tier 1 2 Curse", ("effectToApply", EffectToApply.Curse), ("effectTime", 3f)),
+            _ => null,
         });
 
-        var projectile = Prefab("Forest Projectile", go =>
-        {
-            var col = Add<SphereCollider>(go);
-            col.isTrigger = true;
-            col.radius = 0.2f;
-            Add<Rigidbody>(go).isKinematic = true;
-            Add<ProjectileMovement>(go);
-            Add<ProjectileCollision>(go);
-            Add<ProjectileDisabler>(go, ("disableDelay", 0.1f));
-            Add<Projectile>(go, ("initialPoolSize", 4));
-        }).GetComponent<Projectile>();
-        var clip = new AnimationClip { name = "Attack 0", length = 0.3f };
-        clip.AddEvent(new AnimationEvent { functionName = "ReleaseProjectile", time = 0.1f });
+        Forest = SpiritPrefab<AttackHandler, TargetingHandler, ProjectileHandler, TowerStatusSaver>("Forest", 1, TowerType.Forest, ForestCost, ForestTree, 2,
+            Missile("Forest Projectile", false), (go, h) => { });
+        Explosive = SpiritPrefab<MeteorAttackHandler, TargetingHandler, ProjectileHandler, ExplosiveStatusSaver>("Explosive", 2, TowerType.Explosive, ExplosiveCost, ExplosiveTree, 2,
+            Missile("Explosive Shell", true), (go, h) =>
+            {
+                var meteors = h.GetComponent<MeteorAttackHandler>();
+                Set(meteors, "projStartOffset", new Vector3(0f, 10f, 0f));
+                Set(meteors, "bigOneAttackCount", 4);
+                Set(meteors, "bigOneProj", Missile("Big Meteor", true));
+                Set(meteors, "indicator", Add<MeteorLocationIndicator>(h, ("atkHandler", meteors), ("myBuildingTile", go.GetComponent<BuildingTile>()),
+                    ("indicatorPf", Pooled<PooledObject>("Meteor Target Indicator"))));
+                Set(go.GetComponent<ExplosiveStatusSaver>(), "meteorHandler", meteors);
+            });
+        Sniper = SpiritPrefab<AttackHandler, SniperTargetingHandler, PiercingProjectileHandler, SniperStatusSaver>("Sniper", 3, TowerType.Sniper, SniperCost, SniperTree, 3,
+            Missile("Sniper Bullet", false), (go, h) =>
+            {
+                var shots = h.GetComponent<PiercingProjectileHandler>();
+                Set(shots, "projIsPierce", true);
+                Set(shots, "bounceCount", 3);
+                Set(shots, "projectileCount", 1);
+                Set(shots, "flierTargetCount", 1);
+                Set(shots, "animTime", 0.1f);
+                var rotator = h.GetComponent<TowerRotator>();
+                GameObject lanes = Obj("Angle Lanes", h.transform);
+                var lane = Add<CapsuleCollider>(lanes);
+                lane.isTrigger = true;
+                lane.direction = 0;
+                var angled = Add<AngledTargetHandler>(lanes, ("targetingMode", Asset<AngledTargetingMode>("Angled Targeting")), ("tarHandler", h.GetComponent<TargetingHandler>()),
+                    ("rangeGroup", h.GetComponent<RangeGroup>()), ("towerRotator", rotator), ("projHandler", shots), ("capColliders", new[] { lane }));
+                Set(shots, "angledTargetHandler", angled);
+                Set(go.GetComponent<SniperStatusSaver>(), "angledTargetHandler", angled);
+            });
+        // The hellement tiles: each element's tile effect with its three tiers of strength and a look for each tier.
+        GameObject[] Looks(string n) => Enumerable.Range(1, 3).Select(t => Prefab(n + " Tier " + t, go => Obj(n + " Tier " + t + " Entrance", go.transform, false))).ToArray();
+        fireTile = Prefab("Fire Tile", go => Add<BurningTileEffect>(go, ("effectGos", Looks("Fire")), ("burnTimes", new[] { 2f, 3f, 4f }),
+            ("incDamageValues", new[] { 0.1f, 0.2f, 0.3f }), ("regenValues", new[] { 50f, 25f, 0f })));
+        lightningTile = Prefab("Lightning Tile", go => Add<LightningTileEffect>(go, ("effectGos", Looks("Lightning")), ("shockTimes", new[] { 2f, 3f, 4f }),
+            ("stats", Enumerable.Range(1, 3).Select(t => Asset<ShockStats>("Lightning Tier " + t + " Shock Stats")))));
+        windTile = Prefab("Wind Tile", go => Add<WindyTileEffect>(go, ("effectGos", Looks("Wind")), ("effectTimes", new[] { 2f, 3f, 4f }),
+            ("speedReductions", new[] { 20f, 30f, 40f })));
+        SpiritPrefabs.Clear();
+        SpiritPrefabs.AddRange(new[] { Forest, Explosive, Sniper });
+    }
 
-        Forest = Prefab("Forest", go =>
+    /// <summary>
+    /// A spirit's upgrade tree: its base range, damage, attack speed and one target, three tiers of three
+    /// upgrades (the spirit's own modifier where given, else added damage), tier-4 branches after tier 3, and
+    /// three tiers of damage bonus for each hellement it stands on.
+    /// </summary>
+    static UpgradeTree Tree(string spirit, int range, int damage, float speed, Func<int, int, Modifier> special, params Modifier[] extra)
+    {
+        Modifier Damage(string n, int d) => Asset<DamageModifier>(n, ("damage", d));
+        var tree = Asset<UpgradeTree>(spirit + " Upgrade Tree", ("initialModifiers", new Modifier[]
+        {
+            Asset<RangeModifier>(spirit + " Base Range", ("range", range)), Damage(spirit + " Base Damage", damage),
+            Asset<AttackSpeedModifier>(spirit + " Base Speed", ("speedType", AttackSpeedType.Flat), ("attacksPerSecond", speed)),
+            Asset<TargetCountModifier>(spirit + " Base Targets", ("count", 1)),
+        }.Concat(extra)));
+        UpgradeTier Tier(int t, Func<int, UpgradeTier> next) => Asset<UpgradeTier>(spirit + " Tier " + t, ("upgrades", Enumerable.Range(0, 3).Select(i =>
+        {
+            string n = spirit + " Tier " + t + " " + (i + 1);
+            Modifier mod = special(t, i);
+            return new Upgrade
+            {
+                label = n, desc = mod == null ? n + " adds " + (i + 1) * 2 + " damage" : mod.name, descLong = "", cost = 50 * t + i * 10, nextTier = next?.Invoke(i),
+                modifiers = new List<Modifier> { mod ?? Damage(n + " Damage", (i + 1) * 2) },
+            };
+        })));
+        Set(tree, "upgradeTiers", new[]
+        {
+            Tier(1, null), Tier(2, null),
+            Tier(3, b => Asset<UpgradeTier>(spirit + " Tier 4 " + b, ("upgrades", new[] { new Upgrade { label = spirit + " Tier 4 " + b, desc = "", descLong = "", cost = 300 } }))),
+        });
+        foreach (ElementType e in Enum.GetValues(typeof(ElementType)))
+            Set(tree, e.ToString().ToLower() + "Tiers", Enumerable.Range(1, 3).Select(t => new PlacementBonusTier
+            {
+                tierDesc = e + " tier " + t + ": +" + t + " damage",
+                modifiers = new List<Modifier> { Damage(spirit + " " + e + " Tier " + t, t) },
+            }));
+        return tree;
+    }
+
+    /// <summary>A pooled projectile: homing by the job system, or an artillery shell lobbed onto its target.</summary>
+    static Projectile Missile(string name, bool artillery) => Prefab(name, go =>
+    {
+        var col = Add<SphereCollider>(go);
+        col.isTrigger = true;
+        col.radius = 0.2f;
+        Add<Rigidbody>(go).isKinematic = true;
+        if (artillery)
+        {
+            Add<Animator>(go);
+            Add<ArtilleryAnimator>(go, ("artilleryObj", Obj(name + " Body", go.transform)));
+            Add<ArtilleryMovement>(go, ("movesWithJobs", false), ("trackingType", ArtilleryMovement.TrackingType.TrackEnemy), ("secondsToTarget", 0.5f));
+        }
+        else
+            Add<ProjectileMovement>(go);
+        Add<ProjectileCollision>(go);
+        Add<ProjectileDisabler>(go, ("disableDelay", 0.1f));
+        Add<Projectile>(go, ("initialPoolSize", 4));
+    }).GetComponent<Projectile>();
+
+    /// <summary>
+    /// A spirit prefab as the game's spirit prefabs hold it: the BuildingTile, the status saver and stat handler
+    /// on the root; the upgrade handler and every stat group, targeting, attack, projectile and on-hit part on
+    /// its "Upgrade Handler" child; the animated model whose attack clip releases the projectile.
+    /// </summary>
+    static GameObject SpiritPrefab<TAttack, TTargeting, TShots, TSaver>(string name, int id, TowerType type, int cost, UpgradeTree tree, int range,
+        Projectile projectile, Action<GameObject, GameObject> special)
+        where TAttack : AttackHandler where TTargeting : TargetingHandler where TShots : ProjectileHandler where TSaver : MonoBehaviour, ITowerStatusSaver
+    {
+        GameObject prefab = Prefab(name, go =>
         {
             GameObject h = Obj("Upgrade Handler", go.transform);
-            var handler = Add<UpgradeHandler>(h, ("tree", ForestTree), ("resourceType", Souls));
-            var range = Add<RangeGroup>(h, ("finalValue", 2));
+            var handler = Add<UpgradeHandler>(h, ("tree", tree), ("resourceType", Souls));
+            var rangeGroup = Add<RangeGroup>(h, ("finalValue", range));
             var counts = Add<TargetCountGroup>(h);
-            var targeting = Add<TargetingHandler>(h, ("countGroup", counts), ("modes", new[] { Asset<FirstTargeting>("First Targeting") }));
+            var targeting = Add<TTargeting>(h, ("countGroup", counts),
+                ("modes", new TargetingMode[] { Asset<FirstTargeting>(name + " First Targeting"), Asset<LastTargeting>(name + " Last Targeting"), Asset<StrongTargeting>(name + " Strong Targeting") }));
             var speed = Add<AttackSpeedGroup>(h);
-            var audio = Add<TowerAudio>(h, ("attackGroupName", "Forest Attack"), ("selectGroupName", "Forest Select"));
+            var audio = Add<TowerAudio>(h, ("attackGroupName", name + " Attack"), ("selectGroupName", name + " Select"));
             var damage = Add<DamageGroup>(h);
-            var onHit = Add<OnHitHandler>(h, ("shockStats", Asset<ShockStats>("Forest Shock Stats")));
-            var rangeHandler = Add<RangeHandler>(h, ("rangeGroup", range));
+            var onHit = Add<OnHitHandler>(h, ("shockStats", Asset<ShockStats>(name + " Shock Stats")));
+            var rangeHandler = Add<RangeHandler>(h, ("rangeGroup", rangeGroup));
             GameObject model = Obj("Model", go.transform);
             Transform start = Obj("Projectile Start", model.transform).transform;
             start.localPosition = new Vector3(0f, 1f, 0f);
-            var projectiles = Add<ProjectileHandler>(h, ("projStarts", new[] { start }), ("projectilePf", projectile), ("projSpeed", 10f), ("bounceCount", 1), ("firstHitMulti", 1f),
+            var projectiles = Add<TShots>(h, ("projStarts", new[] { start }), ("projectilePf", projectile), ("projSpeed", 10f), ("bounceCount", 1), ("firstHitMulti", 1f),
                 ("onHitHandler", onHit), ("aoeGroup", Add<AoEGroup>(h)), ("afterEffectGroup", Add<AfterEffectGroup>(h)), ("rangeHandler", rangeHandler), ("vfxHandler", Add<TowerVfxHandler>(h)));
-            var attack = Add<AttackHandler>(h, ("rangeHandler", rangeHandler), ("attackSpeedGroup", speed), ("towerAudio", audio));
+            var attack = Add<TAttack>(h, ("rangeHandler", rangeHandler), ("attackSpeedGroup", speed), ("towerAudio", audio));
             Set(attack, "targetingHandler", targeting);
             Set(attack, "projectileHandler", projectiles);
-            Add<Animator>(model).runtimeAnimatorController = new RuntimeAnimatorController { animationClips = new[] { clip } };
-            Set(attack, "attackAnimator", Add<AttackAnimator>(model, ("atkHandler", attack), ("towerAudio", audio), ("atkAnimations", new[] { clip })));
-            Add<OnHitGroup>(h);
-            Add<ArmorPenGroup>(h);
+            Add<Animator>(model).runtimeAnimatorController = new RuntimeAnimatorController { animationClips = new[] { attackClip } };
+            Set(attack, "attackAnimator", Add<AttackAnimator>(model, ("atkHandler", attack), ("towerAudio", audio), ("atkAnimations", new[] { attackClip })));
+            var rotator = Add<TowerRotator>(h, ("rotatedObj", model.transform), ("transformToInit", model.transform));
+            Set(attack.attackAnimator, "retargeter", Add<ProjectileRetargeter>(h, ("myTargetingHandler", targeting), ("myRangeHandler", rangeHandler), ("myRotator", rotator)));
+            var onHitGroup = Add<OnHitGroup>(h);
             var tracker = Add<TowerDamageTracker>(h, ("myOnHitHandlers", new[] { onHit }));
-            Set(handler, "rangeGroup", range);
-            Set(handler, "damageGroup", damage);
-            Set(handler, "attackSpeedGroup", speed);
-            Set(handler, "targetingHandler", targeting);
-            Set(handler, "projectileHandler", projectiles);
-            Set(handler, "aoeGroup", h.GetComponent<AoEGroup>());
-            Set(handler, "afterEffectGroup", h.GetComponent<AfterEffectGroup>());
-            Set(handler, "onHitGroup", h.GetComponent<OnHitGroup>());
-            Set(handler, "armorPenGroup", h.GetComponent<ArmorPenGroup>());
-            Set(handler, "towerAudio", audio);
-            Set(handler, "damageTracker", tracker);
-            SpiritInfo(go, handler, model);
-            Add<TowerStatusSaver>(go, ("upgradeHandler", handler), ("targetingHandler", targeting), ("damageTracker", tracker));
+            Add<PlacementBonusHandler>(h);
+            foreach (var (field, value) in new (string, object)[] { ("rangeGroup", rangeGroup), ("damageGroup", damage), ("attackSpeedGroup", speed), ("targetingHandler", targeting),
+                ("projectileHandler", projectiles), ("aoeGroup", h.GetComponent<AoEGroup>()), ("afterEffectGroup", h.GetComponent<AfterEffectGroup>()), ("onHitGroup", onHitGroup),
+                ("armorPenGroup", Add<ArmorPenGroup>(h)), ("towerAudio", audio), ("damageTracker", tracker) })
+                Set(handler, field, value);
+            SpiritInfo(go, name, id, type, cost, handler, model);
+            Add<TSaver>(go, ("upgradeHandler", handler), ("targetingHandler", targeting), ("damageTracker", tracker));
             Add<SpiritStatHandler>(go, ("myUpgradeHandler", handler));
             Set(go.GetComponent<BuildingTile>(), "myStatHandler", go.GetComponent<SpiritStatHandler>());
+            special(go, h);
         });
-        Resources.Register("Forest", Forest);
+        Resources.Register(name, prefab);
+        return prefab;
     }
 
     /// <summary>The BuildingTile that names a spirit and its price; the tower prefab and its shop button both carry one.</summary>
-    static BuildingTile SpiritInfo(GameObject go, UpgradeHandler handler, GameObject model = null)
-        => Add<BuildingTile>(go, ("spiritName", "Forest"), ("spiritTitle", "SPIRITS.FOREST.TITLE"), ("spiritID", 1), ("myTowerType", TowerType.Forest),
-            ("description", "SPIRITS.FOREST.DESC"), ("soulCost", ForestCost), ("upgradeHandler", handler), ("modelObj", model));
+    static BuildingTile SpiritInfo(GameObject go, string name, int id, TowerType type, int cost, UpgradeHandler handler, GameObject model = null)
+        => Add<BuildingTile>(go, ("spiritName", name), ("spiritTitle", "SPIRITS." + name.ToUpper() + ".TITLE"), ("spiritID", id), ("myTowerType", type),
+            ("description", "SPIRITS." + name.ToUpper() + ".DESC"), ("soulCost", cost), ("upgradeHandler", handler), ("modelObj", model));
 
     static T Pooled<T>(string name) where T : PooledMonoBehaviour
         => Prefab(name, go => Add<T>(go, ("initialPoolSize", 3))).GetComponent<T>();
@@ -114,7 +222,17 @@ public static partial class Scenes
     /// </summary>
     static void BuildSpirits(Transform hud)
     {
-        Set(ForestTree, "mySpiritProgData", Spirits[0]);
+        foreach (GameObject prefab in SpiritPrefabs)
+        {
+            BuildingTile spirit = prefab.GetComponent<BuildingTile>();
+            Set(spirit.upgradeHandler.tree, "mySpiritProgData", Spirits[spirit.spiritID - 1]);
+        }
+        var terrain = UnityEngine.Object.FindObjectOfType<TerrainBuilder>(true);
+        Set(terrain, "fireTileObj", fireTile);
+        Set(terrain, "lightningTileObj", lightningTile);
+        Set(terrain, "windTileObj", windTile);
+        Add<VFXFactory>(Obj("VFX Factory"));
+        Add<EquilibriumManager>(Obj("Equilibrium Manager"));
         Add<ClickDetector>(Obj("Click Detector"));
         Add<ProjectileMovementManager>(Obj("Projectile Movement Manager"));
         Add<GlobalSpiritModifierManager>(Obj("Global Spirit Modifier Manager"));
@@ -124,7 +242,7 @@ public static partial class Scenes
 
         var selector = Add<TilePaintSelector>(Obj("Tile Paint Selector"), ("plains", TileData));
         GameObject ghosts = Obj("Spirit Ghosts");
-        var ghost = Add<GhostFollowerHandler>(ghosts, ("followers", new[] { Follower("Forest Ghost", ghosts.transform) }));
+        var ghost = Add<GhostFollowerHandler>(ghosts, ("followers", SpiritPrefabs.Select(p => Follower(p.name + " Ghost", ghosts.transform))));
         Add<TilePainter>(Obj("Tile Painter"), ("selector", selector), ("ghostHandler", ghost), ("poofVfx", poofFx));
 
         var panels = UnityEngine.Object.FindObjectOfType<CanvasPanelManager>(true);
@@ -153,17 +271,23 @@ public static partial class Scenes
         Set(keys, "enterBlessingBtn", Blessing("Bless Button", blesser.blessingPanel.transform, true));
         Set(keys, "enterUnblessingBtn", Blessing("Unbless Button", blesser.blessingPanel.transform, false));
 
-        // The spirit bar: one tab for each spirit with a prefab, each holding a BuildingTile that names its price.
+        // The spirit bar: one tab for each spirit with a prefab, each holding a BuildingTile that names its price; a locked spirit's tab hides itself.
         Transform bar = keys.towerButtonTransform;
         var tabs = Add<TabGroup>(bar.gameObject);
-        GameObject button = Ui("Forest Button", bar);
-        Add<Image>(button);
-        var tab = Add<TabButton>(button, ("tabGroup", tabs));
-        var shop = Add<TowerButton>(button, ("buildingPrefab", Forest), ("costTmp", Text("Forest Cost", button.transform, "")),
-            ("rt", button.transform), ("outlineGo", Ui("Forest Button Outline", button.transform, false)), ("selectedScale", Vector3.one), ("deselectedScale", Vector3.one));
-        SpiritInfo(Obj("Forest Button Spirit", button.transform), Forest.GetComponentInChildren<UpgradeHandler>(true));
-        tab.onTabSelected.AddListener(shop.HandleSelection);
-        Set(tabs, "tabButtons", new[] { tab });
+        Set(tabs, "tabButtons", SpiritPrefabs.Select(prefab =>
+        {
+            BuildingTile spirit = prefab.GetComponent<BuildingTile>();
+            string n = spirit.spiritName;
+            GameObject button = Ui(n + " Button", bar);
+            Add<Image>(button);
+            var tab = Add<TabButton>(button, ("tabGroup", tabs));
+            var shop = Add<TowerButton>(button, ("buildingPrefab", prefab), ("costTmp", Text(n + " Cost", button.transform, "")),
+                ("rt", button.transform), ("outlineGo", Ui(n + " Button Outline", button.transform, false)), ("selectedScale", Vector3.one), ("deselectedScale", Vector3.one));
+            SpiritInfo(Obj(n + " Button Spirit", button.transform), n, spirit.spiritID, spirit.myTowerType, spirit.soulCost, spirit.upgradeHandler);
+            Add<DisableIfSpiritLocked>(button, ("myProgData", Spirits[spirit.spiritID - 1]));
+            tab.onTabSelected.AddListener(shop.HandleSelection);
+            return tab;
+        }).ToList());
 
         BuildUpgradeRows(keys);
     }

@@ -111,7 +111,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void TheEscapeMenuPausesResumesAndQuitsToTheMainMenu()
+    public void TheEscapeMenuPausesResumesRestartsAndQuitsToTheMainMenu()
     {
         using var s = NewGame();
         s.Run("key StartWave", "wait 0.5", "key EnterEscMenu");
@@ -120,28 +120,44 @@ public class LevelTests
         s.Run("click Resume Button", "wait 1");
         Assert.Equal(1f, Time.timeScale);
         Assert.DoesNotContain("Resume Button Text", s.Run("screen"));
+        s.Run("wait 5", "key EnterEscMenu", "click Esc Restart Button", "wait 1");
+        Assert.Contains("Lives Text: 30", s.Run("screen"));
+        Assert.Equal((0, 0), (WaveManager.I.selectedLevel.stageNumber, WaveManager.I.selectedLevel.waveNumber));
+        Assert.False(WaveManager.I.waveHasStarted);
+        Assert.Empty(EnemyCollection.enemyCollection);
+        Assert.Equal(1f, Time.timeScale);
         s.Run("key EnterEscMenu", "click Quit To Menu Button", "wait 3");
         Assert.Equal(1f, Time.timeScale);
         Assert.Contains("Title: MAIN MENU", s.Run("screen"));
         Assert.Empty(s.Errors);
     }
-}
 
-public class LevelDebug
-{
     [Fact]
-    public void Breach()
+    public void AShortLevelRunsFromStartWaveThroughItsBreachesToVictory()
     {
-        var s = new Session();
-        s.Run("wait 2", "click Play Button", "wait 2", "click Map1", "wait 2", "click Imp Button", "wait 1", "click Confirm Button", "wait 3");
-        s.Run("key StartWave", "wait 8", "wait 1.5");
-        var go = GameObject.Find("Event Mod Card(Clone)");
-        var item = go.GetComponent<EventModItem>();
-        var btn = go.GetComponent<UnityEngine.UI.Button>();
-        System.Console.WriteLine("DBG " + go.activeInHierarchy + " " + item.pModTmp.text + "|" + btn.onClick.GetPersistentEventCount() + " wait=" + EventWaveManager.I.waveIsEvent);
-        var h = EventModHandler.I;
-        System.Console.WriteLine("DBG1 " + h.modItems.Count + " in=" + h.modItems.Contains(item) + " " + string.Join(",", h.modItems.Select(m => m.pModTmp.text + "/" + m.gameObject.activeInHierarchy + "/" + (m.pModTmp.gameObject.transform.parent == m.transform))));
-        s.Run("click Event Mod Card(Clone)");
-        System.Console.WriteLine("DBG2 " + string.Join(";", s.Errors) + " start=" + GameObject.Find("Start Wave Button"));
+        using var s = NewGame();
+        s.Run("key StartWave", "wait 8");
+        // Stage 1's last wave is its breach: the wave waits for a card.
+        Assert.True(EventWaveManager.I.waveIsEvent);
+        Assert.Null(GameObject.Find("Start Wave Button"));
+        s.Run("key StartWave", "wait 0.5");
+        Assert.False(WaveManager.I.waveHasStarted);
+        int souls = Souls(s);
+        s.Run("wait 1", "click Event Mod Card(Clone)", "wait 0.5");
+        Assert.True(Souls(s) > souls);
+        Assert.NotNull(GameObject.Find("Start Wave Button"));
+        Assert.Contains("Stage Text: 2/2", s.Run("click Start Wave Button", "wait 9", "screen"));
+        // Stage 2 has one wave, so its breach opens as stage 1 ends.
+        Assert.Equal((1, 0), (WaveManager.I.selectedLevel.stageNumber, WaveManager.I.selectedLevel.waveNumber));
+        Assert.True(EventWaveManager.I.waveIsEvent);
+        s.Run("wait 1.5", "click Event Mod Card(Clone)", "key StartWave", "wait 9");
+        string screen = s.Run("screen");
+        Assert.Contains("Victory Text: VICTORY", screen);
+        Assert.Contains("Lives Text: 22", screen);
+        Assert.True(MapProgLoader.LoadData(Scenes.Levels[0].myMapProgData).isCompleted);
+        s.Run("wait 1");
+        Assert.True(EndlessModeManager.I.isInEndlessMode);
+        Assert.Contains("Title: MAIN MENU", s.Run("click Continue To Menu Button", "wait 3", "screen"));
+        Assert.Empty(s.Errors);
     }
 }

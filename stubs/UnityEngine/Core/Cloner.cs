@@ -159,7 +159,8 @@ namespace UnityEngine
 
         /// <summary>
         /// Unity's serializer never leaves a serialized field of the game's own types null: strings
-        /// become empty, lists and arrays empty, [Serializable] classes new instances.
+        /// become empty, lists and arrays empty, [Serializable] classes new instances (a Dictionary,
+        /// which it does not serialize, stays null).
         /// </summary>
         internal static void FillDefaults(object target, int depth = 0)
         {
