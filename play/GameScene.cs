@@ -11,14 +11,17 @@ public static partial class Scenes
 {
     public static GameObject EnemyPf;
     public static StageData EndlessStages;
-    static (PlayerModCollection player, EnemyModCollection enemy) breachMods;
+    static (PlayerModCollection player, EnemyModCollection enemy) breachMods, richBreachMods;
+    public static List<EliteModifier> TitanMods;
+    static EliteSpeedModifier eliteBaseSpeed;
+    static List<EliteModifier> eliteStage2, eliteStage3, eliteEndless;
 
     /// <summary>The prefabs and assets a level is built from: tiles, spawn, base, souls, the enemy and its model, breach mods.</summary>
     static void CreateLevelAssets()
     {
         Souls = Asset<Resource>("Souls", ("label", "Souls"));
         Grunt = Asset<EnemyStats>("Grunt Stats", ("ID", "Grunt"), ("enemyLabel", "Grunt"), ("health", 20), ("speed", 8f), ("soulValue", 2),
-            ("scalesToStage", true), ("healthScales", new[] { 20, 40 }), ("regenScales", new[] { 0, 2 }), ("armorScales", new[] { 0, 2 }),
+            ("scalesToStage", true), ("healthScales", new[] { 20, 40, 60 }), ("regenScales", new[] { 0, 2, 4 }), ("armorScales", new[] { 0, 2, 4 }),
             ("model", EnemyModel("Grunt")));
         EnemyPf = EnemyPrefab();
         BaseHex = Prefab("Hex", go =>
@@ -54,7 +57,82 @@ public static partial class Scenes
         var enemyMods = Asset<EnemyModCollection>("Enemy Mods", ("eModTitleInit", eTitles), ("groups", new[] { new EnemyModGroup
             { mods1 = new List<EnemyEventMod> { health }, mods2 = new List<EnemyEventMod> { health }, mods3 = new List<EnemyEventMod> { health } } }));
         breachMods = (playerMods, enemyMods);
+        CreateEliteAssets();
+        richBreachMods = RichBreachMods();
         EndlessStages = Asset<StageData>("Endless Stage Data", ("stages", new[] { Asset<Stage>("Endless Stage", ("waves", new List<Wave>())) }));
+    }
+
+    /// <summary>The elites' base speed and the elite modifiers that stages, endless stages, Titans and breaches add.</summary>
+    static void CreateEliteAssets()
+    {
+        eliteBaseSpeed = Asset<EliteSpeedModifier>("Elite Base Speed", ("increaseSpeedBy", 6f));
+        eliteStage2 = new List<EliteModifier> { Asset<EliteHealthModifier>("Elite Health 50", ("healthIncreasePercentage", 50f)) };
+        eliteStage3 = new List<EliteModifier> { Asset<EliteArmorModifier>("Elite Armor", ("bonusArmorValue", 2), ("valuesPerStage", new[] { 1, 2, 3 })) };
+        eliteEndless = new List<EliteModifier> { Asset<EliteSpeedModifier>("Elite Speed 1", ("increaseSpeedBy", 1f)) };
+        TitanMods = new List<EliteModifier> { Asset<EliteHealthModifier>("Titans Elite Health", ("healthIncreasePercentage", 100f)) };
+    }
+
+    /// <summary>
+    /// The breach of a third stage and of endless stages: blessings, souls or an element tier for
+    /// the player; armour and an elite modifier, health and speed, or extra grunts and a larger wave
+    /// with regeneration for the enemies.
+    /// </summary>
+    static (PlayerModCollection, EnemyModCollection) RichBreachMods()
+    {
+        var player = Asset<PlayerModCollection>("Rich Player Mods", ("pModTitleInit", Asset<PmodTitleInitializer>("Rich Player Mod Titles")), ("groups", new[] { new PlayerModGroup
+        {
+            mods1 = new List<PlayerEventMod> { Asset<GetBlessingsEventMod>("Blessings Mod", ("bonusBlessings", 2)) },
+            mods2 = new List<PlayerEventMod> { Asset<GetSoulsEventMod>("Rich Souls Mod", ("range", new Vector2(40, 60))) },
+            mods3 = new List<PlayerEventMod> { Asset<UpgradeElementTier>("Element Tier Mod", ("upgradeMode", UpgradeElementTier.UpgradeMode.Flat), ("tierUpCount", 1), ("elementsToUpgrade", 1)) },
+        } }));
+        List<EmodTitleInitializer.TitleSet> Titles(string kind) => new List<EmodTitleInitializer.TitleSet> { new EmodTitleInitializer.TitleSet { title = "BREACHMODS.TITLE." + kind } };
+        var titles = Asset<EmodTitleInitializer>("Rich Enemy Mod Titles");
+        foreach (string kind in new[] { "health", "armor", "speed", "regen", "spawn", "ability", "eliteMod" })
+        {
+            Set(titles, kind + "SetsSingle", Titles(kind.ToUpper()));
+            Set(titles, kind + "SetsMulti", Titles(kind.ToUpper()));
+        }
+        var enemy = Asset<EnemyModCollection>("Rich Enemy Mods", ("eModTitleInit", titles), ("groups", new[] { new EnemyModGroup
+        {
+            mods1 = new List<EnemyEventMod> { Asset<ArmorEventMod>("Armor Mod", ("range", new Vector2(2, 4))),
+                Asset<ApplyEliteModifer>("Elite Mod", ("possibleEliteMods", new[] { Asset<EliteRegenModifier>("Elite Regen", ("valuesPerStage", new[] { 1, 2, 3 })) })) },
+            mods2 = new List<EnemyEventMod> { Asset<HealthEventMod>("Permanent Health Mod", ("modRange", new Vector2(0.2f, 0.2f)), ("isPermanent", true)),
+                Asset<SpeedEventMod>("Speed Mod", ("modRange", new Vector2(1f, 2f))) },
+            mods3 = new List<EnemyEventMod> { Asset<SpawnEnemiesMod>("Spawn Grunts Mod", ("validEnemies", new[] { new SpawnEnemiesMod.EnemyCounts { enemy = Grunt, count = 2, spawnDelay = 0.5f } })),
+                Asset<CountEventMod>("Count Mod", ("modRange", new Vector2(1f, 1f))), Asset<RegenEventMod>("Regen Mod", ("range", new Vector2(1, 3))) },
+        } }));
+        return (player, enemy);
+    }
+
+    /// <summary>The shrines' parts: Greed's gold, coins and support module; Gluttony's damage multiplier, visualiser and effects.</summary>
+    static void CreateShrineAssets()
+    {
+        GameObject Effect(string name) => Prefab(name, go => Add<ParticleSystem>(go));
+        var gold = Asset<Resource>("Gold", ("label", "Gold"));
+        Set(ShrineTypes[0], "gold", gold);
+        Set(ShrineTypes[0], "startingGold", 0);
+        Set(ShrineTypes[0], "conversionPercentage", 0.25f);
+        Set(ShrineTypes[0], "goldPerFixedFrame", 5);
+        Set(ShrineTypes[0], "psObj", Effect("Greed Coin Ps"));
+        Set(ShrineTypes[0], "goldTracker", Prefab("Gold Tracker", go =>
+        {
+            go.AddComponent<RectTransform>();
+            Add<TextUpdater>(go, ("tmps", new[] { Text("Gold Text", go.transform, "") }), ("resourceToTrack", gold));
+        }));
+        Set(ShrineTypes[0], "supportModules", Prefab("Greed Support Modules", go =>
+        {
+            Add<RangeGroup>(go, ("modifiers", new[] { Asset<RangeModifier>("Greed Shrine Range", ("range", 1)) }));
+            Add<SupportGroup>(go, ("includeSelf", false));
+        }));
+        Set(ShrineTypes[0], "suppMods", new[] { Asset<SupportModifier>("Greed Damage Support", ("supportMod", Asset<DamageMultiplier>("Greed Damage", ("damageMultiplier", 0.25f)))) });
+        Set(ShrineTypes[1], "consumptionPercentage", 0.5f);
+        Set(ShrineTypes[1], "multiPerHundred", 0.1f);
+        Set(ShrineTypes[1], "blankMultiplier", Asset<DamageMultiplier>("Gluttony Damage"));
+        Set(ShrineTypes[1], "visualizerPf", Prefab("Gluttony Visualizer", go => Add<GluttonyVisualizer>(go, ("buffObj", Prefab("Gluttony Buff Indicator")),
+            ("sacObj", Prefab("Gluttony Sacrifice Indicator")), ("tmp", Text("Gluttony Cost", go.transform, "")), ("sr", Add<SpriteRenderer>(go)))).GetComponent<GluttonyVisualizer>());
+        Set(ShrineTypes[1], "powerUpVfx", Vfx("Gluttony Power Up Vfx"));
+        Set(ShrineTypes[1], "sacrificeVfx", Vfx("Gluttony Sacrifice Vfx"));
+        Set(ShrineTypes[1], "modVfxObj", Effect("Gluttony Tile Ps"));
     }
 
     /// <summary>An animator whose controller holds the given clips, each with an optional event at its end.</summary>
@@ -167,6 +245,18 @@ public static partial class Scenes
             Asset<Stage>(name + " Stage 1", ("waves", new[] { Grunts(2), Grunts(3) })),
             Asset<Stage>(name + " Stage 2", ("waves", new[] { Grunts(3) })),
         };
+        if (name == "Map2")
+        {
+            // One grunt with an elite, then one-wave stages: the third stage's breach offers the rich mods.
+            Wave withElite = Grunts(1);
+            withElite.elites.Add(new Pack { enemyType = Grunt, amountToSpawn = 1, timeBetweenSpawns = 0.5f });
+            stages = new List<Stage>
+            {
+                Asset<Stage>(name + " Stage 1", ("waves", new[] { withElite, Grunts(1) })),
+                Asset<Stage>(name + " Stage 2", ("waves", new[] { Grunts(1) })),
+                Asset<Stage>(name + " Stage 3", ("waves", new[] { Grunts(1) })),
+            };
+        }
         var data = Asset<StageData>(name + " Stage Data", ("stages", stages), ("startingSouls", 100));
         data.CalculateSoulGain();
         return data;
@@ -220,10 +310,12 @@ public static partial class Scenes
         Add<GameEndHandler>(Obj("Game End Handler"));
         Add<LureManager>(Obj("Lure Manager"));
         Add<PathChecker>(Obj("Path Checker"));
-        var elites = Add<EliteScaler>(waves, ("stageEliteMods", new[] { new EliteScaler.EliteModList { mods = new List<EliteModifier>() } }));
+        var elites = Add<EliteScaler>(waves, ("baseSpeedMod", eliteBaseSpeed), ("endlessScaleMods", eliteEndless),
+            ("stageEliteMods", new[] { new EliteScaler.EliteModList { mods = eliteStage2 }, new EliteScaler.EliteModList { mods = eliteStage3 } }));
         Add<EliteSpawner>(waves);
-        Add<EventModSelector>(waves, ("playerModCollections", new[] { breachMods.player, breachMods.player }),
-            ("enemyModCollections", new[] { breachMods.enemy, breachMods.enemy }));
+        Add<EventModSelector>(waves, ("playerModCollections", new[] { breachMods.player, breachMods.player, richBreachMods.player }),
+            ("enemyModCollections", new[] { breachMods.enemy, breachMods.enemy, richBreachMods.enemy }), ("playerModsEndless", richBreachMods.player),
+            ("playerModsEndlessNoCreate", richBreachMods.player), ("enemyModsEndless", richBreachMods.enemy));
         MoveablePanel modPanel = Panel("Event Mod Panel", hud, false);
         GameObject hideButtons = Ui("Breach Buttons Hidden", hud, false);
         MoveablePanel wavePreview = Panel("Wave Preview Panel", hud, true);
@@ -237,13 +329,17 @@ public static partial class Scenes
         Add<EventModHandler>(waves, ("modTransform", modPanel.transform), ("eModTmp", Text("Event Mod Text", hud, "")), ("eventModPf", ModCard()),
             ("modCount", 3), ("modPreviewer", modPreviewer));
         Add<EventWaveManager>(waves, ("eventPanel", Panel("Event Panel", hud, false)));
+        // The preview fills itself in a coroutine whenever a wave ends, so its panel only slides out of view.
+        Set(wavePreview, "disableOnExit", false);
         GameObject preview = Ui("Enemy Preview", wavePreview.transform);
         var cards = Enumerable.Range(1, 3).Select(i => EnemyCardUi("Enemy Card " + i, preview.transform)).ToList();
         var enemyPreview = Add<EnemyPreview>(preview, ("cards", cards), ("warningAnimator", Add<Animator>(Ui("Flier Warning", preview.transform, false))),
             ("eliteCountTmp", Text("Elite Count", preview.transform, "")), ("moreEnemiesNotif", Ui("More Enemies", preview.transform, false)),
             ("enemyVidPlayerObj", Ui("Enemy Video", preview.transform, false)));
+        EliteTooltip(enemyPreview.eliteCountTmp.gameObject, elites, hud);
         GameObject trackerGo = Ui("Wave Tracker", hud);
         var waveTracker = Add<WaveTracker>(trackerGo, ("stageTmp", Text("Stage Text", trackerGo.transform, "")), ("waveTmp", Text("Wave Text", trackerGo.transform, "")));
+        WaveMarkers(trackerGo.transform, enemyPreview, hud);
         var waveManager = Add<WaveManager>(waves, ("enemyPreview", enemyPreview), ("waveTracker", waveTracker));
         Set(eventCanvas, "startBtnObj", Btn("Start Wave Button", gamePanel.transform, "START WAVE", waveManager.StartWave).gameObject);
         Add<SpawnManager>(Obj("Spawn Manager"), ("mapLoader", mapLoader), ("eliteScaler", elites));
@@ -272,16 +368,18 @@ public static partial class Scenes
             ("diffTmp", Text("Score Difficulty Text", score.transform, "")), ("scoreGainTmp", Text("Score Gain Text", score.transform, "")),
             ("gainPanel", Panel("Score Gain Panel", score.transform, false)), ("multiPerDiff", 0.25f), ("stageMultipliers", new[] { 1f, 1.5f, 2f }));
         BuildEndGame(hud, gamePanel, blur);
-        Add<ChallengeManager>(Obj("Challenge Manager"), ("challengeDifficulty", Difficulties[2]));
+        var challenges = Add<ChallengeManager>(Obj("Challenge Manager"), ("challengeDifficulty", Difficulties[2]), ("shrinePf", Prefab("Challenge Shrine", go => Add<ChallengeShrine>(go))));
+        for (int i = 0; i < 4; i++)
+            Obj("Shrine of Greed Coin Ps " + i, hud);
         GameObject endless = Obj("Endless Mode Manager");
         GameObject scoring = Ui("Endless Record", hud, false);
         Add<EndlessModeManager>(endless, ("progSaver", progressSaver), ("waveTracker", waveTracker), ("enemyPrev", enemyPreview),
             ("stageConstructor", Add<StageConstructor>(endless, ("layoutPresets", new[] { EndlessLayout() }))), ("endlessStageData", EndlessStages),
             ("baseStageCount", 2), ("recordObj", scoring), ("recordTmp", Text("Endless Record Text", scoring.transform, "")), ("scoringObj", score),
-            ("checkpointObjs", new[] { Ui("Checkpoint Button", gamePanel.transform) }));
+            ("checkpointObjs", new[] { Btn("Checkpoint Button", gamePanel.transform, "RESTART", checkpoints.QuickRestart).gameObject }));
         Add<EndlessEnemyStatConstructor>(endless, ("baseGroundHealth", 30), ("basicGroundTypes", new[] { Grunt }), ("baseFlierHealth", 30), ("basicFlierTypes", new[] { Grunt }));
         Add<EndlessSoulHandler>(endless, ("soulsPerWave", 50), ("waveEndPercentage", 0.5f));
-        Add<EndlessScaler>(Obj("Endless Scaler"));
+        Add<EndlessScaler>(Obj("Endless Scaler"), ("healthMultiHigh", 0.5f), ("healthMultiMed", 0.25f), ("healthMultiLow", 0.1f), ("speedPerStage", 0.5f));
         GameObject tutorial = Ui("Tutorial", hud);
         Transform tt = tutorial.transform;
         MoveablePanel ttPanel = Panel("Tutorial Tooltip Panel", tt, false);
@@ -299,7 +397,9 @@ public static partial class Scenes
         GameObject speed = Ui("Fast Forward", hud);
         var timeScale = Add<TimeScaleHandler>(speed, ("fastScale", 2), ("enabledBtn", Ui("Fast Forward On", speed.transform, false)),
             ("disabledBtn", Ui("Fast Forward Off", speed.transform)));
-        Add<KeyboardInput>(Obj("Keyboard Input"), ("timeScaleHandler", timeScale), ("towerButtonTransform", Ui("Spirit Bar", hud).transform));
+        Transform spiritBar = Ui("Spirit Bar", hud).transform;
+        Set(challenges, "spiritBar", spiritBar);
+        Add<KeyboardInput>(Obj("Keyboard Input"), ("timeScaleHandler", timeScale), ("towerButtonTransform", spiritBar));
         MoveablePanel escPanel = Panel("Esc Panel", hud, false);
         var escMenu = Add<EscMenu>(Ui("Esc Menu", hud), ("escPanel", escPanel), ("gamePanel", gamePanel), ("volumeBlur", blur), ("timescale", timeScale));
         Btn("Resume Button", escPanel.transform, "RESUME", escMenu.DisablePanel);
@@ -313,7 +413,11 @@ public static partial class Scenes
         Set(upgradePanel, "seller", Add<TowerSeller>(upgrade, ("panel", upgradePanel)));
 
         MoveablePanel settings = Panel("Settings Panel", hud, false);
-        Add<CanvasPanelManager>(Obj("Canvas Panel Manager"), ("settingsManager", SettingsUi(settings, settings.AnimateOut)));
+        GameObject shrinePanel = Ui("Shrine Panel", hud, false);
+        Transform sp = shrinePanel.transform;
+        Add<CanvasPanelManager>(Obj("Canvas Panel Manager"), ("settingsManager", SettingsUi(settings, settings.AnimateOut)),
+            ("challengePanel", Add<DailyChallengePanel>(shrinePanel, ("shrineNameTmp", Text("Shrine Name", sp, "")), ("shrineDescTmp", Text("Shrine Description", sp, "")),
+                ("shrineIconImage", Add<Image>(Ui("Shrine Icon", sp))))));
         BuildSpirits(hud);
         if (UnityEngine.Object.FindObjectOfType<UpgradeTreePanel>(true) == null)
             UpgradeTreeFallback(hud, blur, wavePreview, upgradeBody);
@@ -404,6 +508,36 @@ public static partial class Scenes
         var wave = Asset<BasicEndlessWave>("Basic Endless Wave", ("groundPacks", new[] { new EndlessWavePack { density = EndlessPackDensity.Low, packDuration = 3f } }),
             ("lowDensityGroundPresets", new[] { density }));
         return Asset<StageLayoutPreset>("Endless Layout", ("myWaves", new[] { EndlessWaveType.Basic, EndlessWaveType.Basic }), ("basicWaves", new[] { wave }));
+    }
+
+    /// <summary>The elite modifiers' tooltip: hovering the elite count fills a stat line for each summed modifier.</summary>
+    static void EliteTooltip(GameObject eliteCount, EliteScaler scaler, Transform hud)
+    {
+        GameObject tooltip = Ui("Elite Tooltip", hud);
+        Add<EliteModTracker>(eliteCount, ("eliteScaler", scaler), ("statItems", Enumerable.Range(1, 5).Select(i =>
+        {
+            GameObject item = Ui("Elite Stat " + i, tooltip.transform, false);
+            return Add<StatItem>(item, ("nameTmp", Text("Elite Stat " + i + " Name", item.transform, "")), ("valueTmp", Text("Elite Stat " + i + " Value", item.transform, "")));
+        })));
+    }
+
+    /// <summary>The wave markers of the stage: hovering one previews that wave's enemies.</summary>
+    static void WaveMarkers(Transform tracker, EnemyPreview preview, Transform hud)
+    {
+        MoveablePanel panel = Panel("Wave Enemy Preview Panel", hud, false);
+        var items = Enumerable.Range(1, 2).Select(i =>
+        {
+            string n = "Wave Enemy " + i;
+            GameObject item = Ui(n, panel.transform, false);
+            Transform t = item.transform;
+            return Add<SelectEnemyPrevItem>(item, ("healthTmp", Text(n + " Health", t, "")), ("speedTmp", Text(n + " Speed", t, "")),
+                ("armorTmp", Text(n + " Armor", t, "")), ("regenTmp", Text(n + " Regen", t, "")), ("flierObj", Ui(n + " Flier", t, false)),
+                ("countTmp", Text(n + " Count", t, "")), ("portraitImage", Add<RawImage>(Ui(n + " Portrait", t))), ("abilityContainer", Ui(n + " Ability", t, false)),
+                ("abilityNameTmp", Text(n + " Ability Name", t, "")), ("abilityDescTmp", Text(n + " Ability Description", t, "")));
+        }).ToList();
+        var manager = Add<SelectEnemyPreviewManager>(panel.gameObject, ("enemyPrev", preview), ("prevPanel", panel), ("prevItemList", items));
+        for (int w = 0; w < 2; w++)
+            Add<SelectEnemyPreviewHoverable>(Ui("Wave Marker " + (w + 1), tracker), ("prevManager", manager), ("myWaveNum", w));
     }
 
     /// <summary>A stat bar of five pips, each with a fill child that shows when the stat reaches it.</summary>

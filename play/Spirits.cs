@@ -9,10 +9,10 @@ using UnityEngine.UI;
 /// <summary>The spirits (towers): their assets and prefabs, and the Game Scene's building and blessing parts.</summary>
 public static partial class Scenes
 {
-    public static GameObject Forest, Explosive, Sniper;
-    public static UpgradeTree ForestTree, ExplosiveTree, SniperTree;
-    public const int ForestCost = 50, ExplosiveCost = 75, SniperCost = 100;
-    /// <summary>The spirits with a prefab, in spirit-id order: the spirit bar's tabs and the ghost followers.</summary>
+    public static GameObject Forest, Explosive, Sniper, Gatling, Curse, Cyclone;
+    public static UpgradeTree ForestTree, ExplosiveTree, SniperTree, GatlingTree, CurseTree, CycloneTree;
+    public const int ForestCost = 50, ExplosiveCost = 75, SniperCost = 100, GatlingCost = 100, CurseCost = 75, CycloneCost = 100;
+    /// <summary>The spirits with a prefab, in spirit-id order: the spirit bar's tabs.</summary>
     public static readonly List<GameObject> SpiritPrefabs = new List<GameObject>();
     static PooledObject blessFx, divineFx, highlightFx;
     static VFX poofFx, placementFx;
@@ -30,8 +30,8 @@ public static partial class Scenes
         blessFx = Pooled<PooledObject>("Blessed Ground Fx");
         divineFx = Pooled<PooledObject>("Divine Blessed Ground Fx");
         highlightFx = Pooled<PooledObject>("Range Highlight");
-        poofFx = Prefab("Poof Vfx", go => { Add<ParticleSystem>(go); Add<VFX>(go, ("initialPoolSize", 2)); }).GetComponent<VFX>();
-        placementFx = Prefab("Hellement Placement Vfx", go => { Add<ParticleSystem>(go); Add<VFX>(go, ("initialPoolSize", 2)); }).GetComponent<VFX>();
+        poofFx = Vfx("Poof Vfx");
+        placementFx = Vfx("Hellement Placement Vfx");
         var terrain = TileData.GetComponent<TerrainTile>();
         Set(terrain, "firePlacementVFX", placementFx);
         Set(terrain, "lightningPlacementVFX", placementFx);
@@ -95,13 +95,55 @@ public static partial class Scenes
             ("stats", Enumerable.Range(1, 3).Select(t => Asset<ShockStats>("Lightning Tier " + t + " Shock Stats")))));
         windTile = Prefab("Wind Tile", go => Add<WindyTileEffect>(go, ("effectGos", Looks("Wind")), ("effectTimes", new[] { 2f, 3f, 4f }),
             ("speedReductions", new[] { 20f, 30f, 40f })));
+        // A breach reward: the player picks one tile to turn to fire.
+        Asset<CreateHellementsEventMod>("Create Fire Hellement Mod", ("hellementSelectionType", HellementSelectionType.Any), ("tileSelectionType", HellementSelectionType.Any),
+            ("tileSelectionCount", 1), ("tileTotalCount", 1), ("dontRandomizeElement", true), ("selectedElementType", ElementType.Fire));
+
+        // Unlocked later. Gatling: fire that ramps from 1 to 5 attacks a second over 2 s, holds 3 s, then cools down 2 s.
+        GatlingTree = Tree("Gatling", 2, 2, 5f, (t, i) => (t, i) == (1, 0) ? Asset<SetAbility>("Gatling Tier 1 1 Bullet Storm", ("ability", Asset<AttackAllInRange>("Bullet Storm",
+            ("abilityName", "Bullet Storm"), ("cooldownType", AbilityCooldownType.Timed), ("timer", 5f), ("autoCastType", Ability.AutoCastType.MinEnemiesInRange), ("minEnemies", 10),
+            ("timeBetweenAttacks", 0.05f), ("timeBetweenCasts", 0.2f), ("numberOfCasts", 3)))) : null);
+        Gatling = SpiritPrefab<RampingAttackHandler, TargetingHandler, ProjectileHandler, TowerStatusSaver>("Gatling", 4, TowerType.Gatling, GatlingCost, GatlingTree, 2,
+            Missile("Gatling Bullet", false), (go, h) =>
+            {
+                var ramp = h.GetComponent<RampingAttackHandler>();
+                Set(ramp, "minSpeedGroup", Add<AttackSpeedGroup>(Obj("Min Speed", h.transform),
+                    ("modifiers", new[] { Asset<AttackSpeedModifier>("Gatling Min Speed", ("speedType", AttackSpeedType.Flat), ("attacksPerSecond", 1f)) })));
+                Set(ramp, "rampTime", 2f);
+                Set(ramp, "maxSpeedDuration", 3f);
+                Set(ramp, "cooldownDuration", 2f);
+                Add<AbilityCaster>(h);
+            });
+        // Curse: each bolt curses its target for 3 s (40% slow, any spirit may target it) and skips enemies it has cursed.
+        CurseTree = Tree("Curse", 2, 1, 1f, (t, i) => null, Asset<ApplyCurse>("Curse Base Curse"));
+        Curse = SpiritPrefab<AttackHandler, CurseTargetingHandler, ProjectileHandler, TowerStatusSaver>("Curse", 5, TowerType.Curse, CurseCost, CurseTree, 2,
+            Missile("Curse Bolt", false), (go, h) =>
+            {
+                Add<CurseApplier>(h, ("baseCurseDuration", 3f), ("baseSlowStrength", 0.4f), ("damageTracker", h.GetComponent<TowerDamageTracker>()),
+                    ("effects", new[] { CurseEffects.AnyCanTarget }));
+                Add<CurseTracker>(h, ("curseVfx", Vfx("Curse Vfx")));
+            });
+        // Cyclone: every 2 s a set of three spins 0.3 s apart hits every enemy in range 1; the last spin is empowered (double damage).
+        CycloneTree = Tree("Cyclone", 1, 3, 0.5f, (t, i) => null);
+        Cyclone = SpiritPrefab<CycloneAttackHandler, TargetingHandler, ProjectileHandler, TowerStatusSaver>("Cyclone", 8, TowerType.Cyclone, CycloneCost, CycloneTree, 1,
+            Missile("Cyclone Gust", false), (go, h) =>
+            {
+                Add<EmpoweredEffectHandler>(h);
+                var spin = Add<CycloneSpinHandler>(h, ("spinCount", 3), ("empoweredMultiplier", 2f),
+                    ("basicSpinEffectHandler", Add<EmpoweredEffectHandler>(Obj("Basic Spin Effects", h.transform))));
+                Add<CycloneVfxHandler>(h, ("spinVfx", Vfx("Cyclone Spin Vfx")), ("empoweredVfx", Vfx("Cyclone Empowered Vfx")), ("hitVfx", Vfx("Cyclone Hit Vfx")),
+                    ("hitEmpoweredVfx", Vfx("Cyclone Empowered Hit Vfx")), ("rangeScaleArr", new[] { 1f, 1.5f, 2f, 2.5f }));
+                var cyclone = h.GetComponent<CycloneAttackHandler>();
+                Set(cyclone, "spinRate", 0.3f);
+                Set(cyclone, "cycloneAnimator", Add<CycloneAnimator>(go.transform.Find("Model").gameObject, ("spinHandler", spin), ("spinReleaseTime", 0.15f)));
+            });
         SpiritPrefabs.Clear();
-        SpiritPrefabs.AddRange(new[] { Forest, Explosive, Sniper });
+        SpiritPrefabs.AddRange(new[] { Forest, Explosive, Sniper, Gatling, Curse, Cyclone });
     }
 
     /// <summary>
     /// A spirit's upgrade tree: its base range, damage, attack speed and one target, three tiers of three
-    /// upgrades (the spirit's own modifier where given, else added damage), tier-4 branches after tier 3, and
+    /// upgrades (the spirit's own modifier where given, else added damage), a tier-4 branch of two after each tier-3 upgrade, and
     /// three tiers of damage bonus for each hellement it stands on.
     /// </summary>
     static UpgradeTree Tree(string spirit, int range, int damage, float speed, Func<int, int, Modifier> special, params Modifier[] extra)
@@ -126,7 +168,8 @@ public static partial class Scenes
         Set(tree, "upgradeTiers", new[]
         {
             Tier(1, null), Tier(2, null),
-            Tier(3, b => Asset<UpgradeTier>(spirit + " Tier 4 " + b, ("upgrades", new[] { new Upgrade { label = spirit + " Tier 4 " + b, desc = "", descLong = "", cost = 300 } }))),
+            Tier(3, b => Asset<UpgradeTier>(spirit + " Tier 4 " + b, ("upgrades", Enumerable.Range(1, 2).Select(i => new Upgrade { label = spirit + " Tier 4 " + b + " " + i,
+                desc = "", descLong = "", cost = 250 + 50 * i, modifiers = new List<Modifier> { Damage(spirit + " Tier 4 " + b + " " + i + " Damage", 10) } })))),
         });
         foreach (ElementType e in Enum.GetValues(typeof(ElementType)))
             Set(tree, e.ToString().ToLower() + "Tiers", Enumerable.Range(1, 3).Select(t => new PlacementBonusTier
@@ -232,17 +275,24 @@ public static partial class Scenes
         Set(terrain, "lightningTileObj", lightningTile);
         Set(terrain, "windTileObj", windTile);
         Add<VFXFactory>(Obj("VFX Factory"));
+        MoveablePanel abilities = Panel("Ability Panel", hud, true);
+        Add<AbilityManager>(abilities.gameObject, ("buttonGridT", abilities.transform), ("buttonPf", Prefab("Ability Button", go =>
+        {
+            go.AddComponent<RectTransform>();
+            Add<Image>(go);
+            Add<AbilityButton>(go, ("icon", Add<Image>(Ui("Ability Icon", go.transform, false))), ("cooldownImage", Add<Image>(Ui("Ability Cooldown", go.transform))),
+                ("autoCastGo", Ui("Ability Auto Cast", go.transform, false)));
+        })));
         Add<EquilibriumManager>(Obj("Equilibrium Manager"));
         Add<ClickDetector>(Obj("Click Detector"));
         Add<ProjectileMovementManager>(Obj("Projectile Movement Manager"));
         Add<GlobalSpiritModifierManager>(Obj("Global Spirit Modifier Manager"));
-        Add<HellementCreationHandler>(Obj("Hellement Creation Handler"));
         Add<TileHighlighter>(Obj("Tile Highlighter"), ("highlightPf", highlightFx));
         Add<RangeHighlighter>(Obj("Range Highlighter"));
 
         var selector = Add<TilePaintSelector>(Obj("Tile Paint Selector"), ("plains", TileData));
         GameObject ghosts = Obj("Spirit Ghosts");
-        var ghost = Add<GhostFollowerHandler>(ghosts, ("followers", SpiritPrefabs.Select(p => Follower(p.name + " Ghost", ghosts.transform))));
+        var ghost = Add<GhostFollowerHandler>(ghosts, ("followers", Spirits.Select(p => Follower(p.name.Replace(" Prog Data", " Ghost"), ghosts.transform))));
         Add<TilePainter>(Obj("Tile Painter"), ("selector", selector), ("ghostHandler", ghost), ("poofVfx", poofFx));
 
         var panels = UnityEngine.Object.FindObjectOfType<CanvasPanelManager>(true);
@@ -289,7 +339,35 @@ public static partial class Scenes
             return tab;
         }).ToList());
 
+        BuildHellementCreation(hud, bar);
         BuildUpgradeRows(keys);
+    }
+
+    /// <summary>
+    /// Hellement creation, as a breach reward starts it: the tile follower, a pooled preview on each picked tile, and the
+    /// panel that counts the picks and confirms them. The spirit bar slides away meanwhile, as it does while a sniper is aimed.
+    /// </summary>
+    static void BuildHellementCreation(Transform hud, Transform bar)
+    {
+        MoveablePanel body = Panel("Hellement Creation Panel", hud, false);
+        Transform t = body.transform;
+        var panel = Add<HellementCreationPanel>(body.gameObject, ("panelTmp", Text("Hellement Creation Text", t, "")), ("myPanel", body));
+        Set(panel, "confirmButton", Btn("Hellement Confirm Button", t, "CONFIRM", panel.Confirm).gameObject);
+        var preview = Prefab("Hellement Preview", go =>
+        {
+            Add<Canvas>(go);
+            Transform p = go.transform;
+            GameObject Part(string n) => Obj("Preview " + n, p, false);
+            Add<NewHellementPreview>(go, ("initialPoolSize", 3), ("specificObj", Part("Specific")), ("anyObj", Part("Any")), ("pickerObj", Part("Picker")),
+                ("openPickerObj", Part("Open Picker")), ("fireGo", Part("Fire")), ("lightningGo", Part("Lightning")), ("windGo", Part("Wind")),
+                ("fireOutlines", new[] { Part("Fire Outline") }), ("lightningOutlines", new[] { Part("Lightning Outline") }), ("windOutlines", new[] { Part("Wind Outline") }));
+        }).GetComponent<NewHellementPreview>();
+        var spiritPanel = Add<MoveablePanel>(bar.gameObject, ("inPos", Vector3.zero), ("outPos", new Vector3(0f, -Screen.height, 0f)), ("disableOnExit", true));
+        Set(UnityEngine.Object.FindObjectOfType<CanvasPanelManager>(true), "spiritPanel", spiritPanel);
+        Add<HellementCreationHandler>(Obj("Hellement Creation Handler"), ("follower", Follower("Hellement Follower", null)), ("previewPf", preview), ("panel", panel),
+            ("spiritPanel", spiritPanel));
+        // The sniper's aiming arrow, shown while the player picks its angle.
+        Add<SniperTargetSetter>(Obj("Sniper Target Setter"), ("rotationSpeed", 10f), ("arrowMat", new Material((Shader)null) { name = "Sniper Arrow" }));
     }
 
     /// <summary>The upgrade panel's parts: three upgrade rows with buy buttons, the sell button, targeting and the spirit-specific movers.</summary>

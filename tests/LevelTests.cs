@@ -157,7 +157,7 @@ public class LevelTests
         Assert.True(MapProgLoader.LoadData(Scenes.Levels[0].myMapProgData).isCompleted);
         s.Run("wait 1");
         Assert.True(EndlessModeManager.I.isInEndlessMode);
-        Assert.Contains("Title: MAIN MENU", s.Run("click Continue To Menu Button", "wait 3", "screen"));
+        Assert.Contains("Map1 Name: MAPNAMES.Map1", s.Run("click Continue To Menu Button", "wait 3", "screen"));
         Assert.Empty(s.Errors);
     }
 }

@@ -74,6 +74,7 @@ public class SpiritMechanicsTests
     {
         using var s = Level();
         ResourceManager.I.souls.SetTo(1000);
+        s.Run("key PlaceBlessings", "click Hex[1,-1,0]");
         Place(s, 2, "Hex[0,0,0]");
         s.Run("click Hex[0,0,0]", "click Upgrade 2 Buy Button", "key StartWave");
         Enemy hit = null;
@@ -94,8 +95,7 @@ public class SpiritMechanicsTests
         // The sniper's curse lasts 3 s, then the tracker drops it (the enemies held still, the explosive stopped).
         Spirit(0, 0).upgradeHandler.gameObject.SetActive(false);
         Enemies().ForEach(e => e.movement.crowdControl.AddStun(30f));
-        Place(s, 3, "Hex[1,-1,0]");
-        s.Run("click Hex[1,-1,0]", "click Upgrade 2 Buy Button");
+        s.Run("key SelectSpirit3", "click Hex[1,-1,0]", "wait 0.5", "click Hex[1,-1,0]", "click Upgrade 2 Buy Button");
         Enemy cursed = null;
         for (int i = 0; i < 300 && cursed == null; i++)
         {
@@ -135,8 +135,15 @@ public class SpiritMechanicsTests
         Place(s, 1, "Hex[0,0,0]");
         Place(s, 1, "Hex[1,-1,0]");
         DamageGroup onFire = Spirit(0, 0).upgradeHandler.damageGroup, plain = Spirit(1, -1).upgradeHandler.damageGroup;
-        HellementCreator.CreateHellement(Tile(0, 0), ElementType.Fire);
-        s.Run("wait 0.5");
+        Resources.Load<CreateHellementsEventMod>("Create Fire Hellement Mod").ApplyPlayerMod();   // a breach reward
+        s.Run("wait 0.5", "click Hex[-2,2,0]", "key SelectSpirit1", "wait 0.5");   // the spawn is refused; the spirit bar is away
+        Assert.False(Tile(-2, 2).terrainData.isElemental);
+        Assert.Null(GameObject.Find("Hellement Confirm Button"));
+        string screen = s.Run("click Hex[0,0,0]", "wait 0.5", "screen");
+        Assert.Contains("Hellement Confirm Button Text: CONFIRM", screen);
+        Assert.DoesNotContain("Forest Cost", screen);
+        Assert.False(Tile(0, 0).terrainData.isElemental);
+        s.Run("click Hellement Confirm Button", "wait 1");
         Assert.True(Tile(0, 0).terrainData.isElemental);
         Assert.IsType<BurningTileEffect>(Tile(0, 0).moveEffect);
         Assert.Equal(5 + 1, onFire.baseFinalValue);   // fire tier 1
@@ -148,28 +155,153 @@ public class SpiritMechanicsTests
         Assert.Equal(5 + 1 + 2, onFire.baseFinalValue);
         Assert.Equal(5, plain.baseFinalValue);
         Assert.True(Spirit(0, 0).upgradeHandler.tree.isOnFire);
+        Assert.Contains("Forest Cost", s.Run("screen"));   // the bar is back
         Assert.Empty(s.Errors);
     }
 
     [Fact]
-    public void APlacedSpiritsUpgradesAndDamageAreRestoredWhenTheRunIsContinued()
+    public void PlacedSpiritsUpgradesAimAndDamageAreRestoredWhenTheRunIsContinued()
     {
         string data;
+        int angle;
         using (var s = Level())
         {
             data = s.DataPath;
+            ResourceManager.I.souls.SetTo(1000);
             Place(s, 2, "Hex[0,0,0]");
+            Place(s, 3, "Hex[1,-1,0]");
+            // The sniper is aimed at a neighbour tile: the angle snaps to 30 degrees and the angled targeting mode takes over.
+            s.Run("click Hex[1,-1,0]", "key MoveSpiritAccessory", "hover Hex[2,-1,-1]", "wait 0.2", "click Hex[2,-1,-1]", "wait 0.5");
+            AngledTargetHandler aim = Spirit(1, -1).GetComponentInChildren<AngledTargetHandler>();
+            Vector3 to = Tile(2, -1).transform.position - Tile(1, -1).transform.position;
+            angle = aim.angle;
+            Assert.Equal(Mathf.RoundToInt(Mathf.Atan2(to.z, to.x) * Mathf.Rad2Deg / 30f) * 30, angle);
+            Assert.NotEqual(0, angle);
+            Assert.Equal(3, Spirit(1, -1).upgradeHandler.targetingHandler.modeIndex);
             s.Run("click Hex[0,0,0]", "click Upgrade 1 Buy Button", "key StartWave", "wait 10");   // the wave's end saves the run
             Assert.True(Damage(0, 0) > 0);
             s.Run("key EnterEscMenu", "click Quit To Menu Button", "wait 3");
         }
         using var again = new Session(data);
         again.Run("wait 1", "click Play Button", "wait 1", "click Chapter 1 Tab", "click Map1", "wait 1", "click Continue Button", "wait 3");
-        BuildingTile spirit = Spirit(0, 0);
-        Assert.Equal("Explosive", spirit.spiritName);
-        Assert.True(spirit.upgradeHandler.tree.upgradeTiers[0].upgrades[0].purchased);
-        Assert.Equal(5f, spirit.upgradeHandler.aoeGroup.unconditionalValue);   // base 3 + tier 1 radius 2
+        BuildingTile explosive = Spirit(0, 0);
+        Assert.Equal("Explosive", explosive.spiritName);
+        Assert.True(explosive.upgradeHandler.tree.upgradeTiers[0].upgrades[0].purchased);
+        Assert.Equal(5f, explosive.upgradeHandler.aoeGroup.unconditionalValue);   // base 3 + tier 1 radius 2
         Assert.True(Damage(0, 0) > 0);
+        Assert.Equal(angle, Spirit(1, -1).GetComponentInChildren<AngledTargetHandler>().angle);
+        Assert.Equal(3, Spirit(1, -1).upgradeHandler.targetingHandler.modeIndex);
         Assert.Empty(again.Errors);
+    }
+
+    [Fact]
+    public void UnlockedSpiritsJoinTheBarAndTheGatlingRampsHoldsAndCoolsDown()
+    {
+        using var s = new Session();
+        s.Run("wait 1");
+        Object.FindObjectOfType<SpiritUnlocker>().UnlockSpirit(Scenes.Spirits[3]);
+        s.Run(LoadLevel.Skip(1).ToArray());
+        string bar = s.Run("screen");
+        Assert.Contains("Gatling Cost: 100", bar);
+        Assert.DoesNotContain("Curse Cost", bar);   // still locked
+        Place(s, 4, "Hex[0,0,0]");
+        var gatling = Spirit(0, 0).upgradeHandler.GetComponent<RampingAttackHandler>();
+        Assert.Equal(1f, gatling.secPerAtk, 3);
+
+        s.Run("key StartWave");
+        for (int i = 0; i < 200 && !gatling.isAtMax; i++)
+            s.Run("wait 0.02");
+        Assert.True(gatling.isAtMax);
+        Assert.Equal(0.2f, gatling.secPerAtk, 3);
+        s.Run("wait 3.1");
+        Assert.False(gatling.isAtMax);
+        Assert.Equal(2f, gatling.secPerAtk, 3);   // cooling down
+        Assert.True(Damage(0, 0) > 0 && Damage(0, 0) % 2 == 0);
+        Assert.Empty(s.Errors);
+    }
+
+    [Fact]
+    public void TheCurseSlowsItsTargetForItsDurationAndSkipsEnemiesItHasCursed()
+    {
+        using var s = new Session();
+        s.Run("wait 1");
+        Object.FindObjectOfType<SpiritUnlocker>().UnlockSpirit(Scenes.Spirits[4]);
+        s.Run(LoadLevel.Skip(1).ToArray());
+        Place(s, 4, "Hex[0,0,0]");
+        Assert.Equal("Curse", Spirit(0, 0).spiritName);
+        var cursedAt = new Dictionary<Enemy, float>();
+        Spirit(0, 0).upgradeHandler.GetComponent<CurseApplier>().onEnemyCursed += e => cursedAt[e] = Time.time;
+        s.Run("key StartWave");
+        for (int i = 0; i < 200 && cursedAt.Count == 0; i++)
+            s.Run("wait 0.02");
+        Enemy cursed = cursedAt.Keys.Single();
+        cursed.movement.crowdControl.AddStun(30f);   // held in range
+        Assert.Equal(0.6f, cursed.movement.speedMultiplier, 3);
+        Assert.Contains(cursed, Spirit(0, 0).upgradeHandler.GetComponent<CurseTracker>().cursedEnemies);
+        s.Run("wait 1.1");   // a bolt loosed before the curse landed may still hit
+        int health = cursed.health.currentHealth;
+        s.Run("wait 1.4");
+        Assert.Equal(health, cursed.health.currentHealth);   // no new bolts at a cursed enemy
+
+        while (Time.time < cursedAt[cursed] + 3.06f)
+            s.Run("wait 0.02");
+        Assert.Equal(1f, cursed.movement.speedMultiplier, 3);   // the slow ends 3 s after the last curse
+        Assert.Empty(s.Errors);
+    }
+
+    [Fact]
+    public void AnUpgradeGivesTheGatlingAnAbilityCastFromItsButtonThenOnCooldown()
+    {
+        using var s = new Session();
+        s.Run("wait 1");
+        Object.FindObjectOfType<SpiritUnlocker>().UnlockSpirit(Scenes.Spirits[3]);
+        s.Run(LoadLevel.Skip(1).ToArray());
+        ResourceManager.I.souls.SetTo(1000);
+        Place(s, 4, "Hex[0,0,0]");
+        var caster = Spirit(0, 0).upgradeHandler.GetComponent<AbilityCaster>();
+        s.Run("click Ability Button(Clone)");
+        Assert.Null(caster.ability);
+        s.Run("click Hex[0,0,0]", "click Upgrade 1 Buy Button", "wait 0.5");
+        Assert.Equal("Bullet Storm", caster.ability.abilityName);
+        Assert.Same(caster, AbilityManager.I.buttons[0].myCaster);
+
+        int shots = 0;
+        Spirit(0, 0).upgradeHandler.GetComponent<AttackHandler>().onSpecialAttack += e => shots++;
+        s.Run("click Ability Button(Clone)", "wait 0.5");
+        Assert.Equal(0, shots);   // not before the wave
+        s.Run("key StartWave", "wait 1.5", "click Ability Button(Clone)", "wait 1");
+        Assert.Equal(2 * 3, shots);   // three volleys at both grunts in range
+        Assert.False(caster.abilityIsReady);
+        s.Run("click Ability Button(Clone)", "wait 1");
+        Assert.Equal(6, shots);
+        s.Run("wait 4");
+        Assert.True(caster.abilityIsReady);   // 5 s cooldown
+        Assert.Empty(s.Errors);
+    }
+
+    [Fact]
+    public void TheCycloneSpinsThreeTimesAtEveryEnemyInRangeAndTheLastSpinIsEmpowered()
+    {
+        using var s = new Session();
+        s.Run("wait 1");
+        Object.FindObjectOfType<SpiritUnlocker>().UnlockSpirit(Scenes.Spirits[7]);
+        s.Run(LoadLevel.Skip(1).ToArray());
+        s.Run("key PlaceBlessings", "click Hex[0,0,0]", "key StartWave", "wait 1.2");
+        List<Enemy> grunts = Enemies();
+        for (int i = 0; i < grunts.Count; i++)
+        {
+            grunts[i].movement.crowdControl.AddStun(30f);
+            grunts[i].transform.position = Tile(1 - i, -1).transform.position;   // two tiles next to the cyclone
+        }
+        s.Run("key SelectSpirit4", "click Hex[0,0,0]");   // the fourth unlocked tab
+        Assert.Equal("Cyclone", Spirit(0, 0).spiritName);
+        var hits = new List<int>();
+        Spirit(0, 0).upgradeHandler.GetComponent<OnHitHandler>().onDamageDealt += d => hits.Add(d);
+        for (int i = 0; i < 200 && hits.Count == 0; i++)
+            s.Run("wait 0.02");
+        s.Run("wait 0.7");
+        Assert.Equal(new[] { 3, 3, 3, 3, 6, 6 }, hits);
+        Assert.True(grunts.All(e => e.health.currentHealth == 20 - 12));
+        Assert.Empty(s.Errors);
     }
 }

@@ -1,6 +1,8 @@
 // Stand-in for Master Audio (DarkTonic.MasterAudio): nothing is played; sounds and playlists are
-// recorded so the game's audio calls can be observed.
+// recorded so the game's audio calls can be observed. PlaylistController is the scene's playlist
+// player, which starts its playlist when the scene starts.
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace DarkTonic.MasterAudio
 {
@@ -11,6 +13,8 @@ namespace DarkTonic.MasterAudio
         /// <summary>Sound groups started with PlaySound and not yet stopped or faded out.</summary>
         public static readonly List<string> PlayingSounds = new List<string>();
         public static string CurrentPlaylist;
+
+        static MasterAudio() => Engine.Resetting += () => { PlayedSounds.Clear(); PlayingSounds.Clear(); CurrentPlaylist = null; };
 
         public static void PlaySoundAndForget(string sType) => PlayedSounds.Add(sType);
 
@@ -29,5 +33,12 @@ namespace DarkTonic.MasterAudio
             PlayingSounds.Clear();
             CurrentPlaylist = null;
         }
+    }
+
+    public class PlaylistController : MonoBehaviour
+    {
+        public string startPlaylistName;
+
+        void Start() => MasterAudio.StartPlaylist(startPlaylistName);
     }
 }

@@ -67,6 +67,7 @@ namespace UnityEngine
         public static bool isEditor => false;
         public static int targetFrameRate { get; set; } = -1;
         public static bool hasQuit { get; private set; }
+        static Application() => Engine.Resetting += () => hasQuit = false;
         public static string persistentDataPath
         {
             get
