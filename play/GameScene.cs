@@ -170,10 +170,10 @@ public static partial class Scenes
     {
         var trigger = Add<SphereCollider>(go);
         trigger.isTrigger = true;
-        Add<Enemy>(go, ("initialPoolSize", 10));
-        Add<EnemyHealth>(go);
-        Add<EnemyMovement>(go);
-        Add<ArmorHandler>(go);
+        var enemy = Add<Enemy>(go, ("initialPoolSize", 10));
+        var health = Add<EnemyHealth>(go);
+        var movement = Add<EnemyMovement>(go);
+        var armor = Add<ArmorHandler>(go);
         Add<RegenHandler>(go);
         Add<LootHandler>(go);
         Add<EnemyAbilityHandler>(go);
@@ -188,7 +188,35 @@ public static partial class Scenes
             return new DmgPopupManager.PopupList { popups = new List<DmgPopup> { p }, listCt = 1 };
         }
         Add<DmgPopupManager>(go, ("standardList", Popups("Standard")), ("burnList", Popups("Burn")), ("shockList", Popups("Shock")), ("armorList", Popups("Armor")));
+
+        // The health bar: shown (if the settings allow) once the enemy moves, its fill and trailing damage fill scaled to the health left.
+        GameObject bar = Obj("Health Bar", go.transform), shown = Obj("Health Bar Shown", bar.transform), body = Obj("Health Bar Body", shown.transform, false);
+        Transform fills = Obj("Health Bar Fills", body.transform).transform;
+        var damage = Add<HealthBarDamageAnimator>(bar, ("damageFillTransform", Obj("Damage Fill", fills).transform));
+        Add<HealthBarEntranceAnimator>(bar, ("enemy", enemy), ("healthScript", health), ("movementScript", movement), ("parentObj", body), ("settingsParentObj", shown),
+            ("fillsTransform", fills), ("normalScale", Vector3.one), ("eliteScale", new Vector3(1.5f, 1.5f, 1.5f)));
+        Add<HealthBarValueSetter>(bar, ("healthScript", health), ("healthFillTransform", Obj("Health Fill", fills).transform), ("damageAnimator", damage));
+        Add<HealthBarRegenAnimator>(bar, ("ren", Add<SpriteRenderer>(Obj("Regen Flash", fills))), ("alphaAdjustmentValue", 0.05f), ("healthScript", health));
+        Add<HealthBarTypeSetter>(bar, ("enemy", enemy), ("armorHandler", armor), ("armorFillObj", Obj("Armor Fill", fills, false)), ("eliteIconObj", Obj("Elite Icon", body.transform, false)));
+        Add<HealthBarPositionSetter>(bar, ("enemy", enemy));
     });
+
+    /// <summary>
+    /// The dialog that asks before an action (removing a divine blessing): title, question, confirm and
+    /// cancel; a click outside it cancels.
+    /// </summary>
+    static ConfirmationWindow ConfirmWindow(Transform hud)
+    {
+        GameObject root = Ui("Confirmation Window", hud);
+        MoveablePanel panel = Panel("Confirmation Panel", root.transform, false);
+        Transform p = panel.transform;
+        var window = Add<ConfirmationWindow>(root, ("myPanel", panel), ("tintPanl", Panel("Confirmation Tint", hud, false)),
+            ("titleTmp", Text("Confirmation Title", p, "")), ("descTmp", Text("Confirmation Text", p, "")),
+            ("deselectionGroup", Add<PanelDeselectionGroup>(root, ("rts", new[] { (RectTransform)p }))));
+        Set(window, "confirmTmp", Btn("Confirmation Confirm Button", p, "", window.Confirm).GetComponentInChildren<TextMeshProUGUI>(true));
+        Set(window, "cancelTmp", Btn("Confirmation Cancel Button", p, "", window.Cancel).GetComponentInChildren<TextMeshProUGUI>(true));
+        return window;
+    }
 
     /// <summary>A pooled particle effect.</summary>
     static VFX Vfx(string name) => Prefab(name, go =>
@@ -245,6 +273,8 @@ public static partial class Scenes
             Asset<Stage>(name + " Stage 1", ("waves", new[] { Grunts(2), Grunts(3) })),
             Asset<Stage>(name + " Stage 2", ("waves", new[] { Grunts(3) })),
         };
+        if (name == "Tutorial")
+            stages = new List<Stage> { Asset<Stage>(name + " Stage 1", ("waves", new[] { Grunts(1), Grunts(1) })) };
         if (name == "Map2")
         {
             // One grunt with an elite, then one-wave stages: the third stage's breach offers the rich mods.
@@ -263,16 +293,63 @@ public static partial class Scenes
     }
 
     /// <summary>
+    /// The tutorial level's steps: a welcome closed with its button, blessing the one blessable centre
+    /// tile, placing the Forest spirit there, starting the wave, then choosing the breach after it.
+    /// Set up with one blessing, only the Forest spirit, and the start button and panels hidden until
+    /// their step; victory grants its experience and goes on to Map1.
+    /// </summary>
+    static void TutorialSteps()
+    {
+        var centre = new CubeIndex(0, 0, 0);
+        TutorialAction Act<T>(string name, params (string, object)[] fields) where T : TutorialAction => Asset<T>("Tutorial " + name, fields);
+        TutorialSegment Step(string name, TutorialSegment.EndType end, TutorialAction[] endActions, params (string, object)[] fields)
+        {
+            var step = Asset<TutorialSegment>("Tutorial " + name, ("segmentMessage", "TUTORIAL." + name.ToUpper().Replace(" ", "")), ("endType", end), ("endActions", endActions));
+            foreach (var (field, value) in fields)
+                Set(step, field, value);
+            return step;
+        }
+        Set(Tutorial, "setupActions", new[]
+        {
+            Act<SetTutorialExp>("Exp", ("exp", 500), ("myTutorialData", Tutorial.myMapProgData)),
+            Act<SetNextLevel>("Next Level", ("nextLevel", Levels[0]), ("difficulty", Difficulties[0])),
+            Act<GiveBlessingsAction>("One Blessing", ("mode", GiveBlessingsAction.GiveType.Set), ("blessingsToAdd", 1)),
+            Act<RestrictBlessables>("Bless Centre Only", ("unrestricted", centre)),
+            Act<EnableSpirit>("Hide Explosive", ("spiritIndex", 1), ("setTo", false)),
+            Act<EnableSpirit>("Hide Sniper", ("spiritIndex", 2), ("setTo", false)),
+            Act<SetBlessingBtns>("Hide Blessing Buttons", ("setTo", false)),
+            Act<SetSpiritPanel>("Hide Spirit Panel", ("setTo", false)),
+            Act<SetStartBtn>("Hide Start Button", ("setStartBtnTo", false)),
+        });
+        Set(Tutorial, "tutorialSegments", new[]
+        {
+            Step("Welcome", TutorialSegment.EndType.Button, new[] { Act<SetBlessingBtns>("Show Blessing Buttons", ("setTo", true)) }),
+            Step("Bless", TutorialSegment.EndType.OnBless, new[] { Act<UnrestrictBlessings>("Unrestrict Blessings"), Act<SetSpiritPanel>("Show Spirit Panel", ("setTo", true)) },
+                ("setArrow", true), ("arrowIndex", centre)),
+            Step("Place Spirit", TutorialSegment.EndType.OnPaint, new[] { Act<ResetStateAction>("Reset State"), Act<SetStartBtn>("Show Start Button", ("setStartBtnTo", true)) },
+                ("setArrow", true), ("arrowIndex", centre)),
+            Step("Start Wave", TutorialSegment.EndType.WaveStart, new TutorialAction[0]),
+            Step("Breach", TutorialSegment.EndType.OnModApplied, new TutorialAction[0], ("startType", TutorialSegment.StartType.OnWaveNumber),
+                ("stageToEnable", 1), ("waveToEnable", 2)),
+        });
+    }
+
+    /// <summary>
     /// The level: the hex grid and its terrain builder, the object tagged "Save and Load" that the
     /// scene loaders look for, and the managers the level load calls. The loaded LevelData fills it.
     /// </summary>
     static void BuildGameScene()
     {
-        GameObject camera = Obj("Main Camera");
+        // The camera rig: the rig pans, its child camera's height is the zoom (20 out, down to 10 in steps of 5; zoomed below 19).
+        GameObject rig = Obj("Camera Rig");
+        rig.transform.position = new Vector3(0f, 0f, 20f);
+        GameObject camera = Obj("Main Camera", rig.transform);
         camera.tag = "MainCamera";
-        camera.transform.position = new Vector3(0f, 20f, 0f);
+        camera.transform.localPosition = new Vector3(0f, 20f, -20f);
         camera.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
         Add<Camera>(camera).orthographicSize = 20f;
+        Add<CameraController>(rig, ("cameraTransform", camera.transform), ("movementSpeed", 5f), ("zoomSpeed", 5f), ("zoomAmount", new Vector3(0f, -5f, 5f)),
+            ("minZoom", 10f), ("maxZoom", 20f), ("zoomedThreshold", 19f), ("cameraBoundsZoomedX", new Vector2(-45f, 45f)), ("cameraBoundsZoomedZ", new Vector2(-30f, 30f)));
         Add<EventSystem>(Obj("EventSystem"));
 
         GameObject canvasGo = Ui("Game Canvas", null);
@@ -341,7 +418,8 @@ public static partial class Scenes
         var waveTracker = Add<WaveTracker>(trackerGo, ("stageTmp", Text("Stage Text", trackerGo.transform, "")), ("waveTmp", Text("Wave Text", trackerGo.transform, "")));
         WaveMarkers(trackerGo.transform, enemyPreview, hud);
         var waveManager = Add<WaveManager>(waves, ("enemyPreview", enemyPreview), ("waveTracker", waveTracker));
-        Set(eventCanvas, "startBtnObj", Btn("Start Wave Button", gamePanel.transform, "START WAVE", waveManager.StartWave).gameObject);
+        GameObject startButton = Btn("Start Wave Button", gamePanel.transform, "START WAVE", waveManager.StartWave).gameObject;
+        Set(eventCanvas, "startBtnObj", startButton);
         Add<SpawnManager>(Obj("Spawn Manager"), ("mapLoader", mapLoader), ("eliteScaler", elites));
         GameObject enemies = Obj("Enemy Managers");
         Add<EnemyStatSetter>(enemies);
@@ -357,6 +435,9 @@ public static partial class Scenes
         GameObject lives = Ui("Lives", hud);
         Add<LifeTracker>(lives, ("enemyPosVfx", Vfx("Enemy Hit VFX")), ("crystalHitVfx", Vfx("Crystal Hit VFX")), ("crystalHitEliteVfx", Vfx("Crystal Hit Elite VFX")));
         Add<TextUpdater>(lives, ("tmps", new[] { Text("Lives Text", lives.transform, "") }));
+        MoveablePanel livesTip = Panel("Lives Tooltip", lives.transform, false);
+        Text("Lives Tooltip Text", livesTip.transform, "UI.TOOLTIPS.LIVES");
+        Add<ActivateOnHover>(lives, ("panel", livesTip));
         GameObject soulsGo = Ui("Souls", hud);
         Add<TextUpdater>(soulsGo, ("tmps", new[] { Text("Souls Text", soulsGo.transform, "") }), ("resourceToTrack", Souls));
         Add<TileBlesser>(Obj("Tile Blesser"), ("mapLoader", mapLoader), ("counterTmp", Text("Blessings Text", blessingPanel.transform, "")),
@@ -377,6 +458,7 @@ public static partial class Scenes
             ("stageConstructor", Add<StageConstructor>(endless, ("layoutPresets", new[] { EndlessLayout() }))), ("endlessStageData", EndlessStages),
             ("baseStageCount", 2), ("recordObj", scoring), ("recordTmp", Text("Endless Record Text", scoring.transform, "")), ("scoringObj", score),
             ("checkpointObjs", new[] { Btn("Checkpoint Button", gamePanel.transform, "RESTART", checkpoints.QuickRestart).gameObject }));
+        GameObject restart = GameObject.Find("Checkpoint Button");
         Add<EndlessEnemyStatConstructor>(endless, ("baseGroundHealth", 30), ("basicGroundTypes", new[] { Grunt }), ("baseFlierHealth", 30), ("basicFlierTypes", new[] { Grunt }));
         Add<EndlessSoulHandler>(endless, ("soulsPerWave", 50), ("waveEndPercentage", 0.5f));
         Add<EndlessScaler>(Obj("Endless Scaler"), ("healthMultiHigh", 0.5f), ("healthMultiMed", 0.25f), ("healthMultiLow", 0.1f), ("speedPerStage", 0.5f));
@@ -386,9 +468,7 @@ public static partial class Scenes
         var tooltip = Add<TooltipPanel>(Ui("Tutorial Tooltip", tt, false), ("myPanel", ttPanel), ("resetOnStateReset", false),
             ("titleTmp", Text("Tutorial Title", ttPanel.transform, "")), ("descTmp", Text("Tutorial Text", ttPanel.transform, "")));
         var director = Add<TutorialDirector>(tutorial, ("mapLoader", mapLoader), ("tutorialTT", tooltip), ("arrowObj", Obj("Tutorial Arrow", null, false)),
-            ("startBtn", Ui("Tutorial Start Button", tt, false)), ("blessingBtns", Ui("Tutorial Blessing Buttons", tt, false)),
-            ("spiritPanel", Panel("Tutorial Spirit Panel", tt, false)), ("spiritBar", Ui("Tutorial Spirit Bar", tt).transform),
-            ("closeBtn", Ui("Tutorial Close Button", ttPanel.transform, false)), ("restartButtons", new[] { Ui("Restart Button", hud) }));
+            ("startBtn", startButton), ("closeBtn", Ui("Tutorial Close Button", ttPanel.transform, false)), ("restartButtons", new[] { restart }));
         GameObject next = Btn("Tutorial Next Button", ttPanel.transform, "NEXT", director.EndCurrentSegment).gameObject;
         next.SetActive(false);
         Set(director, "nextSegBtn", next);
@@ -403,7 +483,7 @@ public static partial class Scenes
         MoveablePanel escPanel = Panel("Esc Panel", hud, false);
         var escMenu = Add<EscMenu>(Ui("Esc Menu", hud), ("escPanel", escPanel), ("gamePanel", gamePanel), ("volumeBlur", blur), ("timescale", timeScale));
         Btn("Resume Button", escPanel.transform, "RESUME", escMenu.DisablePanel);
-        Btn("Esc Restart Button", escPanel.transform, "RESTART", checkpoints.QuickRestart, escMenu.DisablePanel);
+        director.restartButtons.Add(Btn("Esc Restart Button", escPanel.transform, "RESTART", checkpoints.QuickRestart, escMenu.DisablePanel).gameObject);
         Btn("Quit To Menu Button", escPanel.transform, "QUIT TO MENU", levelLoader.QuitToMainMenu);
         GameObject upgrade = Ui("Upgrade Panel", hud);
         Add<PanelDeselectionGroup>(upgrade);
@@ -415,10 +495,23 @@ public static partial class Scenes
         MoveablePanel settings = Panel("Settings Panel", hud, false);
         GameObject shrinePanel = Ui("Shrine Panel", hud, false);
         Transform sp = shrinePanel.transform;
-        Add<CanvasPanelManager>(Obj("Canvas Panel Manager"), ("settingsManager", SettingsUi(settings, settings.AnimateOut)),
+        GameObject spawnTip = Ui("Spawn Indicator Panel", hud, false);
+        GameObject descHover = Ui("Description Hover Panel", hud, false);
+        Add<CanvasPanelManager>(Obj("Canvas Panel Manager"), ("settingsManager", SettingsUi(settings, settings.AnimateOut)), ("confirmWindow", ConfirmWindow(hud)),
+            ("spawnPanel", Add<SpawnIndicatorPanel>(spawnTip, ("runnerObj", Icon("Spawn Runners", spawnTip.transform, "GROUND ENEMIES")),
+                ("flierObj", Icon("Spawn Fliers", spawnTip.transform, "FLYING ENEMIES")))),
+            ("descHoverPanel", Add<DescHoverPanel>(descHover, ("titleTmp", Text("Description Hover Title", descHover.transform, "")),
+                ("descTmp", Text("Description Hover Text", descHover.transform, "")), ("descDarkTmp", Text("Description Hover Dark Text", descHover.transform, "")))),
             ("challengePanel", Add<DailyChallengePanel>(shrinePanel, ("shrineNameTmp", Text("Shrine Name", sp, "")), ("shrineDescTmp", Text("Shrine Description", sp, "")),
                 ("shrineIconImage", Add<Image>(Ui("Shrine Icon", sp))))));
         BuildSpirits(hud);
+        // The tutorial shows and hides the spirit bar (the panel the spirits' part gives it), the bless and unbless buttons, and the start button.
+        Set(director, "spiritBar", spiritBar);
+        Set(director, "spiritPanel", spiritBar.GetComponent<MoveablePanel>());
+        GameObject blessButtons = Ui("Blessing Buttons", blessingPanel.transform);
+        foreach (string n in new[] { "Bless Button", "Unbless Button" })
+            GameObject.Find(n)?.transform.SetParent(blessButtons.transform, false);
+        Set(director, "blessingBtns", blessButtons);
         if (UnityEngine.Object.FindObjectOfType<UpgradeTreePanel>(true) == null)
             UpgradeTreeFallback(hud, blur, wavePreview, upgradeBody);
     }

@@ -3,7 +3,10 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The starting spirits' own mechanics, on-hit effects, global spirit modifiers, hellement bonuses and saved spirit state.</summary>
+/// <summary>
+/// Each spirit's own mechanic (explosive splash and meteors, sniper pierce and aim, gatling ramp, curse, cyclone spins),
+/// on-hit effects, global spirit modifiers, hellement creation and bonuses, abilities, and spirit state kept across a continued run.
+/// </summary>
 public class SpiritMechanicsTests
 {
     static readonly string[] LoadLevel = { "wait 1", "click Play Button", "wait 1", "click Chapter 1 Tab", "click Map1", "wait 1", "click Imp Button", "wait 1", "click Confirm Button", "wait 3" };
@@ -66,6 +69,38 @@ public class SpiritMechanicsTests
         Assert.Equal(4, Shell().Sum());
         grunts[1].transform.position = spot + new Vector3(2f, 0f, 0f);
         Assert.Equal(new[] { 4, 4 }, Shell());
+        Assert.Empty(s.Errors);
+    }
+
+    [Fact]
+    public void InMeteorModeTheExplosiveShellsEveryTileOfTheRingAtItsRadiusOnly()
+    {
+        using var s = Level();
+        ResourceManager.I.souls.SetTo(1000);
+        Place(s, 2, "Hex[0,0,0]");
+        s.Run("click Hex[0,0,0]", "click Upgrade 3 Buy Button", "click Upgrade 3 Buy Button", "click Upgrade 1 Buy Button", "wait 2.5");   // +6, +6, meteors
+        var meteors = Spirit(0, 0).upgradeHandler.GetComponent<MeteorAttackHandler>();
+        Assert.True(meteors.isMeteorMode);
+        Assert.Equal(2, meteors.targetRadius);
+        Assert.Equal(12, meteors.targetTiles.Count);
+        Assert.All(meteors.targetTiles, t => Assert.Equal(4, HexGrid.inst.Distance(Tile(0, 0), t)));
+        Assert.DoesNotContain(Object.FindObjectsOfType<ArtilleryMovement>(), m => m.projectileIsActive);   // no shells before the wave
+
+        s.Run("key StartWave", "wait 1.2");
+        List<Enemy> grunts = Enemies();
+        grunts.ForEach(e => e.movement.crowdControl.AddStun(30f));
+        grunts[0].transform.position = Tile(2, -1).transform.position;   // on the ring
+        grunts[1].transform.position = Tile(1, -1).transform.position;   // inside it
+        int shells = 0;
+        for (int i = 0; i < 120 && shells == 0; i++)
+        {
+            s.Run("wait 0.02");
+            shells = Object.FindObjectsOfType<ArtilleryMovement>().Count(m => m.projectileIsActive);
+        }
+        Assert.Equal(12, shells);
+        s.Run("wait 1");
+        Assert.Equal(20 - 16, grunts[0].health.currentHealth);
+        Assert.Equal(20, grunts[1].health.currentHealth);
         Assert.Empty(s.Errors);
     }
 

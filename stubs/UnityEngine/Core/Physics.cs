@@ -154,10 +154,12 @@ namespace UnityEngine
                     if ((a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject && Overlap(a, b))
                         now.Add(a.instanceId < b.instanceId ? (a, b) : (b, a));
                 }
+            // As in Unity, a pair whose collider was disabled, deactivated or destroyed gets no exit.
             foreach (var pair in touching.Except(now).ToArray())
             {
                 touching.Remove(pair);
-                Message(pair, "OnTriggerExit");
+                if (pair.Item1.Live && pair.Item2.Live)
+                    Message(pair, "OnTriggerExit");
             }
             foreach (var pair in now.Except(touching).ToArray())
             {
