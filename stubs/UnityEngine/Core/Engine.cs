@@ -21,6 +21,7 @@ namespace UnityEngine
         static readonly List<Invocation> invocations = new List<Invocation>();
         static readonly List<(Object obj, float at)> toDestroy = new List<(Object, float)>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+        static readonly Dictionary<MethodInfo, int> paramCounts = new Dictionary<MethodInfo, int>();
         static float fixedAccumulator;
         internal static int frame;
         internal static bool inFrame;
@@ -100,7 +101,8 @@ namespace UnityEngine
             MethodInfo m = Method(target.GetType(), name);
             if (m == null)
                 return;
-            int count = m.GetParameters().Length;
+            if (!paramCounts.TryGetValue(m, out int count))
+                paramCounts[m] = count = m.GetParameters().Length;
             try
             {
                 object result = m.Invoke(target, count == 0 ? null : args.Take(count).ToArray());
@@ -123,8 +125,11 @@ namespace UnityEngine
         {
             if (mb.isDestroyed || mb.gameObject == null || built != null)
                 return;
-            if (!behaviours.Contains(mb))
+            if (!mb.registered)
+            {
+                mb.registered = true;
                 behaviours.Add(mb);
+            }
             if (mb.gameObject.activeInHierarchy && !mb.awoken)
             {
                 mb.awoken = true;
@@ -209,7 +214,6 @@ namespace UnityEngine
                     Send(mb, "OnDestroy");
                 StopCoroutine(mb, null, null);
                 CancelInvoke(mb, null);
-                behaviours.Remove(mb);
             }
             c.isDestroyed = true;
         }
@@ -433,6 +437,7 @@ namespace UnityEngine
 
         internal static void EndOfFrame()
         {
+            behaviours.RemoveAll(mb => mb.isDestroyed);
             foreach (var d in toDestroy.ToArray())
             {
                 if (d.at <= Time.time + 1e-5f)
