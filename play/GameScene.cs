@@ -510,7 +510,7 @@ public static partial class Scenes
         Set(director, "spiritPanel", spiritBar.GetComponent<MoveablePanel>());
         GameObject blessButtons = Ui("Blessing Buttons", blessingPanel.transform);
         foreach (string n in new[] { "Bless Button", "Unbless Button" })
-            GameObject.Find(n)?.transform.SetParent(blessButtons.transform, false);
+            GameObject.Find(n).transform.SetParent(blessButtons.transform, false);
         Set(director, "blessingBtns", blessButtons);
         if (UnityEngine.Object.FindObjectOfType<UpgradeTreePanel>(true) == null)
             UpgradeTreeFallback(hud, blur, wavePreview, upgradeBody);

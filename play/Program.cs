@@ -82,15 +82,18 @@ public static class Program
 
     static InputAction Action(string name) => InputManager.inputActions.asset.FindAction(name);
 
-    static void Key(string name)
+    /// <summary>Presses and releases an action, with a value where one is given (e.g. "ZoomCamera -1").</summary>
+    static void Key(string arg)
     {
+        string[] parts = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        string name = parts[0];
         InputAction action = Action(name);
         if (action == null)
         {
             Debug.LogError("No such action: " + name);
             return;
         }
-        action.Press();
+        action.Press(parts.Length > 1 ? float.Parse(parts[1], CultureInfo.InvariantCulture) : null);
         Engine.Frame();
         action.Release();
         Engine.Frame();

@@ -9,9 +9,9 @@ using UnityEngine.UI;
 /// <summary>The spirits (towers): their assets and prefabs, and the Game Scene's building and blessing parts.</summary>
 public static partial class Scenes
 {
-    public static GameObject Forest, Explosive, Sniper, Gatling, Curse, Cyclone;
-    public static UpgradeTree ForestTree, ExplosiveTree, SniperTree, GatlingTree, CurseTree, CycloneTree;
-    public const int ForestCost = 50, ExplosiveCost = 75, SniperCost = 100, GatlingCost = 100, CurseCost = 75, CycloneCost = 100;
+    public static GameObject Forest, Explosive, Sniper, Gatling, Curse, Divine, Mushroom, Cyclone, Laser;
+    public static UpgradeTree ForestTree, ExplosiveTree, SniperTree, GatlingTree, CurseTree, DivineTree, MushroomTree, CycloneTree, LaserTree;
+    public const int ForestCost = 50, ExplosiveCost = 75, SniperCost = 100, GatlingCost = 100, CurseCost = 75, DivineCost = 100, MushroomCost = 75, CycloneCost = 100, LaserCost = 100;
     /// <summary>The spirits with a prefab, in spirit-id order: the spirit bar's tabs.</summary>
     public static readonly List<GameObject> SpiritPrefabs = new List<GameObject>();
     static PooledObject blessFx, divineFx, highlightFx;
@@ -138,8 +138,88 @@ public static partial class Scenes
                 Set(cyclone, "spinRate", 0.3f);
                 Set(cyclone, "cycloneAnimator", Add<CycloneAnimator>(go.transform.Find("Model").gameObject, ("spinHandler", spin), ("spinReleaseTime", 0.15f)));
             });
+        CreateDivineMushroomLaser();
         SpiritPrefabs.Clear();
-        SpiritPrefabs.AddRange(new[] { Forest, Explosive, Sniper, Gatling, Curse, Cyclone });
+        SpiritPrefabs.AddRange(new[] { Forest, Explosive, Sniper, Gatling, Curse, Divine, Mushroom, Cyclone, Laser });
+    }
+
+    /// <summary>
+    /// The unlockable Divine, Mushroom and Laser.
+    /// Divine: no attack of its own; once placed the player picks a tile at least three steps from any beam or divine spirit
+    /// (and two from a spawn) for its beam, which hits every ground enemy on that tile and its neighbours 2 times a second for 2.
+    /// Its first upgrade, Divine Ground, gives +2 damage to the spirits under the beam.
+    /// Mushroom: an archer (range 2, 3 damage) that plants a trap on a picked tile within 2; in a wave the trap grows a spore a second
+    /// (it starts with one) and, twice a second, when a ground enemy stands on it, spends up to 3 spores to hit every enemy within
+    /// 4 + 1 per spore (a tile is 8.7 across) for its damage times the spores spent.
+    /// Laser: a beam at its target (range 2, 1 damage, 4 hits a second); its first upgrade ramps the damage by 1 each second it keeps attacking, up to +3.
+    /// </summary>
+    static void CreateDivineMushroomLaser()
+    {
+        DivineTree = Tree("Divine", 1, 2, 2f, (t, i) => (t, i) == (1, 0) ? Asset<DivineModifier>("Divine Tier 1 1 Divine Ground", ("modType", DivineModifier.ModType.Support),
+            ("modSplit", DivineModifier.ModSplit.Shared), ("modifiers", new Modifier[] { Asset<DamageModifier>("Divine Ground Damage", ("damage", 2)) })) : null);
+        Divine = SpiritPrefab<AttackHandler, TargetingHandler, ProjectileHandler, DivineStatusSaver>("Divine", 6, TowerType.Divine, DivineCost, DivineTree, 1, null, (go, h) =>
+        {
+            var shared = Add<DivineSupportGroup>(h);
+            var beam = Prefab("Divine Beam", b =>
+            {
+                var db = Add<DivineBeam>(b, ("secBeamTransform", Obj("Secondary Beams", b.transform).transform));
+                Add<BeamEnemyFinder>(b, ("myBeam", db));
+                Add<DivineVFXHandler>(b, ("hitVfx", Vfx("Divine Hit Vfx")), ("buffVfxPf", Vfx("Divine Buff Vfx")));
+                Add<BeamEnemyDamager>(b);
+                Add<BeamSupportHandler>(b, ("beam", db));
+            });
+            var beams = Add<DivineBeamHandler>(h, ("beamPf", beam), ("sharedSupportGroup", shared), ("spiritObj", go.transform.Find("Model")),
+                ("centerSupportGroup", Add<DivineSupportGroup>(Obj("Center Support", h.transform))));
+            Set(go.GetComponent<DivineStatusSaver>(), "beamHandler", beams);
+        });
+
+        MushroomTree = Tree("Mushroom", 2, 3, 1f, (t, i) => null);
+        Mushroom = SpiritPrefab<AttackHandler, TargetingHandler, ProjectileHandler, MushroomStatusSaver>("Mushroom", 7, TowerType.Mushroom, MushroomCost, MushroomTree, 2,
+            Missile("Mushroom Arrow", false), (go, h) =>
+            {
+                AttackSpeedGroup Speed(string n, float perSecond) => Add<AttackSpeedGroup>(Obj(n, h.transform),
+                    ("modifiers", new[] { Asset<AttackSpeedModifier>("Mushroom " + n, ("speedType", AttackSpeedType.Flat), ("attacksPerSecond", perSecond)) }));
+                var trap = Prefab("Mushroom Trap", t =>
+                {
+                    Add<Animator>(t);
+                    var damager = Add<TrapDamager>(t, ("triggerVfx", Vfx("Trap Trigger Vfx")), ("hitVfx", Vfx("Trap Hit Vfx")));
+                    Set(damager, "sporeShooter", Add<SporeShooter>(t, ("damager", damager)));
+                    Add<MushroomTrapAnimator>(t);
+                    Add<MushroomTrap>(t, ("damager", damager), ("sporeGenerator", Add<SporeGenerator>(t, ("countTmp", Text("Spore Count", t.transform, "")))));
+                });
+                Transform model = go.transform.Find("Model");
+                var handler = h.GetComponent<MushroomUpgradeHandler>();
+                Set(handler, "trapDamageGroup", Add<DamageGroup>(Obj("Trap Damage", h.transform)));
+                Set(handler, "trapReleaseSpeedGroup", Speed("Trap Release Speed", 2f));
+                Set(handler, "sporeGenSpeedGroup", Speed("Spore Generation Speed", 1f));
+                Set(handler, "trapOnHitGroup", Add<OnHitGroup>(Obj("Trap On Hit", h.transform)));
+                Add<TrapGeneratorAnimator>(h, ("trapperAnimator", model.GetComponent<Animator>()), ("trapperTransform", model), ("trapperHandT", model), ("trapperStaffT", model),
+                    ("generationVfx", Vfx("Spore Generation Vfx")), ("handVfx", Vfx("Trapper Hand Vfx")));
+                var traps = Add<MushroomTrapHandler>(h, ("trapPf", trap), ("trapRange", 2), ("trapCount", 1), ("damageGroup", handler.trapDamageGroup),
+                    ("attackSpeedGroup", handler.trapReleaseSpeedGroup), ("sporeGenRateGroup", handler.sporeGenSpeedGroup), ("onHitGroup", handler.trapOnHitGroup),
+                    ("initialSporeCount", 1), ("sporesPerGeneration", 1), ("maxSporeReleasePerTrigger", 3), ("baseReleaseDamageRange", 4f), ("bonusRangePerSpore", 1f));
+                Set(handler, "trapHandler", traps);
+                Set(go.GetComponent<MushroomStatusSaver>(), "trapHandler", traps);
+            }, typeof(MushroomUpgradeHandler));
+
+        LaserTree = Tree("Laser", 2, 1, 4f, (t, i) => (t, i) == (1, 0) ? Asset<GainDamageWhileInCombat>("Laser Tier 1 1 Ramp", ("incrementDelay", 1f),
+            ("damageMod", Asset<DamageModifier>("Laser Ramp Damage",
+            ("conditionals", new[] { Asset<AlwaysTrueCondition>("Always True", ("valueToReturn", true)) }))), ("damageArr", new[] { 0, 1, 2, 3 })) : null);
+        Laser = SpiritPrefab<AttackHandler, TargetingHandler, ProjectileHandler, LaserStatusSaver>("Laser", 9, TowerType.Laser, LaserCost, LaserTree, 2,
+            Missile("Laser Pulse", false), (go, h) =>
+            {
+                Transform model = go.transform.Find("Model");
+                GameObject beam = Obj("Laser", model, false);
+                Transform ramp = Obj("Ramp Vfx", beam.transform).transform;
+                var vfx = Add<LaserVfxController>(model.gameObject, ("mainLaserObj", beam), ("laserLineRen", Add<LineRenderer>(Obj("Laser Beam", beam.transform), ("points", new Vector3[2]))),
+                    ("hitObjTransform", Obj("Hit Point", beam.transform).transform), ("muzzleTransform", Obj("Flash", beam.transform).transform), ("rampVfxTransform", ramp),
+                    ("rampVfxChildren", Enumerable.Range(1, 3).Select(i => Obj("Ramp " + i, ramp, false))), ("laserStartTrans", model.Find("Projectile Start")),
+                    ("atkHandler", h.GetComponent<AttackHandler>()));
+                var clones = Add<SpiritCloneHandler>(h, ("placementRange", 2));
+                Set(h.GetComponent<UpgradeHandler>(), "cloneHandler", clones);
+                Add<LaserModelUpgradeHandler>(h, ("laserVfxController", vfx), ("cloneHandler", clones), ("modelGameObject", model.gameObject));
+                Set(go.GetComponent<LaserStatusSaver>(), "cloneHandler", clones);
+            });
     }
 
     /// <summary>
@@ -203,38 +283,46 @@ public static partial class Scenes
 
     /// <summary>
     /// A spirit prefab as the game's spirit prefabs hold it: the BuildingTile, the status saver and stat handler
-    /// on the root; the upgrade handler and every stat group, targeting, attack, projectile and on-hit part on
-    /// its "Upgrade Handler" child; the animated model whose attack clip releases the projectile.
+    /// on the root; the upgrade handler (of the given type) and every stat group, targeting, attack, projectile and on-hit part on
+    /// its "Upgrade Handler" child; the animated model whose attack clip releases the projectile. A spirit with no
+    /// projectile (the Divine, whose beams do its damage) has no targeting, attack or projectile parts.
     /// </summary>
     static GameObject SpiritPrefab<TAttack, TTargeting, TShots, TSaver>(string name, int id, TowerType type, int cost, UpgradeTree tree, int range,
-        Projectile projectile, Action<GameObject, GameObject> special)
+        Projectile projectile, Action<GameObject, GameObject> special, Type handlerType = null)
         where TAttack : AttackHandler where TTargeting : TargetingHandler where TShots : ProjectileHandler where TSaver : MonoBehaviour, ITowerStatusSaver
     {
         GameObject prefab = Prefab(name, go =>
         {
             GameObject h = Obj("Upgrade Handler", go.transform);
-            var handler = Add<UpgradeHandler>(h, ("tree", tree), ("resourceType", Souls));
+            var handler = (UpgradeHandler)h.AddComponent(handlerType ?? typeof(UpgradeHandler));
+            Set(handler, "tree", tree);
+            Set(handler, "resourceType", Souls);
             var rangeGroup = Add<RangeGroup>(h, ("finalValue", range));
-            var counts = Add<TargetCountGroup>(h);
-            var targeting = Add<TTargeting>(h, ("countGroup", counts),
-                ("modes", new TargetingMode[] { Asset<FirstTargeting>(name + " First Targeting"), Asset<LastTargeting>(name + " Last Targeting"), Asset<StrongTargeting>(name + " Strong Targeting") }));
             var speed = Add<AttackSpeedGroup>(h);
             var audio = Add<TowerAudio>(h, ("attackGroupName", name + " Attack"), ("selectGroupName", name + " Select"));
             var damage = Add<DamageGroup>(h);
             var onHit = Add<OnHitHandler>(h, ("shockStats", Asset<ShockStats>(name + " Shock Stats")));
-            var rangeHandler = Add<RangeHandler>(h, ("rangeGroup", rangeGroup));
             GameObject model = Obj("Model", go.transform);
-            Transform start = Obj("Projectile Start", model.transform).transform;
-            start.localPosition = new Vector3(0f, 1f, 0f);
-            var projectiles = Add<TShots>(h, ("projStarts", new[] { start }), ("projectilePf", projectile), ("projSpeed", 10f), ("bounceCount", 1), ("firstHitMulti", 1f),
-                ("onHitHandler", onHit), ("aoeGroup", Add<AoEGroup>(h)), ("afterEffectGroup", Add<AfterEffectGroup>(h)), ("rangeHandler", rangeHandler), ("vfxHandler", Add<TowerVfxHandler>(h)));
-            var attack = Add<TAttack>(h, ("rangeHandler", rangeHandler), ("attackSpeedGroup", speed), ("towerAudio", audio));
-            Set(attack, "targetingHandler", targeting);
-            Set(attack, "projectileHandler", projectiles);
-            Add<Animator>(model).runtimeAnimatorController = new RuntimeAnimatorController { animationClips = new[] { attackClip } };
-            Set(attack, "attackAnimator", Add<AttackAnimator>(model, ("atkHandler", attack), ("towerAudio", audio), ("atkAnimations", new[] { attackClip })));
-            var rotator = Add<TowerRotator>(h, ("rotatedObj", model.transform), ("transformToInit", model.transform));
-            Set(attack.attackAnimator, "retargeter", Add<ProjectileRetargeter>(h, ("myTargetingHandler", targeting), ("myRangeHandler", rangeHandler), ("myRotator", rotator)));
+            TargetingHandler targeting = null;
+            ProjectileHandler projectiles = null;
+            if (projectile != null)
+            {
+                var counts = Add<TargetCountGroup>(h);
+                targeting = Add<TTargeting>(h, ("countGroup", counts),
+                    ("modes", new TargetingMode[] { Asset<FirstTargeting>(name + " First Targeting"), Asset<LastTargeting>(name + " Last Targeting"), Asset<StrongTargeting>(name + " Strong Targeting") }));
+                var rangeHandler = Add<RangeHandler>(h, ("rangeGroup", rangeGroup));
+                Transform start = Obj("Projectile Start", model.transform).transform;
+                start.localPosition = new Vector3(0f, 1f, 0f);
+                projectiles = Add<TShots>(h, ("projStarts", new[] { start }), ("projectilePf", projectile), ("projSpeed", 10f), ("bounceCount", 1), ("firstHitMulti", 1f),
+                    ("onHitHandler", onHit), ("aoeGroup", Add<AoEGroup>(h)), ("afterEffectGroup", Add<AfterEffectGroup>(h)), ("rangeHandler", rangeHandler), ("vfxHandler", Add<TowerVfxHandler>(h)));
+                var attack = Add<TAttack>(h, ("rangeHandler", rangeHandler), ("attackSpeedGroup", speed), ("towerAudio", audio));
+                Set(attack, "targetingHandler", targeting);
+                Set(attack, "projectileHandler", projectiles);
+                Add<Animator>(model).runtimeAnimatorController = new RuntimeAnimatorController { animationClips = new[] { attackClip } };
+                Set(attack, "attackAnimator", Add<AttackAnimator>(model, ("atkHandler", attack), ("towerAudio", audio), ("atkAnimations", new[] { attackClip })));
+                var rotator = Add<TowerRotator>(h, ("rotatedObj", model.transform), ("transformToInit", model.transform));
+                Set(attack.attackAnimator, "retargeter", Add<ProjectileRetargeter>(h, ("myTargetingHandler", targeting), ("myRangeHandler", rangeHandler), ("myRotator", rotator)));
+            }
             var onHitGroup = Add<OnHitGroup>(h);
             var tracker = Add<TowerDamageTracker>(h, ("myOnHitHandlers", new[] { onHit }));
             Add<PlacementBonusHandler>(h);
@@ -243,7 +331,9 @@ public static partial class Scenes
                 ("armorPenGroup", Add<ArmorPenGroup>(h)), ("towerAudio", audio), ("damageTracker", tracker) })
                 Set(handler, field, value);
             SpiritInfo(go, name, id, type, cost, handler, model);
-            Add<TSaver>(go, ("upgradeHandler", handler), ("targetingHandler", targeting), ("damageTracker", tracker));
+            var saver = Add<TSaver>(go, ("upgradeHandler", handler), ("damageTracker", tracker));
+            if (targeting != null)
+                Set(saver, "targetingHandler", targeting);
             Add<SpiritStatHandler>(go, ("myUpgradeHandler", handler));
             Set(go.GetComponent<BuildingTile>(), "myStatHandler", go.GetComponent<SpiritStatHandler>());
             special(go, h);
@@ -294,7 +384,12 @@ public static partial class Scenes
         var selector = Add<TilePaintSelector>(Obj("Tile Paint Selector"), ("plains", TileData));
         GameObject ghosts = Obj("Spirit Ghosts");
         var ghost = Add<GhostFollowerHandler>(ghosts, ("followers", Spirits.Select(p => Follower(p.name.Replace(" Prog Data", " Ghost"), ghosts.transform))));
-        Add<TilePainter>(Obj("Tile Painter"), ("selector", selector), ("ghostHandler", ghost), ("poofVfx", poofFx));
+        GameObject arrow = Obj("Ui Arrow", null, false);
+        Add<TilePainter>(Obj("Tile Painter"), ("selector", selector), ("ghostHandler", ghost), ("poofVfx", poofFx), ("divineBeamGhost", Follower("Divine Beam Ghost", null)),
+            ("mushTrapGhost", Follower("Mushroom Trap Ghost", null)), ("uiArrowController", Add<UiArrowController>(arrow,
+                ("validRenderer", Add<ArrowRenderer>(Obj("Valid Arrow", arrow.transform))), ("invalidRenderer", Add<ArrowRenderer>(Obj("Invalid Arrow", arrow.transform, false))))));
+        Add<TrapTileTracker>(Obj("Trap Tile Tracker"));
+        Add<GlobalSporeGenerator>(Obj("Global Spore Generator"));
 
         var panels = UnityEngine.Object.FindObjectOfType<CanvasPanelManager>(true);
         Set(panels, "botCenPanel", Tooltip("Bottom Tooltip", hud));

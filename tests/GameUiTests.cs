@@ -40,6 +40,7 @@ public class GameUiTests
         Assert.Contains("Blessings Text: 1", screen);
         Assert.DoesNotContain("Start Wave Button Text", screen);
         Assert.DoesNotContain("Bless Button Text", screen);
+        Assert.DoesNotContain("Checkpoint Button Text", screen);
 
         screen = s.Run("click Tutorial Next Button", "wait 1", "screen");
         Assert.Contains("Tutorial Text: TUTORIAL.BLESS", screen);
@@ -137,6 +138,7 @@ public class GameUiTests
         s.Run("key EnterEscMenu", "wait 1");
         Assert.Equal(0f, Time.timeScale);
         InputManager.inputActions.CameraMovement.ZoomCamera.Press(-1f);
+        InputManager.inputActions.CameraMovement.ZoomCamera.Release();
         s.Run("wait 3");
         Assert.Equal(10f, cam.cameraTransform.localPosition.y, 1);
         Assert.Empty(s.Errors);
