@@ -163,6 +163,8 @@ public static partial class Scenes
         Add<EnemyAnimator>(go);
         Add<EliteSizeScaler>(go, ("normalSize", 1f), ("eliteSize", 1.5f));
         Add<VFXHandler>(go, ("vfxTransform", center));
+        Add<HellementVfxHandler>(Obj("Hellement Vfx", go.transform), ("meshObj", go), ("fireVfx", Obj("Fire Vfx", go.transform, false)),
+            ("lightningVfx", Obj("Lightning Vfx", go.transform, false)), ("windVfx", Obj("Wind Vfx", go.transform, false)));
     }).GetComponent<EnemyCollider>();
 
     /// <summary>The pooled enemy: health, movement, armour, regen, loot, abilities, buffs, effects and damage popups.</summary>

@@ -78,6 +78,10 @@ public class SpiritMoreTests
         Assert.Same(InputStateManager.divineBeamState, InputStateManager.currentState);
         s.Run("click Hex[0,-2,2]", "wait 0.5");
         Assert.Same(Tile(0, -2), handler.beams.Single().tile);
+        // That beam leaves no beam tile on this small map, so the beam mover refuses to move it.
+        Assert.Empty(BeamTileManager.validTiles);
+        Assert.Contains("UI.TOOLTIPS.NOTENOUGHBEAMTILES", s.Run("click Hex[2,0,-2]", "key MoveSpiritAccessory", "click Hex[-2,0,2]", "wait 0.5", "screen"));
+        Assert.Same(Tile(0, -2), handler.beams.Single().tile);
         Assert.Empty(s.Errors);
     }
 

@@ -165,7 +165,7 @@ namespace UnityEngine
 
     public class LineRenderer : Renderer
     {
-        Vector3[] points = new Vector3[0];
+        Vector3[] points = new Vector3[2];
         public int positionCount { get => points.Length; set => Array.Resize(ref points, value); }
         public float startWidth { get; set; } = 1f;
         public float endWidth { get; set; } = 1f;
