@@ -343,7 +343,7 @@ public class LevelLoader : MonoBehaviour
         SetResources(saveData.soulCount, saveData.lifeCount, saveData.blessingCount);
 
         // set our level selection data
-        SetStage(saveData.currentStage, saveData.currentWave);
+        SetStage(levelData.stageData, saveData.currentStage, saveData.currentWave);
 
         // instantiate our terrain
         LoadTerrain(levelData.terrainObjs);

@@ -161,6 +161,13 @@ public class WaveTests
         Assert.Contains("Forest Cost", screen);
         Assert.Equal(4, shrine.myChallenge.spirits.Count);
         Assert.Equal(DifficultyType.Baron, DifficultyManager.I.selectedSettings.difficultyType);
+        StageData stages = WaveManager.I.selectedLevel;
+
+        // Continuing the saved challenge from the menu plays the challenge map's own stages.
+        s.Run("key EnterEscMenu", "click Quit To Menu Button", "wait 3", "click Play Button", "wait 2", "click Shrines Tab", "wait 1",
+            "click Challenge 1", "wait 1", "click Continue Challenge Button", "wait 4");
+        Assert.True(ChallengeManager.I.isChallenge);
+        Assert.Same(stages, WaveManager.I.selectedLevel);
         Assert.Empty(s.Errors);
     }
 
