@@ -102,7 +102,7 @@ public class ChallengeSaveManager : MonoBehaviour
         save.baseMapState = levelData.saveData.baseMapState;
         save.baseMapDisarray = levelData.saveData.baseMapDisarray;
         save.mapState.setAlphaSpawn = save.baseMapState.setAlphaSpawn;
-        save.mapState.setAlphaSpawn = save.baseMapState.setAlphaSpawn;
+        save.mapState.alphaSpawnIndex = save.baseMapState.alphaSpawnIndex;
         challenge.saveData = save;
         
     }

@@ -77,7 +77,7 @@ public class ExpBar : MonoBehaviour
         yield return new WaitForSeconds(animationStartDelay);
 
         displayerIndex = 0;
-        MasterAudio.PlaySound("Exp Gain loop");
+        MasterAudio.PlaySound("Exp Gain Loop");
         while (expToGain > 0)
         {
             // At most xpAnimatedPerFrame per frame; a value of zero or less never lowers

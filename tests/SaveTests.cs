@@ -17,6 +17,8 @@ public class SaveTests
             data = first.DataPath;
             first.Run("wait 2");
             MenuTests.Win(1);
+            Assert.Contains("Exp Gain Loop", DarkTonic.MasterAudio.MasterAudio.PlayedSounds);
+            Assert.DoesNotContain("Exp Gain Loop", DarkTonic.MasterAudio.MasterAudio.PlayingSounds);   // the bar stops its loop
             Assert.Equal(2, ES3.Load<PlayerProgData>("myPlayerProgress").currentLevel);
             Assert.True(ES3.Load<SpiritProgData>("GatlingSpiritProgData").isUnlocked);
             Assert.False(ES3.KeyExists("Chapter2ProgData"));   // chapter 2 opens at level 3
