@@ -96,8 +96,6 @@ public class ExpBar : MonoBehaviour
             SetSlider();
             yield return null;
         }
-        // The loop is stopped here and on disable under a name that differs in case from the one
-        // played.
         MasterAudio.StopAllOfSound("Exp Gain Loop");
 
         continueButtons.SetActive(true);
