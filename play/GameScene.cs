@@ -10,6 +10,8 @@ using UnityEngine.UI;
 public static partial class Scenes
 {
     public static GameObject EnemyPf;
+    /// <summary>Map4's enemy types: a flier, and enemies with a speed aura, a spawn on death, and a heal below half health and of its neighbours on death.</summary>
+    public static EnemyStats Bat, Captain, Splitter, Troll;
     public static StageData EndlessStages;
     static (PlayerModCollection player, EnemyModCollection enemy) breachMods, richBreachMods;
     public static List<EliteModifier> TitanMods;
@@ -24,6 +26,7 @@ public static partial class Scenes
             ("scalesToStage", true), ("healthScales", new[] { 20, 40, 60 }), ("regenScales", new[] { 0, 2, 4 }), ("armorScales", new[] { 0, 2, 4 }),
             ("model", EnemyModel("Grunt")));
         EnemyPf = EnemyPrefab();
+        CreateEnemyTypes();
         BaseHex = Prefab("Hex", go =>
         {
             Add<BoxCollider>(go).size = new Vector3(8.5f, 1f, 7.5f);
@@ -60,6 +63,25 @@ public static partial class Scenes
         CreateEliteAssets();
         richBreachMods = RichBreachMods();
         EndlessStages = Asset<StageData>("Endless Stage Data", ("stages", new[] { Asset<Stage>("Endless Stage", ("waves", new List<Wave>())) }));
+    }
+
+    /// <summary>Map4's enemy types, each as its EnemyStats asset: the ability it carries and the card text that names it.</summary>
+    static void CreateEnemyTypes()
+    {
+        EnemyStats Type(string label, int health, EnemyAbility ability, params (string, object)[] fields)
+        {
+            var stats = Asset<EnemyStats>(label + " Stats", ("ID", label), ("enemyLabel", label), ("health", health), ("speed", 8f), ("soulValue", 2),
+                ("model", EnemyModel(label, fields.Any(f => f.Item1 == "isFlier"))), ("abilities", ability == null ? new EnemyAbility[0] : new[] { ability }),
+                ("hasAbility", ability != null), ("abilityName", "ENEMY.ABILITYNAMES." + label.ToUpper()), ("abilityDesc", "ENEMY.ABILITYDESC." + label.ToUpper()));
+            foreach (var (field, value) in fields)
+                Set(stats, field, value);
+            return stats;
+        }
+        Bat = Type("Bat", 20, null, ("isFlier", true));
+        Captain = Type("Captain", 40, Asset<SpeedAura>("Captain Speed Aura", ("auraRadius", 6f), ("auraVfx", Vfx("Speed Aura Vfx")), ("bonusSpeed", 0.25f)));
+        Splitter = Type("Splitter", 20, Asset<SpawnEnemyOnDeath>("Splitter Spawn On Death", ("enemyStats", Grunt), ("count", 2), ("spawnDelay", 0.2f)));
+        Troll = Type("Troll", 100, Asset<RapidHealAbility>("Troll Rapid Heal", ("healPercentage", 0.1f), ("tickRate", 0.2f), ("duration", 1f)));
+        Troll.abilities.Add(Asset<HealNearbyOnDeath>("Troll Heal Nearby On Death", ("healPercentage", 50f), ("healRadius", 10f), ("explosionVfx", Vfx("Heal Burst Vfx"))));
     }
 
     /// <summary>The elites' base speed and the elite modifiers that stages, endless stages, Titans and breaches add.</summary>
@@ -154,13 +176,13 @@ public static partial class Scenes
     }
 
     /// <summary>An enemy's model: its hit collider, the animator whose "Spawn" clip ends in the "Spawned" event, and its effect points.</summary>
-    static EnemyCollider EnemyModel(string name) => Prefab(name + " Model", go =>
+    static EnemyCollider EnemyModel(string name, bool flier = false) => Prefab(name + " Model", go =>
     {
         Add<CapsuleCollider>(go);
-        Animated(go, ("Spawn", 0.5f, "Spawned"), ("Die", 1f, null));
+        Animated(go, ("Spawn", 0.5f, flier ? null : "Spawned"), ("Die", 1f, null));
         Transform center = Obj("Center", go.transform).transform;
         Add<EnemyCollider>(go, ("center", center), ("healthBarTransform", Obj("Health Bar Point", go.transform).transform), ("initialPoolSize", 5));
-        Add<EnemyAnimator>(go);
+        Add<EnemyAnimator>(go, ("animateFlierRise", flier), ("flierDropsOnDeath", flier), ("airPos", 5f), ("flierAnimTime", 1f));
         Add<EliteSizeScaler>(go, ("normalSize", 1f), ("eliteSize", 1.5f));
         Add<VFXHandler>(go, ("vfxTransform", center));
         Add<HellementVfxHandler>(Obj("Hellement Vfx", go.transform), ("meshObj", go), ("fireVfx", Obj("Fire Vfx", go.transform, false)),
@@ -178,7 +200,13 @@ public static partial class Scenes
         var armor = Add<ArmorHandler>(go);
         Add<RegenHandler>(go);
         Add<LootHandler>(go);
-        Add<EnemyAbilityHandler>(go);
+        Add<EnemyAbilityHandler>(go, ("auraPf", Prefab("Enemy Aura", aura =>
+        {
+            var range = Add<SphereCollider>(aura);
+            range.isTrigger = true;
+            range.radius = 1f;
+            Add<EnemyAura>(aura, ("initialPoolSize", 2));
+        }).GetComponent<EnemyAura>()));
         Add<EnemyBuffHandler>(go);
         Add<EffectTracker>(go);
         Add<EnemyRotator>(go);
@@ -277,6 +305,13 @@ public static partial class Scenes
         };
         if (name == "Tutorial")
             stages = new List<Stage> { Asset<Stage>(name + " Stage 1", ("waves", new[] { Grunts(1), Grunts(1) })) };
+        if (name == "Map4")
+        {
+            // A wave of every enemy type, each its own pack (the flier first on the preview's cards), then the breach.
+            Pack P(EnemyStats type, float delay) => new Pack { enemyType = type, amountToSpawn = 1, spawnDelay = delay, timeBetweenSpawns = 0.5f };
+            var mixed = new Wave { packs = new List<Pack> { P(Bat, 4f), P(Captain, 0f), P(Grunt, 0.3f), P(Splitter, 2f), P(Troll, 3f) }, elites = new List<Pack>(), waveSouls = 10 };
+            stages = new List<Stage> { Asset<Stage>(name + " Stage 1", ("waves", new[] { mixed, Grunts(1) })) };
+        }
         if (name == "Map2")
         {
             // One grunt with an elite, then one-wave stages: the third stage's breach offers the rich mods.

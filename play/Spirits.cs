@@ -39,6 +39,7 @@ public static partial class Scenes
         Set(terrain, "windPlacementVFX", placementFx);
         attackClip = new AnimationClip { name = "Attack 0", length = 0.3f };
         attackClip.AddEvent(new AnimationEvent { functionName = "ReleaseProjectile", time = 0.1f });
+        CreateAbilityMods();
 
         ForestTree = Tree("Forest", 2, 5, 1f, (t, i) => null);
         ExplosiveTree = Tree("Explosive", 2, 4, 0.5f, (t, i) => (t, i) switch
@@ -57,7 +58,7 @@ public static partial class Scenes
         });
 
         Forest = SpiritPrefab<AttackHandler, TargetingHandler, ProjectileHandler, TowerStatusSaver>("Forest", 1, TowerType.Forest, ForestCost, ForestTree, 2,
-            Missile("Forest Projectile", false), (go, h) => { });
+            Missile("Forest Projectile", false), (go, h) => Set(h.GetComponent<RangeHandler>(), "listensForEnemyDeaths", true));
         Explosive = SpiritPrefab<MeteorAttackHandler, TargetingHandler, ProjectileHandler, ExplosiveStatusSaver>("Explosive", 2, TowerType.Explosive, ExplosiveCost, ExplosiveTree, 2,
             Missile("Explosive Shell", true), (go, h) =>
             {
@@ -113,7 +114,6 @@ public static partial class Scenes
                 Set(ramp, "rampTime", 2f);
                 Set(ramp, "maxSpeedDuration", 3f);
                 Set(ramp, "cooldownDuration", 2f);
-                Add<AbilityCaster>(h);
             });
         // Curse: each bolt curses its target for 3 s (40% slow, any spirit may target it) and skips enemies it has cursed.
         CurseTree = Tree("Curse", 2, 1, 1f, (t, i) => null, Asset<ApplyCurse>("Curse Base Curse"));
@@ -141,6 +141,99 @@ public static partial class Scenes
         CreateDivineMushroomLaser();
         SpiritPrefabs.Clear();
         SpiritPrefabs.AddRange(new[] { Forest, Explosive, Sniper, Gatling, Curse, Divine, Mushroom, Cyclone, Laser });
+    }
+
+    static readonly Dictionary<string, Modifier> abilityMods = new Dictionary<string, Modifier>();
+
+    /// <summary>
+    /// The spirits' abilities, each given by one upgrade (SetAbility) and cast from its ability button in a wave, on a timed cooldown.
+    /// Forest tier 1 3, Siphon: 5 s of +1 attack a second and +1 damage, growing by 1 for each enemy that dies in its range.
+    /// Explosive tier 2 1, Gravity Bomb: pulls the enemies within 9 of its target to the target's tile over 1 s, then hits them for 10.
+    /// Sniper tier 1 3, Shrapnel: 0.5 s after the cast, 10 damage to every enemy within 5 of its first enemy in range.
+    /// Gatling tier 1 2, Overdrive (the game's Bullet Storm): 3 s at top speed with +1 range and +2 targets.
+    /// Curse tier 1 1, Voodoo Doll: after 1.25 s, every enemy of a random (not elite) enemy's kind takes 5 + 10% of its health (at most 20) and is cursed.
+    /// Mushroom tier 1 1, Death Cloud: a cloud rises over its trap. Cyclone tier 1 1, Blade Dancer: 1.5 s of empowered spins with +1 range and double damage.
+    /// Divine tier 1 2, Divine Judgement: hammers fall over the map (every 5 units) in groups of nine, each hitting the enemies within 6 for 3 and stunning them 1 s.
+    /// Explosive tier 2 2: volcanic geysers rise on the blessed, empty tiles beside the spirit that lie next to a path.
+    /// </summary>
+    static void CreateAbilityMods()
+    {
+        void Give(string key, Ability ability, float cooldown)
+        {
+            Set(ability, "abilityName", ability.name);
+            Set(ability, "cooldownType", AbilityCooldownType.Timed);
+            Set(ability, "timer", cooldown);
+            Set(ability, "minEnemies", 100);
+            Set(ability, "autoCastType", Ability.AutoCastType.MinEnemiesOnScreen);
+            abilityMods[key] = Asset<SetAbility>(key + " " + ability.name, ("ability", ability));
+        }
+        Give("Forest 1 3", Asset<Siphoner>("Siphon", ("damagePerKill", 1), ("abilityDuration", 5f), ("damageMod", Asset<DamageModifier>("Siphon Damage",
+            ("conditionals", new[] { Asset<AlwaysTrueCondition>("Siphon Always True", ("valueToReturn", true)) }))),
+            ("speedMod", Asset<AttackSpeedModifier>("Siphon Speed", ("speedType", AttackSpeedType.Flat), ("attacksPerSecond", 1f)))), 10f);
+        Give("Explosive 2 1", Asset<GravityBomb>("Gravity Bomb", ("radius", 9f), ("pullTime", 1f), ("bombDamage", 10), ("gravBombVFX", Vfx("Gravity Bomb Vfx")),
+            ("colliderPf", Prefab("Gravity Bomb Collider", go =>
+            {
+                var col = Add<SphereCollider>(go);
+                col.isTrigger = true;
+                col.radius = 9f;
+                Add<Rigidbody>(go).isKinematic = true;
+                Add<GravityBombPuller>(go);
+            }))), 10f);
+        Give("Sniper 1 3", Asset<AreaDamageAbility>("Shrapnel", ("baseDamage", 10), ("radius", 5f), ("delay", 0.5f), ("findOriginFromEnemies", true),
+            ("vfxOnSpawn", Vfx("Shrapnel Vfx")), ("vfxOnDamage", Vfx("Shrapnel Hit Vfx"))), 8f);
+        Give("Gatling 1 2", Asset<BulletStorm>("Overdrive", ("abilityDuration", 3f), ("rangeToAdd", Asset<RangeModifier>("Overdrive Range", ("range", 1))),
+            ("targetsToAdd", Asset<TargetCountModifier>("Overdrive Targets", ("count", 2)))), 10f);
+        Give("Curse 1 1", Asset<VoodooDoll>("Voodoo Doll", ("damage", 5), ("maxDamage", 20), ("percentHealthDamage", 0.1f), ("dmgVfx", Vfx("Voodoo Vfx")),
+            ("dollObj", Prefab("Voodoo Doll Model", null))), 10f);
+        Give("Mushroom 1 1", Asset<DeathCloudAbility>("Death Cloud", ("duration", 5f), ("increasedDamage", 0.2f), ("cloudPf", Prefab("Death Cloud Vfx", go =>
+            Add<DeathCloud>(go, ("cloudObj", Obj("Cloud", go.transform, false)), ("cloudPs", Add<ParticleSystem>(go)))))), 10f);
+        Give("Cyclone 1 1", Asset<BladeDancerAbility>("Blade Dancer", ("abilityDuration", 1.5f), ("abilityRangeBonus", Asset<RangeModifier>("Blade Dancer Range", ("range", 1))),
+            ("abilityDamageMulti", Asset<DamageMultiplier>("Blade Dancer Damage", ("damageMultiplier", 2f)))), 10f);
+        // The hammer grid and its jitter, as the asset keeps them (SetPositions fills them in the editor).
+        var grid = Enumerable.Range(-4, 9).Select(i => i * 5f).ToArray();
+        Give("Divine 1 2", Asset<DivineJudgement>("Divine Judgement", ("vfxPrefab", Vfx("Judgement Hammer Vfx")), ("spawnsPerDelay", 9), ("damageDelay", 0.5f),
+            ("spawnIntervals", 0.1f), ("damage", 3), ("aoeRadius", 6f), ("stunDuration", 1f), ("hammerPositions", grid.SelectMany(z => grid.Select(x => new Vector3(x, 0f, z)))),
+            ("xDeviations", new[] { -0.2f, 0f, 0.2f }), ("zDeviations", new[] { -0.2f, 0f, 0.2f })), 15f);
+        abilityMods["Explosive 2 2"] = Asset<EnableGeyserModifier>("Explosive Tier 2 2 Volcanic Geysers");
+    }
+
+    /// <summary>
+    /// The geyser parts of the Game Scene and the geyser prefab: once a second in a wave it lobs a rock that splashes radius 3 at a
+    /// random point within 5, for the damage of the spirits beside it; their tiles' hellements add a flamethrower (fire),
+    /// chain lightning (lightning) or a windy debuff (wind).
+    /// </summary>
+    static void BuildGeysers()
+    {
+        var geyser = Prefab("Volcanic Geyser", go =>
+        {
+            var onHitGroup = Add<OnHitGroup>(go);
+            var damage = Add<CombinedDamageGroup>(go);
+            var onHit = Add<OnHitHandler>(go, ("shockStats", Asset<ShockStats>("Geyser Shock Stats")));
+            var range = Add<RangeHandler>(go, ("rangeGroup", Add<RangeGroup>(go, ("finalValue", 1))));
+            Add<TargetingHandler>(go, ("countGroup", Add<TargetCountGroup>(go)), ("modes", new TargetingMode[] { Asset<FirstTargeting>("Geyser First Targeting") }));
+            var aoe = Add<AoEGroup>(go, ("modifiers", new[] { Asset<AoeModifier>("Geyser Splash", ("radiusToAdd", 3f)) }));
+            var after = Add<AfterEffectGroup>(go);
+            var shots = Add<ProjectileHandler>(go, ("projStarts", new[] { Obj("Geyser Mouth", go.transform).transform }), ("projectilePf", Missile("Geyser Rock", true)),
+                ("projSpeed", 10f), ("bounceCount", 1), ("firstHitMulti", 1f), ("onHitHandler", onHit), ("aoeGroup", aoe), ("afterEffectGroup", after), ("rangeHandler", range),
+                ("vfxHandler", Add<TowerVfxHandler>(go)));
+            GameObject flame = Obj("Flamethrower", go.transform);
+            var flameCol = Add<CapsuleCollider>(flame);
+            flameCol.isTrigger = true;
+            flameCol.radius = 4f;
+            Add<Rigidbody>(flame).isKinematic = true;
+            Add<VolcanicGeyser>(go, ("modelObj", Obj("Geyser Model", go.transform, false)), ("damageGroup", damage), ("projHandler", shots), ("lowProj", shots.projectilePf),
+                ("highProj", Missile("Geyser High Rock", true)), ("attackHandler", Add<AlwaysAttackHandler>(go, ("projHandler", shots), ("maxDistance", 5f), ("attackRate", 1f))),
+                ("flamethrowerAttacker", Add<AttackAllInCollider>(flame, ("myOnHitHandler", onHit), ("isActive", false), ("myAttackSpeedGroup", Add<AttackSpeedGroup>(flame,
+                    ("modifiers", new[] { Asset<AttackSpeedModifier>("Geyser Flame Speed", ("speedType", AttackSpeedType.Flat), ("attacksPerSecond", 2f)) }))))),
+                ("flameThrowerPs", Add<ParticleSystem>(flame)), ("afterEffectGroup", after), ("onHitHandler", onHit), ("aoeGroup", aoe),
+                ("baseLightningMods", Enumerable.Range(1, 3).Select(t => Asset<LightningExplosion>("Geyser Lightning " + t, ("damageMultiplier", 0.5f), ("bonusRadius", 1f),
+                    ("lightningVfx", Vfx("Geyser Lightning Vfx " + t)), ("hitVfx", Vfx("Geyser Lightning Hit Vfx " + t))))),
+                ("windDebuff", Asset<ApplyDebuff>("Geyser Wind", ("debuffToApply", Asset<ApplyHellementDebuff>("Geyser Windy", ("elementType", ElementType.Wind), ("duration", 2f))))));
+        });
+        GameObject managers = Obj("Geyser Manager");
+        Add<GeyserManager>(managers, ("locManager", Add<GeyserLocationManager>(managers)),
+            ("geyserCreator", Add<GeyserCreator>(managers, ("geyserTransform", Obj("Geysers").transform), ("geyserPrefab", geyser))));
+        Add<PathAdjacencyChecker>(Obj("Path Adjacency Checker"));
     }
 
     /// <summary>
@@ -239,7 +332,7 @@ public static partial class Scenes
         UpgradeTier Tier(int t, Func<int, UpgradeTier> next) => Asset<UpgradeTier>(spirit + " Tier " + t, ("upgrades", Enumerable.Range(0, 3).Select(i =>
         {
             string n = spirit + " Tier " + t + " " + (i + 1);
-            Modifier mod = special(t, i);
+            Modifier mod = special(t, i) ?? abilityMods.GetValueOrDefault(spirit + " " + t + " " + (i + 1));
             return new Upgrade
             {
                 label = n, desc = mod == null ? n + " adds " + (i + 1) * 2 + " damage" : mod.name, descLong = "", cost = 50 * t + i * 10, nextTier = next?.Invoke(i),
@@ -298,6 +391,7 @@ public static partial class Scenes
             Set(handler, "tree", tree);
             Set(handler, "resourceType", Souls);
             var rangeGroup = Add<RangeGroup>(h, ("finalValue", range));
+            Add<AbilityCaster>(h);
             var speed = Add<AttackSpeedGroup>(h);
             var audio = Add<TowerAudio>(h, ("attackGroupName", name + " Attack"), ("selectGroupName", name + " Select"));
             var damage = Add<DamageGroup>(h);
@@ -436,6 +530,7 @@ public static partial class Scenes
         }).ToList());
 
         BuildHellementCreation(hud, bar);
+        BuildGeysers();
         BuildUpgradeRows(keys);
     }
 
