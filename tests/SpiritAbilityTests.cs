@@ -1,3 +1,4 @@
+using static SpiritLevel;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -9,21 +10,9 @@ using Xunit;
 /// </summary>
 public class SpiritAbilityTests
 {
-    static readonly string[] LoadLevel = { "click Play Button", "wait 1", "click Chapter 1 Tab", "click Map1", "wait 1", "click Imp Button", "wait 1", "click Confirm Button", "wait 3" };
     const string Cast = "click Ability Button(Clone)";
 
-    /// <summary>A level with 1000 souls, the spirit of that progress index unlocked (the fourth tab of the bar).</summary>
-    static Session Level(int spirit = 0)
-    {
-        var s = new Session();
-        s.Run("wait 1");
-        Object.FindObjectOfType<SpiritUnlocker>().UnlockSpirit(Scenes.Spirits[spirit]);
-        s.Run(LoadLevel);
-        ResourceManager.I.souls.SetTo(1000);
-        return s;
-    }
 
-    static HexTile Tile(int x, int y) => HexGrid.inst.TileAt(x, y, -x - y);
     static UpgradeHandler Handler(int x, int y) => Tile(x, y).buildingTile.upgradeHandler;
     static AbilityCaster Caster(int x, int y) => Handler(x, y).GetComponent<AbilityCaster>();
 
@@ -54,7 +43,7 @@ public class SpiritAbilityTests
     [Fact]
     public void SiphonSpeedsTheForestUpAndGrowsItsDamageWithEachKillInRangeForItsDuration()
     {
-        using var s = Level();
+        using var s = Level(0);
         Place(s, 1, "Hex[0,-1,1]", 3);
         var siphon = (Siphoner)Caster(0, -1).ability;
         Assert.Equal("Siphon", siphon.abilityName);
@@ -75,7 +64,7 @@ public class SpiritAbilityTests
     [Fact]
     public void GravityBombPullsTheEnemiesNearItsTargetOntoOneTileThenHitsThem()
     {
-        using var s = Level();
+        using var s = Level(0);
         Place(s, 2, "Hex[0,-1,1]", 3, 1);
         Assert.Equal("Gravity Bomb", Caster(0, -1).ability.abilityName);
         List<Enemy> grunts = Hold(s, Tile(1, -1), Tile(1, 0));
@@ -88,7 +77,7 @@ public class SpiritAbilityTests
     [Fact]
     public void ShrapnelIsRefusedOutsideAWaveThenHitsTheEnemiesNearTheFirstAndIsRefusedOnCooldown()
     {
-        using var s = Level();
+        using var s = Level(0);
         Place(s, 3, "Hex[0,-1,1]", 3);
         AbilityCaster caster = Caster(0, -1);
         s.Run(Cast, "wait 0.1");   // before the wave
@@ -176,7 +165,7 @@ public class SpiritAbilityTests
     [Fact]
     public void GeysersRiseOnlyOnBlessedEmptyTilesBesideTheExplosiveThatLieNextToAPath()
     {
-        using var s = Level();
+        using var s = Level(0);
         s.Run("key PlaceBlessings", "click Hex[0,-2,2]");
         Place(s, 2, "Hex[0,-1,1]", 3, 2);   // beside: [0,-2,2] blessed but away from the path, [1,-1,0] by the path but unblessed
         s.Run("wait 0.5");

@@ -1,3 +1,4 @@
+using static SpiritLevel;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -9,19 +10,9 @@ using Xunit;
 /// </summary>
 public class SpiritMechanicsTests
 {
-    static readonly string[] LoadLevel = { "wait 1", "click Play Button", "wait 1", "click Chapter 1 Tab", "click Map1", "wait 1", "click Imp Button", "wait 1", "click Confirm Button", "wait 3" };
 
-    static Session Level()
-    {
-        var s = new Session();
-        s.Run(LoadLevel);
-        return s;
-    }
 
-    static HexTile Tile(int x, int y) => HexGrid.inst.TileAt(x, y, -x - y);
-    static BuildingTile Spirit(int x, int y) => Tile(x, y).buildingTile;
     static long Damage(int x, int y) => Spirit(x, y).upgradeHandler.damageTracker.totalDamage;
-    static List<Enemy> Enemies() => Object.FindObjectsOfType<Enemy>().Where(e => e.movement.spawned && !e.health.isDead).ToList();
 
     /// <summary>Blesses the tile and places the spirit of that bar key on it.</summary>
     static void Place(Session s, int key, string hex) => s.Run("key PlaceBlessings", "click " + hex, "key SelectSpirit" + key, "click " + hex, "wait 0.5");

@@ -1,3 +1,4 @@
+using static SpiritLevel;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -9,22 +10,8 @@ using Xunit;
 /// </summary>
 public class SpiritMoreTests
 {
-    static readonly string[] LoadLevel = { "click Play Button", "wait 1", "click Chapter 1 Tab", "click Map1", "wait 1", "click Imp Button", "wait 1", "click Confirm Button", "wait 3" };
 
-    /// <summary>A level with the spirit of that progress index unlocked; it is then the fourth tab of the bar.</summary>
-    static Session Level(int spirit)
-    {
-        var s = new Session();
-        s.Run("wait 1");
-        Object.FindObjectOfType<SpiritUnlocker>().UnlockSpirit(Scenes.Spirits[spirit]);
-        s.Run(LoadLevel);
-        ResourceManager.I.souls.SetTo(1000);
-        return s;
-    }
 
-    static HexTile Tile(int x, int y) => HexGrid.inst.TileAt(x, y, -x - y);
-    static BuildingTile Spirit(int x, int y) => Tile(x, y).buildingTile;
-    static List<Enemy> Enemies() => Object.FindObjectsOfType<Enemy>().Where(e => e.movement.spawned && !e.health.isDead).ToList();
     static string Place(Session s, string hex) => s.Run("key PlaceBlessings", "click " + hex, "key SelectSpirit4", "click " + hex, "wait 0.5", "screen");
 
     /// <summary>Starts the wave and holds its two grunts on the given tile.</summary>

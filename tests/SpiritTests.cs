@@ -1,3 +1,4 @@
+using static SpiritLevel;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -5,17 +6,9 @@ using Xunit;
 /// <summary>Blessing tiles, placing, selecting, upgrading and selling spirits, and a spirit attacking enemies, in a loaded level.</summary>
 public class SpiritTests
 {
-    static readonly string[] LoadLevel = { "wait 1", "click Play Button", "wait 1", "click Chapter 1 Tab", "click Map1", "wait 1", "click Imp Button", "wait 1", "click Confirm Button", "wait 3" };
     const string Centre = "Hex[0,0,0]";
 
-    static Session Level()
-    {
-        var s = new Session();
-        s.Run(LoadLevel);
-        return s;
-    }
 
-    static HexTile Tile(int x, int y) => HexGrid.inst.TileAt(x, y, -x - y);
     static int Souls => ResourceManager.I.souls.Count;
 
     /// <summary>Blesses the centre tile and places the first spirit on it.</summary>
