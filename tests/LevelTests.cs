@@ -155,6 +155,7 @@ public class LevelTests
         Assert.Contains("Victory Text: VICTORY", screen);
         Assert.Contains("Lives Text: 22", screen);
         Assert.True(MapProgLoader.LoadData(Scenes.Levels[0].myMapProgData).isCompleted);
+        Assert.Equal(2, ES3.Load<PlayerProgData>("myPlayerProgress").currentLevel);   // the victory's exp levels the player up
         s.Run("wait 1");
         Assert.True(EndlessModeManager.I.isInEndlessMode);
         Assert.Contains("Map1 Name: MAPNAMES.Map1", s.Run("click Continue To Menu Button", "wait 3", "screen"));
