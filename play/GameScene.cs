@@ -512,16 +512,22 @@ public static partial class Scenes
 
         Add<SuperHighlighter>(Obj("Super Highlighter"));
         GameObject speed = Ui("Fast Forward", hud);
-        var timeScale = Add<TimeScaleHandler>(speed, ("fastScale", 2), ("enabledBtn", Ui("Fast Forward On", speed.transform, false)),
-            ("disabledBtn", Ui("Fast Forward Off", speed.transform)));
+        var timeScale = Add<TimeScaleHandler>(speed, ("fastScale", 2));
+        // The fast-forward button: a face for each speed, either of which toggles it.
+        Set(timeScale, "enabledBtn", Btn("Fast Forward On", speed.transform, "FAST", timeScale.ToggleFF).gameObject);
+        Set(timeScale, "disabledBtn", Btn("Fast Forward Off", speed.transform, "NORMAL", timeScale.ToggleFF).gameObject);
         Transform spiritBar = Ui("Spirit Bar", hud).transform;
         Set(challenges, "spiritBar", spiritBar);
         Add<KeyboardInput>(Obj("Keyboard Input"), ("timeScaleHandler", timeScale), ("towerButtonTransform", spiritBar));
-        MoveablePanel escPanel = Panel("Esc Panel", hud, false);
-        var escMenu = Add<EscMenu>(Ui("Esc Menu", hud), ("escPanel", escPanel), ("gamePanel", gamePanel), ("volumeBlur", blur), ("timescale", timeScale));
+        MoveablePanel escPanel = Panel("Esc Panel", hud, false), settings = Panel("Settings Panel", hud, false);
+        // The settings open over the escape menu, which hides them again as it closes.
+        var escMenu = Add<EscMenu>(Ui("Esc Menu", hud), ("escPanel", escPanel), ("gamePanel", gamePanel), ("volumeBlur", blur), ("timescale", timeScale),
+            ("objectsToDisable", new[] { settings.gameObject }));
         Btn("Resume Button", escPanel.transform, "RESUME", escMenu.DisablePanel);
         director.restartButtons.Add(Btn("Esc Restart Button", escPanel.transform, "RESTART", checkpoints.QuickRestart, escMenu.DisablePanel).gameObject);
+        Btn("Esc Settings Button", escPanel.transform, "SETTINGS", settings.AnimateIn);
         Btn("Quit To Menu Button", escPanel.transform, "QUIT TO MENU", levelLoader.QuitToMainMenu);
+        Btn("Quit Game Button", escPanel.transform, "QUIT GAME", levelLoader.QuitGame);
         GameObject upgrade = Ui("Upgrade Panel", hud);
         Add<PanelDeselectionGroup>(upgrade);
         MoveablePanel upgradeBody = Panel("Upgrade Panel Body", upgrade.transform, false);
@@ -529,7 +535,6 @@ public static partial class Scenes
             ("titleTmp", Text("Upgrade Title", upgradeBody.transform, "")), ("resaleTmp", Text("Resale Text", upgradeBody.transform, "")));
         Set(upgradePanel, "seller", Add<TowerSeller>(upgrade, ("panel", upgradePanel)));
 
-        MoveablePanel settings = Panel("Settings Panel", hud, false);
         GameObject shrinePanel = Ui("Shrine Panel", hud, false);
         Transform sp = shrinePanel.transform;
         GameObject spawnTip = Ui("Spawn Indicator Panel", hud, false);
