@@ -124,6 +124,7 @@ public class DivineJudgement : Ability
             }
             float xDev = xDeviations[devIndeces[devIndex]];
             float zDev = zDeviations[devIndeces[devIndex]];
+            eList.Clear();
             AreaOfEffect.GetEnemiesIn(new Vector3(basePos.x + xDev, 0, basePos.z + zDev), aoeRadius, eList, includeFliers: true);
 
             for (int j = 0; j < eList.Count; j++)
@@ -138,9 +139,6 @@ public class DivineJudgement : Ability
                     yield return waitTime;
                 }
                 spawnCount = 0;
-                // The list is only cleared after each group, so enemies hit earlier in a group are
-                // damaged and stunned again by later hammers in it.
-                eList.Clear();
             }
         }
     }

@@ -106,8 +106,8 @@ public class EliteScaler : MonoBehaviour
                 return;
             }
 
-            // Stage 0 has no entry, so stage n uses stageEliteMods[n - 1].
-            if (WaveManager.I.selectedLevel.stageNumber == 0)
+            // Stage 0 has no entry, so stage n uses stageEliteMods[n - 1]; a won level starts none.
+            if (WaveManager.I.selectedLevel.stageNumber == 0 || WaveManager.I.levelWon)
                 return;
 
             ApplyStageMods(stageEliteMods[WaveManager.I.selectedLevel.stageNumber - 1].mods);

@@ -105,6 +105,7 @@ public class EndlessModeManager : MonoBehaviour
     /// </summary>
     public void InitializeEndlessMode(int seed, int stageNum)
     {
+        TileBlesser.I.blessingsPerStage = 0;
         stageNumber = stageNum;
         mySeed = seed;
         stageConstructor.ConstructStage(endlessStageData, mySeed);

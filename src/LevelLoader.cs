@@ -82,20 +82,21 @@ public class LevelLoader : MonoBehaviour
         // set our resource counts
         SetResources(saveData.soulCount, saveData.lifeCount, saveData.blessingCount);
 
-        // set our level selection data
-        SetStage(level.stageData, saveData.currentStage, saveData.currentWave);
+        // set our level selection data, or start endless if this is an endless mode save
+        if(saveData.isInEndlessMode)
+        {
+            LoadEndlessMode(saveData);
+        }
+        else
+        {
+            SetStage(level.stageData, saveData.currentStage, saveData.currentWave);
+        }
 
         // instantiate our terrain
         LoadTerrain(level.terrainObjs);
 
         // set our elite mods if there are any
         SetEliteMods(saveData.eliteMods);
-
-        // start endless if this is an endless mode save
-        if(saveData.isInEndlessMode)
-        {
-            LoadEndlessMode(saveData);
-        }
 
         // load the score data
         ScoreManager.I.LoadScoreData(saveData);
@@ -206,7 +207,8 @@ public class LevelLoader : MonoBehaviour
     }
 
     /// <summary>
-    /// Must run after SetStage so selectedLevel is the loaded level whose wave number is set.
+    /// Selects the endless stage in place of the level's, so a saved breach wave opens with the
+    /// endless cards.
     /// </summary>
     void LoadEndlessMode(SaveData save)
     {
@@ -214,7 +216,7 @@ public class LevelLoader : MonoBehaviour
         EndlessModeManager.I.InitializeEndlessMode(save.endlessSeed, save.endlessStageTotal);
         
         // select the wave we're on
-        WaveManager.I.selectedLevel.waveNumber = save.endlessWaveNum;
+        SetStage(WaveManager.I.selectedLevel, 0, save.endlessWaveNum);
 
         // set the scaling to be at the correct level
         EndlessScaler.I.LoadScalingData(save);
@@ -342,8 +344,15 @@ public class LevelLoader : MonoBehaviour
         // set our resource counts
         SetResources(saveData.soulCount, saveData.lifeCount, saveData.blessingCount);
 
-        // set our level selection data
-        SetStage(levelData.stageData, saveData.currentStage, saveData.currentWave);
+        // set our level selection data, or start endless if this is an endless mode save
+        if(saveData.isInEndlessMode)
+        {
+            LoadEndlessMode(saveData);
+        }
+        else
+        {
+            SetStage(levelData.stageData, saveData.currentStage, saveData.currentWave);
+        }
 
         // instantiate our terrain
         LoadTerrain(levelData.terrainObjs);
@@ -353,12 +362,6 @@ public class LevelLoader : MonoBehaviour
 
         // set any modifiers given to elite enemies in the map
         SetEliteMods(saveData.eliteMods);
-
-        // start endless if this is an endless mode save
-        if(saveData.isInEndlessMode)
-        {
-            LoadEndlessMode(saveData);
-        }
 
         // load the challenge score/achievement tracking
         ChallengeManager.I.LoadSavedChallenge(challenge);

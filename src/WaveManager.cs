@@ -16,6 +16,12 @@ public class WaveManager : MonoBehaviour
     [HideInInspector] public bool waveHasStarted;
 
     /// <summary>
+    /// Set when the level's final wave ends, so onEndWave listeners do not read the indices left
+    /// on that wave as the start of a new stage.
+    /// </summary>
+    [HideInInspector] public bool levelWon;
+
+    /// <summary>
     /// Set by CountEventMod: a fraction added to every regular pack of the next wave, so 0.25
     /// spawns 25 % more. It is applied to a copy of the wave, never to the stage asset.
     /// </summary>
@@ -120,6 +126,7 @@ public class WaveManager : MonoBehaviour
         bool isVictory = !isEndless && selectedLevel.stageNumber == selectedLevel.stages.Count - 1 && IsLastWaveOfStage();
         if (isVictory)
         {
+            levelWon = true;
             GameEndHandler.I.HandleVictory();
         }
         else

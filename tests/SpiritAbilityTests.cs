@@ -158,7 +158,11 @@ public class SpiritAbilityTests
         foreach (Enemy e in grunts)
             e.movement.crowdControl.stunTime = 0f;   // held still, but no longer stunned
         s.Run(Cast, "wait 1.5");
-        Assert.All(grunts, e => Assert.True(Lost(e) >= 3 && e.movement.crowdControl.stunTime > 0f));
+        // Each hammer that reaches a grunt (its centre within 6, jittered by 0.2, of the grunt's collider) hits it once.
+        var hammers = ((DivineJudgement)Caster(2, 0).ability).hammerPositions;
+        int Reaching(Enemy e, float r) => hammers.Count(p => Vector3.Distance(p, new Vector3(e.transform.position.x, 0f, e.transform.position.z)) <= r);
+        Assert.All(grunts, e => Assert.InRange(Lost(e), 3 * Reaching(e, 5.5f), 3 * Reaching(e, 7f)));
+        Assert.All(grunts, e => Assert.True(e.movement.crowdControl.stunTime > 0f));
         Assert.Empty(s.Errors);
     }
 

@@ -186,10 +186,10 @@ public class SpiritMechanicsTests
     }
 
     [Fact]
-    public void PlacedSpiritsUpgradesAimAndDamageAreRestoredWhenTheRunIsContinued()
+    public void PlacedSpiritsUpgradesAimDamageAndTheScoreAreRestoredWhenTheRunIsContinued()
     {
         string data;
-        int angle;
+        int angle, score;
         using (var s = Level())
         {
             data = s.DataPath;
@@ -206,10 +206,13 @@ public class SpiritMechanicsTests
             Assert.Equal(3, Spirit(1, -1).upgradeHandler.targetingHandler.modeIndex);
             s.Run("click Hex[0,0,0]", "click Upgrade 1 Buy Button", "key StartWave", "wait 10");   // the wave's end saves the run
             Assert.True(Damage(0, 0) > 0);
+            score = ScoreManager.I.score;
+            Assert.True(score > 0);
             s.Run("key EnterEscMenu", "click Quit To Menu Button", "wait 3");
         }
         using var again = new Session(data);
-        again.Run("wait 1", "click Play Button", "wait 1", "click Chapter 1 Tab", "click Map1", "wait 1", "click Continue Button", "wait 3");
+        string screen = again.Run("wait 1", "click Play Button", "wait 1", "click Chapter 1 Tab", "click Map1", "wait 1", "click Continue Button", "wait 3", "screen");
+        Assert.Contains("Score Text: " + score, screen);
         BuildingTile explosive = Spirit(0, 0);
         Assert.Equal("Explosive", explosive.spiritName);
         Assert.True(explosive.upgradeHandler.tree.upgradeTiers[0].upgrades[0].purchased);

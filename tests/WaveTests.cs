@@ -103,15 +103,19 @@ public class WaveTests
         Assert.Empty(s.Errors);
     }
 
+    /// <summary>Map1's three waves and their breaches, won, then on into endless mode.</summary>
+    static readonly string[] WinAndContinueEndless = { "key StartWave", "key ToggleFastForward", "wait 6.5", "click Event Mod Card(Clone)", "key StartWave",
+        "wait 10.5", "click Event Mod Card(Clone)", "key StartWave", "wait 9", "click Endless Mode Button", "wait 1", "click Continue Endless Button", "wait 2" };
+
     [Fact]
     public void EndlessModeAfterVictoryBuildsHarderStagesWithEndlessSoulsAndKeepsTheRecord()
     {
         using var s = NewGame();
-        s.Run("key StartWave", "key ToggleFastForward", "wait 6.5", "click Event Mod Card(Clone)", "key StartWave", "wait 10.5",
-            "click Event Mod Card(Clone)", "key StartWave", "wait 9", "click Endless Mode Button", "wait 1", "click Continue Endless Button", "wait 2");
+        s.Run(WinAndContinueEndless);
         Assert.True(EndlessModeManager.I.isInEndlessMode);
         Assert.Equal(3, EndlessModeManager.I.stageNumber);
         Assert.False(GameObject.Find("Checkpoint Button"));
+        Assert.Contains("Elite Stat 1 Value: 50%", s.Run("hover Elite Count", "screen"));   // each stage's mods, once
         int souls = ResourceManager.I.souls.Count;
         s.Run("key StartWave", "wait 1");
         Assert.Equal(45, EnemyCollection.enemyCollection[0].health.maxHealth);   // 30, +50 % for the first endless stage
@@ -125,6 +129,30 @@ public class WaveTests
         EndlessScore record = MapProgLoader.LoadData(Scenes.Levels[0].myMapProgData).endlessScoreDict.Values.Single();
         Assert.Equal((3, 0), (record.stage, record.wave));   // shown as 4-1
         Assert.Empty(s.Errors);
+    }
+
+    [Fact]
+    public void AnEndlessRunResumedAtItsBreachOffersTheEndlessCardsAndGivesNoBlessings()
+    {
+        string data;
+        using (var s = NewGame())
+        {
+            data = s.DataPath;
+            s.Run(WinAndContinueEndless);
+            s.Run("key StartWave", "wait 12", "key EnterEscMenu", "click Quit To Menu Button", "wait 3");   // saved before the endless stage's breach
+        }
+        using var again = new Session(data);
+        again.Run("wait 1", "click Play Button", "wait 1", "click Chapter 1 Tab", "click Map1", "wait 1", "click Continue Button", "wait 3");
+        PlayerModCollection endless = Object.FindObjectOfType<EventModSelector>().playerModsEndless;
+        Assert.True(EndlessModeManager.I.isInEndlessMode && EventWaveManager.I.waveIsEvent);
+        Assert.Equal(3, CheckpointLoader.I.savedModDict.Count);
+        Assert.All(CheckpointLoader.I.savedModDict.Keys, mods => Assert.Contains(endless.groups, g => g.mods1 == mods || g.mods2 == mods || g.mods3 == mods));
+        again.Run("click Event Mod Card(Clone)", "wait 1");
+        int blessings = TileBlesser.I.blessingsLeft;
+        again.Run("key StartWave", "key ToggleFastForward", "wait 20");
+        Assert.True(EndlessModeManager.I.stageNumber > 3);
+        Assert.Equal(blessings, TileBlesser.I.blessingsLeft);
+        Assert.Empty(again.Errors);
     }
 
     [Fact]

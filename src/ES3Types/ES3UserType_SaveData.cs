@@ -9,7 +9,7 @@ namespace ES3Types
 	/// cases in the read switch must stay identical, or a saved field stops loading.
 	/// </summary>
 	[UnityEngine.Scripting.PreserveAttribute]
-	[ES3PropertiesAttribute(new string[]{"mySaveKey", "lifeCount", "soulCount", "blessingCount", "currentStage", "currentWave", "fireTier", "lightningTier", "windTier", "isInEndlessMode", "endlessStageTotal", "endlessWaveNum", "endlessSeed", "endlessHpMulti", "endlessBonusSpeed", "endlessBonusRegen", "endlessBonusArmor", "selectedDifficulty", "mapState", "isInProgress"})]
+	[ES3PropertiesAttribute(new string[]{"mySaveKey", "lifeCount", "soulCount", "blessingCount", "currentStage", "currentWave", "fireTier", "lightningTier", "windTier", "isInEndlessMode", "endlessStageTotal", "endlessWaveNum", "endlessSeed", "endlessHpMulti", "endlessBonusSpeed", "endlessBonusRegen", "endlessBonusArmor", "selectedDifficulty", "mapState", "isInProgress", "currentScore"})]
 	public class ES3UserType_SaveData : ES3ScriptableObjectType
 	{
 		// Set only by the constructor. The array type below reads it when it is constructed, so
@@ -50,6 +50,7 @@ namespace ES3Types
 			writer.WritePropertyByRef("selectedDifficulty", instance.selectedDifficulty);
 			writer.WritePropertyByRef("mapState", instance.mapState);
 			writer.WriteProperty("isInProgress", instance.isInProgress, ES3Type_bool.Instance);
+			writer.WriteProperty("currentScore", instance.currentScore, ES3Type_int.Instance);
         }
 
         protected override void ReadScriptableObject<T>(ES3Reader reader, object obj)
@@ -121,6 +122,9 @@ namespace ES3Types
 						break;
                     case "isInProgress":
 						instance.isInProgress = reader.Read<System.Boolean>(ES3Type_bool.Instance);
+						break;
+                    case "currentScore":
+						instance.currentScore = reader.Read<System.Int32>(ES3Type_int.Instance);
 						break;
                     // Unknown keys, such as ones from a renamed or removed field, are skipped so
                     // the rest of the save still loads.
