@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -8,10 +9,11 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.InputSystem;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 
 /// <summary>
 /// The start: does Unity's part of booting the game, then reads typed input lines (wait, key,
-/// click, hover, screen, quit) and runs the player loop.
+/// press, release, click, hover, set, screen, quit) and runs the player loop.
 /// </summary>
 public static class Program
 {
@@ -61,11 +63,18 @@ public static class Program
             case "key":
                 Key(arg);
                 break;
+            case "press":
+            case "release":
+                Hold(arg, words[0] == "press");
+                break;
             case "click":
                 Click(arg, true);
                 break;
             case "hover":
                 Click(arg, false);
+                break;
+            case "set":
+                Set(arg);
                 break;
             case "screen":
                 foreach (TMP_Text text in UnityEngine.Object.FindObjectsOfType<TMP_Text>())
@@ -99,30 +108,90 @@ public static class Program
         Engine.Frame();
     }
 
+    /// <summary>Holds an action's button down, or lets it go; the pointer may move in between (a drag).</summary>
+    static void Hold(string name, bool down)
+    {
+        InputAction action = Action(name);
+        if (action == null)
+        {
+            Debug.LogError("No such action: " + name);
+            return;
+        }
+        if (down)
+            action.Press();
+        else
+            action.Release();
+        Engine.Frame();
+    }
+
+    /// <summary>The active object "NAME" or "NAME @N" (the Nth of that name from 1, in hierarchy order), else null with an error.</summary>
+    static GameObject Find(string arg)
+    {
+        int at = arg.LastIndexOf(" @");
+        int n = 1;
+        string name = at >= 0 && int.TryParse(arg.Substring(at + 2), out n) ? arg.Substring(0, at).TrimEnd() : arg;
+        GameObject target = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).SelectMany(Tree)
+            .Select(t => t.gameObject).Where(g => g.name == name && g.activeInHierarchy).Skip(n - 1).FirstOrDefault();
+        if (target == null)
+            Debug.LogError("No active object named " + arg);
+        return target;
+    }
+
+    static IEnumerable<Transform> Tree(Transform t) => new[] { t }.Concat(t.Cast<Transform>().SelectMany(Tree));
+
+    /// <summary>Calls a handler as the event system does: an exception is logged and input goes on.</summary>
+    static void Handle(Action handler)
+    {
+        try
+        {
+            handler();
+        }
+        catch (Exception e)
+        {
+            Debug.LogException(e);
+        }
+    }
+
+    /// <summary>Sets the value of a Slider (a number), TMP_Dropdown (an option index) or Toggle (true/false), raising its change event.</summary>
+    static void Set(string arg)
+    {
+        int space = arg.LastIndexOf(' ');
+        GameObject target = space > 0 ? Find(arg.Substring(0, space)) : null;
+        if (target == null)
+            return;
+        string value = arg.Substring(space + 1);
+        if (target.TryGetComponent(out Slider slider))
+            Handle(() => slider.value = float.Parse(value, CultureInfo.InvariantCulture));
+        else if (target.TryGetComponent(out TMP_Dropdown dropdown))
+            Handle(() => dropdown.value = int.Parse(value, CultureInfo.InvariantCulture));
+        else if (target.TryGetComponent(out Toggle toggle))
+            Handle(() => toggle.isOn = bool.Parse(value));
+        else
+            Debug.LogError("No Slider, TMP_Dropdown or Toggle on " + target.name);
+        Engine.Frame();
+    }
+
     static GameObject hovered;
 
     static void Click(string name, bool click)
     {
-        GameObject target = GameObject.Find(name);
+        GameObject target = Find(name);
         if (target == null)
-        {
-            Debug.LogError("No active object named " + name);
             return;
-        }
         var data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, pointerEnter = target };
         bool ui = target.transform is RectTransform;
         if (ui)
         {
             if (hovered != null && hovered != target)
                 foreach (var h in hovered.GetComponents<IPointerExitHandler>())
-                    h.OnPointerExit(data);
+                    Handle(() => h.OnPointerExit(data));
             if (hovered != target)
                 foreach (var h in target.GetComponents<IPointerEnterHandler>())
-                    h.OnPointerEnter(data);
+                    Handle(() => h.OnPointerEnter(data));
             hovered = target;
             if (click)
                 foreach (var h in target.GetComponents<IPointerClickHandler>())
-                    h.OnPointerClick(data);
+                    Handle(() => h.OnPointerClick(data));
         }
         else
         {

@@ -98,8 +98,10 @@ public class GameUiTests
         Assert.True(cam.isZoomed);
         Assert.Equal(15f, cam.cameraTransform.localPosition.y, 1);
 
-        Drag(s, 108f);   // 4 world units at 27 pixels a unit: the grabbed point stays under the pointer
-        Assert.Equal(start.x - 4f, cam.transform.position.x, 1);
+        // Hex[0,0,0] is grabbed and dragged to where Hex[1,0,-1] was: it stays under the still pointer.
+        s.Run("hover Hex[0,0,0]", "press MoveCamera", "hover Hex[1,0,-1]", "wait 0.5", "release MoveCamera", "wait 0.5");
+        Vector3 pointer = UnityEngine.InputSystem.Mouse.current.position.value;
+        Assert.Equal(pointer.x, Camera.main.WorldToScreenPoint(HexGrid.inst.TileAt(0, 0, 0).transform.position).x, 0);
 
         InputManager.inputActions.CameraMovement.ZoomCamera.Press(-1f);
         InputManager.inputActions.CameraMovement.ZoomCamera.Release();

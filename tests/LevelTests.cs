@@ -143,8 +143,10 @@ public class LevelTests
         s.Run("key StartWave", "wait 0.5");
         Assert.False(WaveManager.I.waveHasStarted);
         int souls = Souls(s);
-        s.Run("wait 1", "click Event Mod Card(Clone)", "wait 0.5");
-        Assert.True(Souls(s) > souls);
+        PlayerEventMod second = null;
+        EventModHandler.I.modItems[1].onModSelected += (p, e) => second = p[0];
+        s.Run("wait 1", "click Event Mod Card(Clone) @2", "wait 0.5");
+        Assert.Equal(souls + ((GetSoulsEventMod)second).bonusSouls, Souls(s));   // the second card's mod
         Assert.NotNull(GameObject.Find("Start Wave Button"));
         Assert.Contains("Stage Text: 2/2", s.Run("click Start Wave Button", "wait 9", "screen"));
         // Stage 2 has one wave, so its breach opens as stage 1 ends.

@@ -52,15 +52,19 @@ public class MenuTests
         using (var first = new Session())
         {
             data = first.DataPath;
-            first.Run("wait 2", "click Settings Button", "wait 2", "click Health Bars Toggle", "click Vsync Toggle", "click Settings Back Button", "wait 2");
+            first.Run("wait 2", "click Settings Button", "wait 2", "click Health Bars Toggle", "click Vsync Toggle",
+                "set Master Volume Slider 0.1", "set Quality Dropdown 2", "click Settings Back Button", "wait 2");
             Assert.True(Find("Main Panel").activeSelf);
-            Assert.False(ES3.Load<SettingsSaveData>("settingsSaveData").showHpBars);
+            var saved = ES3.Load<SettingsSaveData>("settingsSaveData");
+            Assert.False(saved.showHpBars);
+            Assert.Equal((-20f, 2), (saved.masterVol, saved.qualityIndex));   // the mixer's decibels: 0.1 is -20 dB
             Assert.Empty(first.Errors);
         }
         using var second = new Session(data);
-        second.Run("wait 2", "click Settings Button", "wait 2");
+        Assert.Contains("Quality Dropdown Label: High", second.Run("wait 2", "click Settings Button", "wait 2", "screen"));
         Assert.False(SettingsManager.showHealthBars);
         Assert.Equal(0, QualitySettings.vSyncCount);
+        Assert.Equal(0.1f, Find("Master Volume Slider").GetComponent<Slider>().value, 3);
         Assert.False(Find("Health Bars Toggle").GetComponent<Toggle>().isOn);
         Assert.True(Find("Damage Numbers Toggle").GetComponent<Toggle>().isOn);
         Assert.Empty(second.Errors);
