@@ -1,5 +1,6 @@
 // Stand-in for Heathen's Steamworks integration: an achievement is only marked unlocked for the
-// run (no sign-in service here). The Steamworks namespace is imported but unused.
+// run (no sign-in service here) and logged as it is set, where Steam would show it. The Steamworks
+// namespace is imported but unused.
 using UnityEngine;
 
 namespace Steamworks { }
@@ -11,6 +12,11 @@ namespace HeathenEngineering.SteamworksIntegration
         public string apiName;
         public bool IsAchieved { get; private set; }
 
-        public void Unlock() => IsAchieved = true;
+        public void Unlock()
+        {
+            if (!IsAchieved)
+                Debug.Log("Achievement unlocked: " + apiName);
+            IsAchieved = true;
+        }
     }
 }
