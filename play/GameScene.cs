@@ -138,7 +138,7 @@ public static partial class Scenes
         Set(ShrineTypes[0], "psObj", Effect("Greed Coin Ps"));
         Set(ShrineTypes[0], "goldTracker", Prefab("Gold Tracker", go =>
         {
-            go.AddComponent<RectTransform>();
+            UiRoot(go);
             Add<TextUpdater>(go, ("tmps", new[] { Text("Gold Text", go.transform, "") }), ("resourceToTrack", gold));
         }));
         Set(ShrineTypes[0], "supportModules", Prefab("Greed Support Modules", go =>
@@ -392,7 +392,9 @@ public static partial class Scenes
         GameObject canvasGo = Ui("Game Canvas", null);
         canvasGo.transform.position = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
         Add<Canvas>(canvasGo);
-        Transform hud = canvasGo.transform;
+        // The HUD stands at the screen's left edge, beside the board (whose tiles start 440 pixels from it).
+        Transform hud = Ui("HUD", canvasGo.transform).transform;
+        hud.localPosition = new Vector3(200f - Screen.width / 2f, 0f, 0f);
 
         GameObject gridGo = Obj("Hex Grid");
         var terrain = Add<TerrainBuilder>(Obj("Terrain Builder"), ("selectedActionText", Text("Build Action Text", hud, "")),
@@ -531,9 +533,8 @@ public static partial class Scenes
         GameObject upgrade = Ui("Upgrade Panel", hud);
         Add<PanelDeselectionGroup>(upgrade);
         MoveablePanel upgradeBody = Panel("Upgrade Panel Body", upgrade.transform, false);
-        var upgradePanel = Add<UpgradePanel>(upgrade, ("panel", upgradeBody), ("bottomPanel", Panel("Bottom Panel", hud, true)),
+        Add<UpgradePanel>(upgrade, ("panel", upgradeBody), ("bottomPanel", Panel("Bottom Panel", hud, true)),
             ("titleTmp", Text("Upgrade Title", upgradeBody.transform, "")), ("resaleTmp", Text("Resale Text", upgradeBody.transform, "")));
-        Set(upgradePanel, "seller", Add<TowerSeller>(upgrade, ("panel", upgradePanel)));
 
         GameObject shrinePanel = Ui("Shrine Panel", hud, false);
         Transform sp = shrinePanel.transform;
@@ -627,7 +628,7 @@ public static partial class Scenes
     /// <summary>A breach card: the player's and the enemies' mods; clicking it picks that pair.</summary>
     static GameObject ModCard() => Prefab("Event Mod Card", go =>
     {
-        go.AddComponent<RectTransform>();
+        UiRoot(go);
         Transform t = go.transform;
         var item = Add<EventModItem>(go, ("outlineObj", Ui("Card Outline", t, false)), ("pModTitle", Text("Player Mod Title", t, "")),
             ("pModIcon", Add<Image>(Ui("Player Mod Icon", t))), ("pModTmp", Text("Player Mod Text", t, "")), ("eModTitle", Text("Enemy Mod Title", t, "")),

@@ -463,7 +463,7 @@ public static partial class Scenes
         MoveablePanel abilities = Panel("Ability Panel", hud, true);
         Add<AbilityManager>(abilities.gameObject, ("buttonGridT", abilities.transform), ("buttonPf", Prefab("Ability Button", go =>
         {
-            go.AddComponent<RectTransform>();
+            UiRoot(go);
             Add<Image>(go);
             Add<AbilityButton>(go, ("icon", Add<Image>(Ui("Ability Icon", go.transform, false))), ("cooldownImage", Add<Image>(Ui("Ability Cooldown", go.transform))),
                 ("autoCastGo", Ui("Ability Auto Cast", go.transform, false)));
