@@ -560,18 +560,25 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// The upgrade tree's panel, hover panel and preview camera, for the breach and the escape menu
-    /// that close or check it; only where the spirits' part of the scene has not built them.
+    /// The upgrade tree's panel (the spirit's name, its tiers and hellements, its stats and about text), hover panel and
+    /// preview camera; only where the spirits' part of the scene has not built them.
     /// </summary>
     static void UpgradeTreeFallback(Transform hud, VolumeBlur blur, MoveablePanel enemyPreview, MoveablePanel upgrade)
     {
         GameObject tree = Ui("Upgrade Tree", hud);
         Add<PanelDeselectionGroup>(tree);
-        Add<UpgradeTreePanel>(tree, ("panel", Panel("Upgrade Tree Panel", tree.transform, false)), ("volumeBlur", blur), ("topPanel", Panel("Top Panel", hud, true)),
+        MoveablePanel body = Panel("Upgrade Tree Panel", tree.transform, false);
+        Transform b = body.transform;
+        var panel = Add<UpgradeTreePanel>(tree, ("panel", body), ("volumeBlur", blur), ("topPanel", Panel("Top Panel", hud, true)),
             ("bottomPanel", Panel("Upgrade Tree Bottom Panel", hud, true)), ("previewPanel", Panel("Spirit Preview Panel", hud, false)),
-            ("enemyPreviewPanel", enemyPreview), ("upgradePanel", upgrade));
+            ("enemyPreviewPanel", enemyPreview), ("upgradePanel", upgrade), ("nameTmp", Text("Upgrade Tree Name", b, "")), ("aboutDesc", Text("Upgrade Tree About", b, "")),
+            // As many stat rows as the longest of the stat getters' lists (the Gatling's).
+            ("statItemHandler", Add<StatItemHandler>(Ui("Upgrade Tree Stats", b), ("statItems", StatItems("Tree Stat", b, 12)))));
+        // Three items in each tier-4 branch, as ClearHighlights walks them by tier 1's count.
+        TreeItems(panel, b, 3, "Item");
         Add<UpgradeHoverPanel>(Ui("Upgrade Hover", hud), ("panel", Panel("Upgrade Hover Panel", hud, false)));
-        Add<SpiritPreviewCamera>(Obj("Spirit Preview Camera"));
+        GameObject camera = Obj("Spirit Preview Camera");
+        Add<SpiritPreviewCamera>(camera, ("newObjTransform", Obj("Spirit Preview Point", camera.transform).transform));
     }
 
     /// <summary>
@@ -582,11 +589,7 @@ public static partial class Scenes
     {
         MoveablePanel panel = Panel("End Game Panel", hud, false);
         Transform p = panel.transform;
-        var stats = Add<GameStatTracker>(Obj("Game Stat Tracker"), ("statItems", Enumerable.Range(1, 7).Select(i =>
-        {
-            GameObject item = Ui("Stat " + i, p);
-            return Add<StatItem>(item, ("nameTmp", Text("Stat " + i + " Name", item.transform, "")), ("valueTmp", Text("Stat " + i + " Value", item.transform, "")));
-        })));
+        var stats = Add<GameStatTracker>(Obj("Game Stat Tracker"), ("statItems", StatItems("Stat", p, 7)));
         // A tracker outside any spirit, as the scene's own damage sources have; it keeps the best-spirit stat defined.
         Add<TowerDamageTracker>(Obj("Environment Damage Tracker"));
         MoveablePanel viewMap = Panel("View Map Panel", hud, false), endlessPanel = Panel("Endless Mode Panel", p, false);
@@ -650,12 +653,15 @@ public static partial class Scenes
     static void EliteTooltip(GameObject eliteCount, EliteScaler scaler, Transform hud)
     {
         GameObject tooltip = Ui("Elite Tooltip", hud);
-        Add<EliteModTracker>(eliteCount, ("eliteScaler", scaler), ("statItems", Enumerable.Range(1, 5).Select(i =>
-        {
-            GameObject item = Ui("Elite Stat " + i, tooltip.transform, false);
-            return Add<StatItem>(item, ("nameTmp", Text("Elite Stat " + i + " Name", item.transform, "")), ("valueTmp", Text("Elite Stat " + i + " Value", item.transform, "")));
-        })));
+        Add<EliteModTracker>(eliteCount, ("eliteScaler", scaler), ("statItems", StatItems("Elite Stat", tooltip.transform, 5, false)));
     }
+
+    /// <summary>Stat rows, each a StatItem with its name and value texts.</summary>
+    static List<StatItem> StatItems(string name, Transform parent, int count, bool active = true) => Enumerable.Range(1, count).Select(i =>
+    {
+        GameObject item = Ui(name + " " + i, parent, active);
+        return Add<StatItem>(item, ("nameTmp", Text(item.name + " Name", item.transform, "")), ("valueTmp", Text(item.name + " Value", item.transform, "")));
+    }).ToList();
 
     /// <summary>The wave markers of the stage: hovering one previews that wave's enemies.</summary>
     static void WaveMarkers(Transform tracker, EnemyPreview preview, Transform hud)

@@ -28,6 +28,7 @@ public static partial class Scenes
     /// </summary>
     static void CreateSpiritAssets()
     {
+        statAssets.Clear();
         blessFx = Pooled<PooledObject>("Blessed Ground Fx");
         divineFx = Pooled<PooledObject>("Divine Blessed Ground Fx");
         highlightFx = Pooled<PooledObject>("Range Highlight");
@@ -428,12 +429,50 @@ public static partial class Scenes
             var saver = Add<TSaver>(go, ("upgradeHandler", handler), ("damageTracker", tracker));
             if (targeting != null)
                 Set(saver, "targetingHandler", targeting);
-            Add<SpiritStatHandler>(go, ("myUpgradeHandler", handler));
+            Add<SpiritStatHandler>(go, ("myUpgradeHandler", handler), ("myStats", StatsOf(name)));
+            // The spirit's own stat getter (ForestStatGetter, ...), which the upgrade tree's stat rows show.
+            Set(go.AddComponent(typeof(TowerStatGetter).Assembly.GetType(name + "StatGetter")), "aboutDescription", "SPIRITS." + name.ToUpper() + ".ABOUT");
             Set(go.GetComponent<BuildingTile>(), "myStatHandler", go.GetComponent<SpiritStatHandler>());
             special(go, h);
         });
         Resources.Register(name, prefab);
         return prefab;
+    }
+
+    static readonly Dictionary<Type, SpiritStat> statAssets = new Dictionary<Type, SpiritStat>();
+
+    /// <summary>
+    /// A spirit's stat rows, as its SpiritStatHandler lists them: damage and range; attack speed, target count and flier
+    /// targeting, with the stats of the spirit's own parts added to them or in their place; armour penetration and soul value.
+    /// One asset of each kind serves every spirit (GetStats binds it to the one shown); its labels are the I2 terms
+    /// SPIRITSTATS.KIND.LABEL and SPIRITSTATS.KIND.LABELLONG.
+    /// </summary>
+    static List<SpiritStat> StatsOf(string spirit)
+    {
+        Type[] aim = { typeof(AttackSpeedSpiritStat), typeof(TargetCountSpiritStat), typeof(FlierTargetingSpiritStat) };
+        Type[] own = spirit switch
+        {
+            "Explosive" => aim.Append(typeof(ExplosionRadiusSpiritStat)).ToArray(),
+            "Sniper" => aim.Concat(new[] { typeof(SniperProjectileCountSpiritStat), typeof(SniperPierceSpiritStat), typeof(SniperFlierChainSpiritStat) }).ToArray(),
+            "Gatling" => new[] { typeof(GatlingAtkSpeedSpiritStat), typeof(GatlingMaxSpeedDurationSpiritStat), typeof(GatlingTimeToMaxSpiritStat),
+                typeof(GatlingCooldownDurationSpiritSTat), typeof(TargetCountSpiritStat), typeof(FlierTargetingSpiritStat) },
+            "Curse" => aim.Concat(new[] { typeof(CurseCurseDurationSpiritStat), typeof(CurseSlowStrengthSpiritStat) }).ToArray(),
+            "Divine" => new[] { typeof(AttackSpeedSpiritStat), typeof(DivineMultiSupportSpiritStat) },
+            "Mushroom" => aim.Concat(new[] { typeof(MushroomTrapDamageSpiritStat), typeof(MushroomTrapPlacementRangeSpiritStat), typeof(MushroomSporeGenerationSpiritStat) }).ToArray(),
+            "Cyclone" => new[] { typeof(CycloneEmpStrikeDamageSpiritStat), typeof(CycloneAttackRateSpiritStat), typeof(CycloneStrikRateSpiritStat),
+                typeof(CycloneStrikeCountSpiritStat), typeof(FlierTargetingSpiritStat) },
+            _ => aim,
+        };
+        return new[] { typeof(DamageSpiritStat), typeof(RangeSpiritStat) }.Concat(own).Concat(new[] { typeof(ArmorPenSpiritStat), typeof(SoulValueSpiritStat) }).Select(type =>
+        {
+            if (!statAssets.TryGetValue(type, out SpiritStat stat))
+            {
+                string kind = "SPIRITSTATS." + type.Name.Remove(type.Name.IndexOf("Spirit")).ToUpper();
+                statAssets[type] = stat = (SpiritStat)ScriptableObject.CreateInstance(type);
+                (stat.name, stat.statLabelShort, stat.statLabelLong) = (type.Name, kind + ".LABEL", kind + ".LABELLONG");
+            }
+            return stat;
+        }).ToList();
     }
 
     /// <summary>The BuildingTile that names a spirit and its price; the tower prefab and its shop button both carry one.</summary>
@@ -595,7 +634,15 @@ public static partial class Scenes
         Set(keys, "modeCycler", cycler);
         Set(panel, "settingButtonManager", Add<SpiritSettingButtonManager>(Ui("Spirit Settings", body), ("dirButtonTransform", body)));
         Set(panel, "damageTracker", Add<TowerDamageTrackerUI>(Ui("Damage Tracker", body), ("totalTmp", Text("Total Damage", body, "")), ("lastTmp", Text("Last Wave Damage", body, ""))));
-        Set(panel, "statPanel", Add<SpiritStatPanel>(Ui("Spirit Stats", body), ("updateRate", 0.5f)));
+        // The stat panel's rows: as many as the longest of the spirits' stat lists.
+        Transform stats = Ui("Spirit Stats", body).transform;
+        Set(panel, "statPanel", Add<SpiritStatPanel>(stats.gameObject, ("updateRate", 0.5f), ("statItems", Enumerable.Range(1, 10).Select(i =>
+        {
+            string n = "Spirit Stat " + i;
+            Transform t = Ui(n, stats).transform;
+            return Add<SpiritStatItem>(t.gameObject, ("labelShortTmp", Text(n + " Label", t, "")), ("labelLongTmp", Text(n + " Long Label", t, "")),
+                ("iconImages", new[] { Add<Image>(Ui(n + " Icon", t)) }), ("valueShortTmp", Text(n + " Value", t, "")), ("valueLongTmp", Text(n + " Long Value", t, "")));
+        }))));
         Set(keys, "beamMover", Mover<BeamMover>(panel, "beamMover", body));
         Set(keys, "trapMover", Mover<TrapMover>(panel, "trapMover", body));
         Set(keys, "cloneMover", Mover<CloneMover>(panel, "cloneMover", body));

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Blessing tiles, placing, selecting, upgrading and selling spirits, and a spirit attacking enemies, in a loaded level.</summary>
+/// <summary>Blessing tiles, placing, selecting (its stats and upgrade tree), upgrading and selling spirits, and a spirit attacking enemies, in a loaded level.</summary>
 public class SpiritTests
 {
     const string Centre = "Hex[0,0,0]";
@@ -65,6 +65,24 @@ public class SpiritTests
         Assert.Equal(7, handler.damageGroup.baseFinalValue);
         Assert.Contains("Upgrade 1 Title: Forest Tier 2 1", screen);
         Assert.Contains("Resale Text: 100", screen);
+        Assert.Empty(s.Errors);
+    }
+
+    [Fact]
+    public void ASelectedSpiritShowsItsStatsAndItsUpgradeTreeWhoseStatsFollowAnUpgrade()
+    {
+        using var s = Level();
+        Place(s);
+        string screen = s.Run("click " + Centre, "key OpenUpgradeTree", "wait 1", "screen");
+        Assert.Contains("Upgrade Tree Name: SPIRITS.FOREST.TITLE", screen);
+        Assert.Contains("Tier 3 3 Label: Forest Tier 3 3", screen);
+        Assert.Contains("Tree Stat 1 Name: Base Damage", screen);
+        Assert.Contains("Tree Stat 1 Value: 5", screen);
+
+        screen = s.Run("key ResetMode", "wait 1", "click " + Centre, "click Upgrade 1 Buy Button", "wait 1", "screen");
+        Assert.Contains("Spirit Stat 1 Label: SPIRITSTATS.DAMAGE.LABEL", screen);
+        Assert.Contains("Spirit Stat 1 Value: 7", screen);
+        Assert.Contains("Tree Stat 1 Value: 7", s.Run("key OpenUpgradeTree", "wait 1", "screen"));
         Assert.Empty(s.Errors);
     }
 
