@@ -511,6 +511,22 @@ public static partial class Scenes
         GameObject next = Btn("Tutorial Next Button", ttPanel.transform, "NEXT", director.EndCurrentSegment).gameObject;
         next.SetActive(false);
         Set(director, "nextSegBtn", next);
+        // The tutorial's skip: clicking the element buttons in the order of its steps brings up the skipper's prompt.
+        var skip = Add<TutorialSkipSetup>(tutorial, ("canvasTransform", hud), ("steps", new[] { ElementType.Fire, ElementType.Lightning, ElementType.Wind }),
+            ("skipperPrefab", Prefab("Tutorial Skipper", go =>
+            {
+                UiRoot(go);
+                var skipper = Add<TutorialSkipper>(go);
+                Text("Skip Tutorial Text", go.transform, "SKIP THE TUTORIAL?");
+                Btn("Skip Tutorial Button", go.transform, "SKIP", skipper.SkipTutorial);
+                Btn("Cancel Skip Button", go.transform, "CANCEL", skipper.CancelSkip);
+            })));
+        foreach (ElementType e in Enum.GetValues(typeof(ElementType)))
+        {
+            GameObject control = Ui(e + " Element Button", tt);
+            Add<Image>(control);
+            Add<Button>(control).onClick.AddListener(() => skip.IncrementElement((int)e));
+        }
 
         Add<SuperHighlighter>(Obj("Super Highlighter"));
         GameObject speed = Ui("Fast Forward", hud);

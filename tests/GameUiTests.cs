@@ -89,6 +89,22 @@ public class GameUiTests
     }
 
     [Fact]
+    public void TheSkipStepsInOrderOfferASkipThatWinsTheTutorialAndAWrongStepStartsThemOver()
+    {
+        using var s = Tutorial();
+        string[] steps = { "click Fire Element Button", "click Lightning Element Button", "click Wind Element Button", "wait 1" };
+        // Wind is a wrong second step: the Lightning and Wind after it do not finish the sequence.
+        Assert.DoesNotContain("Skip Tutorial Text", s.Run("click Fire Element Button", "click Wind Element Button", "click Lightning Element Button",
+            "click Wind Element Button", "wait 1", "screen"));
+        s.Run(steps);
+        Assert.Contains("Skip Tutorial Text: SKIP THE TUTORIAL?", s.Run("screen"));
+        Assert.DoesNotContain("Skip Tutorial Text", s.Run("click Cancel Skip Button", "wait 1", "screen"));
+        s.Run(steps);
+        Assert.Contains("Tutorial Complete Text: TUTORIAL COMPLETE", s.Run("click Skip Tutorial Button", "wait 2", "screen"));
+        Assert.Empty(s.Errors);
+    }
+
+    [Fact]
     public void ZoomingInLetsTheCameraBeDraggedAndZoomingOutReturnsIt()
     {
         using var s = Level();
