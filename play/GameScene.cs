@@ -138,7 +138,7 @@ public static partial class Scenes
         Set(ShrineTypes[0], "psObj", Effect("Greed Coin Ps"));
         Set(ShrineTypes[0], "goldTracker", Prefab("Gold Tracker", go =>
         {
-            go.AddComponent<RectTransform>();
+            UiRoot(go);
             Add<TextUpdater>(go, ("tmps", new[] { Text("Gold Text", go.transform, "") }), ("resourceToTrack", gold));
         }));
         Set(ShrineTypes[0], "supportModules", Prefab("Greed Support Modules", go =>
@@ -392,7 +392,9 @@ public static partial class Scenes
         GameObject canvasGo = Ui("Game Canvas", null);
         canvasGo.transform.position = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
         Add<Canvas>(canvasGo);
-        Transform hud = canvasGo.transform;
+        // The HUD stands at the screen's left edge, beside the board (whose tiles start 440 pixels from it).
+        Transform hud = Ui("HUD", canvasGo.transform).transform;
+        hud.localPosition = new Vector3(200f - Screen.width / 2f, 0f, 0f);
 
         GameObject gridGo = Obj("Hex Grid");
         var terrain = Add<TerrainBuilder>(Obj("Terrain Builder"), ("selectedActionText", Text("Build Action Text", hud, "")),
@@ -509,6 +511,22 @@ public static partial class Scenes
         GameObject next = Btn("Tutorial Next Button", ttPanel.transform, "NEXT", director.EndCurrentSegment).gameObject;
         next.SetActive(false);
         Set(director, "nextSegBtn", next);
+        // The tutorial's skip: clicking the element buttons in the order of its steps brings up the skipper's prompt.
+        var skip = Add<TutorialSkipSetup>(tutorial, ("canvasTransform", hud), ("steps", new[] { ElementType.Fire, ElementType.Lightning, ElementType.Wind }),
+            ("skipperPrefab", Prefab("Tutorial Skipper", go =>
+            {
+                UiRoot(go);
+                var skipper = Add<TutorialSkipper>(go);
+                Text("Skip Tutorial Text", go.transform, "SKIP THE TUTORIAL?");
+                Btn("Skip Tutorial Button", go.transform, "SKIP", skipper.SkipTutorial);
+                Btn("Cancel Skip Button", go.transform, "CANCEL", skipper.CancelSkip);
+            })));
+        foreach (ElementType e in Enum.GetValues(typeof(ElementType)))
+        {
+            GameObject control = Ui(e + " Element Button", tt);
+            Add<Image>(control);
+            Add<Button>(control).onClick.AddListener(() => skip.IncrementElement((int)e));
+        }
 
         Add<SuperHighlighter>(Obj("Super Highlighter"));
         GameObject speed = Ui("Fast Forward", hud);
@@ -531,9 +549,8 @@ public static partial class Scenes
         GameObject upgrade = Ui("Upgrade Panel", hud);
         Add<PanelDeselectionGroup>(upgrade);
         MoveablePanel upgradeBody = Panel("Upgrade Panel Body", upgrade.transform, false);
-        var upgradePanel = Add<UpgradePanel>(upgrade, ("panel", upgradeBody), ("bottomPanel", Panel("Bottom Panel", hud, true)),
+        Add<UpgradePanel>(upgrade, ("panel", upgradeBody), ("bottomPanel", Panel("Bottom Panel", hud, true)),
             ("titleTmp", Text("Upgrade Title", upgradeBody.transform, "")), ("resaleTmp", Text("Resale Text", upgradeBody.transform, "")));
-        Set(upgradePanel, "seller", Add<TowerSeller>(upgrade, ("panel", upgradePanel)));
 
         GameObject shrinePanel = Ui("Shrine Panel", hud, false);
         Transform sp = shrinePanel.transform;
@@ -559,18 +576,25 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// The upgrade tree's panel, hover panel and preview camera, for the breach and the escape menu
-    /// that close or check it; only where the spirits' part of the scene has not built them.
+    /// The upgrade tree's panel (the spirit's name, its tiers and hellements, its stats and about text), hover panel and
+    /// preview camera; only where the spirits' part of the scene has not built them.
     /// </summary>
     static void UpgradeTreeFallback(Transform hud, VolumeBlur blur, MoveablePanel enemyPreview, MoveablePanel upgrade)
     {
         GameObject tree = Ui("Upgrade Tree", hud);
         Add<PanelDeselectionGroup>(tree);
-        Add<UpgradeTreePanel>(tree, ("panel", Panel("Upgrade Tree Panel", tree.transform, false)), ("volumeBlur", blur), ("topPanel", Panel("Top Panel", hud, true)),
+        MoveablePanel body = Panel("Upgrade Tree Panel", tree.transform, false);
+        Transform b = body.transform;
+        var panel = Add<UpgradeTreePanel>(tree, ("panel", body), ("volumeBlur", blur), ("topPanel", Panel("Top Panel", hud, true)),
             ("bottomPanel", Panel("Upgrade Tree Bottom Panel", hud, true)), ("previewPanel", Panel("Spirit Preview Panel", hud, false)),
-            ("enemyPreviewPanel", enemyPreview), ("upgradePanel", upgrade));
+            ("enemyPreviewPanel", enemyPreview), ("upgradePanel", upgrade), ("nameTmp", Text("Upgrade Tree Name", b, "")), ("aboutDesc", Text("Upgrade Tree About", b, "")),
+            // As many stat rows as the longest of the stat getters' lists (the Gatling's).
+            ("statItemHandler", Add<StatItemHandler>(Ui("Upgrade Tree Stats", b), ("statItems", StatItems("Tree Stat", b, 12)))));
+        // Three items in each tier-4 branch, as ClearHighlights walks them by tier 1's count.
+        TreeItems(panel, b, 3, "Item");
         Add<UpgradeHoverPanel>(Ui("Upgrade Hover", hud), ("panel", Panel("Upgrade Hover Panel", hud, false)));
-        Add<SpiritPreviewCamera>(Obj("Spirit Preview Camera"));
+        GameObject camera = Obj("Spirit Preview Camera");
+        Add<SpiritPreviewCamera>(camera, ("newObjTransform", Obj("Spirit Preview Point", camera.transform).transform));
     }
 
     /// <summary>
@@ -581,11 +605,7 @@ public static partial class Scenes
     {
         MoveablePanel panel = Panel("End Game Panel", hud, false);
         Transform p = panel.transform;
-        var stats = Add<GameStatTracker>(Obj("Game Stat Tracker"), ("statItems", Enumerable.Range(1, 7).Select(i =>
-        {
-            GameObject item = Ui("Stat " + i, p);
-            return Add<StatItem>(item, ("nameTmp", Text("Stat " + i + " Name", item.transform, "")), ("valueTmp", Text("Stat " + i + " Value", item.transform, "")));
-        })));
+        var stats = Add<GameStatTracker>(Obj("Game Stat Tracker"), ("statItems", StatItems("Stat", p, 7)));
         // A tracker outside any spirit, as the scene's own damage sources have; it keeps the best-spirit stat defined.
         Add<TowerDamageTracker>(Obj("Environment Damage Tracker"));
         MoveablePanel viewMap = Panel("View Map Panel", hud, false), endlessPanel = Panel("Endless Mode Panel", p, false);
@@ -627,7 +647,7 @@ public static partial class Scenes
     /// <summary>A breach card: the player's and the enemies' mods; clicking it picks that pair.</summary>
     static GameObject ModCard() => Prefab("Event Mod Card", go =>
     {
-        go.AddComponent<RectTransform>();
+        UiRoot(go);
         Transform t = go.transform;
         var item = Add<EventModItem>(go, ("outlineObj", Ui("Card Outline", t, false)), ("pModTitle", Text("Player Mod Title", t, "")),
             ("pModIcon", Add<Image>(Ui("Player Mod Icon", t))), ("pModTmp", Text("Player Mod Text", t, "")), ("eModTitle", Text("Enemy Mod Title", t, "")),
@@ -649,12 +669,15 @@ public static partial class Scenes
     static void EliteTooltip(GameObject eliteCount, EliteScaler scaler, Transform hud)
     {
         GameObject tooltip = Ui("Elite Tooltip", hud);
-        Add<EliteModTracker>(eliteCount, ("eliteScaler", scaler), ("statItems", Enumerable.Range(1, 5).Select(i =>
-        {
-            GameObject item = Ui("Elite Stat " + i, tooltip.transform, false);
-            return Add<StatItem>(item, ("nameTmp", Text("Elite Stat " + i + " Name", item.transform, "")), ("valueTmp", Text("Elite Stat " + i + " Value", item.transform, "")));
-        })));
+        Add<EliteModTracker>(eliteCount, ("eliteScaler", scaler), ("statItems", StatItems("Elite Stat", tooltip.transform, 5, false)));
     }
+
+    /// <summary>Stat rows, each a StatItem with its name and value texts.</summary>
+    static List<StatItem> StatItems(string name, Transform parent, int count, bool active = true) => Enumerable.Range(1, count).Select(i =>
+    {
+        GameObject item = Ui(name + " " + i, parent, active);
+        return Add<StatItem>(item, ("nameTmp", Text(item.name + " Name", item.transform, "")), ("valueTmp", Text(item.name + " Value", item.transform, "")));
+    }).ToList();
 
     /// <summary>The wave markers of the stage: hovering one previews that wave's enemies.</summary>
     static void WaveMarkers(Transform tracker, EnemyPreview preview, Transform hud)
