@@ -13,7 +13,8 @@ public static partial class Scenes
     /// <summary>Map4's enemy types: a flier, and enemies with a speed aura, a spawn on death, and a heal below half health and of its neighbours on death.</summary>
     public static EnemyStats Bat, Captain, Splitter, Troll;
     public static StageData EndlessStages;
-    static (PlayerModCollection player, EnemyModCollection enemy) breachMods, richBreachMods;
+    static (PlayerModCollection player, EnemyModCollection enemy) breachMods;
+    static (PlayerModCollection player, PlayerModCollection noCreate, EnemyModCollection enemy) richBreachMods;
     public static List<EliteModifier> TitanMods;
     static EliteSpeedModifier eliteBaseSpeed;
     static List<EliteModifier> eliteStage2, eliteStage3, eliteEndless;
@@ -95,17 +96,24 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// The breach of a third stage and of endless stages: blessings, souls or an element tier for
-    /// the player; armour and an elite modifier, health and speed, or extra grunts and a larger wave
+    /// The breach of a third stage and of endless stages: blessings, a fire hellement (souls where no
+    /// tile is free for one) or an element tier for the player; armour and an elite modifier, health and speed, or extra grunts and a larger wave
     /// with regeneration for the enemies.
     /// </summary>
-    static (PlayerModCollection, EnemyModCollection) RichBreachMods()
+    static (PlayerModCollection, PlayerModCollection, EnemyModCollection) RichBreachMods()
     {
         var player = Asset<PlayerModCollection>("Rich Player Mods", ("pModTitleInit", Asset<PmodTitleInitializer>("Rich Player Mod Titles")), ("groups", new[] { new PlayerModGroup
         {
-            mods1 = new List<PlayerEventMod> { Asset<GetBlessingsEventMod>("Blessings Mod", ("bonusBlessings", 2)) },
+            mods1 = new List<PlayerEventMod> { Asset<GetBlessingsEventMod>("Blessings Mod", ("bonusRange", new Vector2(2, 4))) },
             mods2 = new List<PlayerEventMod> { Asset<GetSoulsEventMod>("Rich Souls Mod", ("range", new Vector2(40, 60))) },
             mods3 = new List<PlayerEventMod> { Asset<UpgradeElementTier>("Element Tier Mod", ("upgradeMode", UpgradeElementTier.UpgradeMode.Flat), ("tierUpCount", 1), ("elementsToUpgrade", 1)) },
+        } }));
+        // Where a tile is free for one, the souls card gives way to a hellement: the player picks one tile to turn to fire.
+        var create = Asset<PlayerModCollection>("Hellement Player Mods", ("pModTitleInit", player.pModTitleInit), ("groups", new[] { new PlayerModGroup
+        {
+            mods1 = player.groups[0].mods1, mods3 = player.groups[0].mods3,
+            mods2 = new List<PlayerEventMod> { Asset<CreateHellementsEventMod>("Create Fire Hellement Mod", ("hellementSelectionType", HellementSelectionType.Any),
+                ("tileSelectionType", HellementSelectionType.Any), ("tileSelectionCount", 1), ("tileTotalCount", 1), ("dontRandomizeElement", true), ("selectedElementType", ElementType.Fire)) },
         } }));
         List<EmodTitleInitializer.TitleSet> Titles(string kind) => new List<EmodTitleInitializer.TitleSet> { new EmodTitleInitializer.TitleSet { title = "BREACHMODS.TITLE." + kind } };
         var titles = Asset<EmodTitleInitializer>("Rich Enemy Mod Titles");
@@ -123,10 +131,14 @@ public static partial class Scenes
             mods3 = new List<EnemyEventMod> { Asset<SpawnEnemiesMod>("Spawn Grunts Mod", ("validEnemies", new[] { new SpawnEnemiesMod.EnemyCounts { enemy = Grunt, count = 2, spawnDelay = 0.5f } })),
                 Asset<CountEventMod>("Count Mod", ("modRange", new Vector2(1f, 1f))), Asset<RegenEventMod>("Regen Mod", ("range", new Vector2(1, 3))) },
         } }));
-        return (player, enemy);
+        return (create, player, enemy);
     }
 
-    /// <summary>The shrines' parts: Greed's gold, coins and support module; Gluttony's damage multiplier, visualiser and effects.</summary>
+    /// <summary>
+    /// The shrines' parts: Greed's gold, coins and support module; Gluttony's damage multiplier, visualiser and effects;
+    /// Pride's eggs (a soul a wave; the dragon spirit, a Forest here, rises from the first egg at 3 souls); Luring's lure for
+    /// the fliers; Sloth's petrified spirits and blessings.
+    /// </summary>
     static void CreateShrineAssets()
     {
         GameObject Effect(string name) => Prefab(name, go => Add<ParticleSystem>(go));
@@ -141,11 +153,12 @@ public static partial class Scenes
             go.AddComponent<RectTransform>();
             Add<TextUpdater>(go, ("tmps", new[] { Text("Gold Text", go.transform, "") }), ("resourceToTrack", gold));
         }));
-        Set(ShrineTypes[0], "supportModules", Prefab("Greed Support Modules", go =>
+        var support = Prefab("Shrine Support Modules", go =>
         {
-            Add<RangeGroup>(go, ("modifiers", new[] { Asset<RangeModifier>("Greed Shrine Range", ("range", 1)) }));
+            Add<RangeGroup>(go, ("modifiers", new[] { Asset<RangeModifier>("Shrine Range", ("range", 1)) }));
             Add<SupportGroup>(go, ("includeSelf", false));
-        }));
+        });
+        Set(ShrineTypes[0], "supportModules", support);
         Set(ShrineTypes[0], "suppMods", new[] { Asset<SupportModifier>("Greed Damage Support", ("supportMod", Asset<DamageMultiplier>("Greed Damage", ("damageMultiplier", 0.25f)))) });
         Set(ShrineTypes[1], "consumptionPercentage", 0.5f);
         Set(ShrineTypes[1], "multiPerHundred", 0.1f);
@@ -155,6 +168,22 @@ public static partial class Scenes
         Set(ShrineTypes[1], "powerUpVfx", Vfx("Gluttony Power Up Vfx"));
         Set(ShrineTypes[1], "sacrificeVfx", Vfx("Gluttony Sacrifice Vfx"));
         Set(ShrineTypes[1], "modVfxObj", Effect("Gluttony Tile Ps"));
+        var eggs = Prefab("Dragon Egg", go => Add<DragonShrineVisualizer>(go, ("tmp", Text("Dragon Egg Souls", go.transform, "")), ("eggObj", Obj("Egg", go.transform)),
+            ("myRen", Add<MeshRenderer>(go)), ("myAnim", Add<Animator>(go)), ("settings", new[] { new DragonShrineVisualizer.VisualizerSettings { scale = Vector3.one, mats = new Material[0] } })));
+        foreach (var (field, value) in new (string, object)[] { ("dragonSpirit", Forest.GetComponent<BuildingTile>()), ("dragonSpawnAmount", 3), ("multiPerSoul", 0.05f),
+            ("visualizerPf", eggs.GetComponent<DragonShrineVisualizer>()), ("damageMultiplier", Asset<DamageMultiplier>("Pride Damage")), ("modDict", new DragonShrine.SoulModifierDict[0]),
+            ("consumptionVfxList", Enumerable.Range(1, 4).Select(i => Vfx("Pride Consumption Vfx " + i))), ("dragonEntranceVfx", Vfx("Dragon Entrance Vfx")),
+            ("soulIncVfx", Vfx("Pride Soul Vfx")), ("modVfxObj", Effect("Pride Tile Ps")) })
+            Set(ShrineTypes[2], field, value);
+        foreach (ShrineScriptable shrine in ShrineTypes.Skip(3))
+        {
+            Set(shrine, "supportModules", support);
+            Set(shrine, "suppMods", new SupportModifier[0]);
+        }
+        foreach (var (field, value) in new (string, object)[] { ("animationDelay", 0.5f), ("shrineImpactVfx", Vfx("Sloth Impact Vfx")), ("animationVfx", Vfx("Sloth Petrify Vfx")),
+            ("impactVfx", Vfx("Sloth Tile Impact Vfx")), ("blessingObj", Prefab("Petrified Blessing")), ("divineBlessingObj", Prefab("Petrified Divine Blessing")),
+            ("petrifiedSpirits", SpiritPrefabs.Select(p => Prefab("Petrified " + p.name))) })
+            Set(ShrineTypes[4], field, value);
     }
 
     /// <summary>An animator whose controller holds the given clips, each with an optional event at its end.</summary>
@@ -178,7 +207,10 @@ public static partial class Scenes
     /// <summary>An enemy's model: its hit collider, the animator whose "Spawn" clip ends in the "Spawned" event, and its effect points.</summary>
     static EnemyCollider EnemyModel(string name, bool flier = false) => Prefab(name + " Model", go =>
     {
-        Add<CapsuleCollider>(go);
+        // The hit capsule stands on the ground up to 2.5, the height at which shots fly.
+        var capsule = Add<CapsuleCollider>(go);
+        capsule.center = new Vector3(0f, 1f, 0f);
+        capsule.height = 3f;
         Animated(go, ("Spawn", 0.5f, flier ? null : "Spawned"), ("Die", 1f, null));
         Transform center = Obj("Center", go.transform).transform;
         Add<EnemyCollider>(go, ("center", center), ("healthBarTransform", Obj("Health Bar Point", go.transform).transform), ("initialPoolSize", 5));
@@ -314,14 +346,18 @@ public static partial class Scenes
         }
         if (name == "Map2")
         {
-            // One grunt with an elite, then one-wave stages: the third stage's breach offers the rich mods.
-            Wave withElite = Grunts(1);
-            withElite.elites.Add(new Pack { enemyType = Grunt, amountToSpawn = 1, timeBetweenSpawns = 0.5f });
+            // A grunt and an elite in each stage's first wave, then one-wave stages: the third stage's breach offers the rich mods.
+            Wave WithElite()
+            {
+                Wave wave = Grunts(1);
+                wave.elites.Add(new Pack { enemyType = Grunt, amountToSpawn = 1, timeBetweenSpawns = 0.5f });
+                return wave;
+            }
             stages = new List<Stage>
             {
-                Asset<Stage>(name + " Stage 1", ("waves", new[] { withElite, Grunts(1) })),
-                Asset<Stage>(name + " Stage 2", ("waves", new[] { Grunts(1) })),
-                Asset<Stage>(name + " Stage 3", ("waves", new[] { Grunts(1) })),
+                Asset<Stage>(name + " Stage 1", ("waves", new[] { WithElite(), Grunts(1) })),
+                Asset<Stage>(name + " Stage 2", ("waves", new[] { WithElite() })),
+                Asset<Stage>(name + " Stage 3", ("waves", new[] { WithElite() })),
             };
         }
         var data = Asset<StageData>(name + " Stage Data", ("stages", stages), ("startingSouls", 100));
@@ -429,7 +465,7 @@ public static partial class Scenes
         Add<EliteSpawner>(waves);
         Add<EventModSelector>(waves, ("playerModCollections", new[] { breachMods.player, breachMods.player, richBreachMods.player }),
             ("enemyModCollections", new[] { breachMods.enemy, breachMods.enemy, richBreachMods.enemy }), ("playerModsEndless", richBreachMods.player),
-            ("playerModsEndlessNoCreate", richBreachMods.player), ("enemyModsEndless", richBreachMods.enemy));
+            ("playerModsEndlessNoCreate", richBreachMods.noCreate), ("enemyModsEndless", richBreachMods.enemy));
         MoveablePanel modPanel = Panel("Event Mod Panel", hud, false);
         GameObject hideButtons = Ui("Breach Buttons Hidden", hud, false);
         MoveablePanel wavePreview = Panel("Wave Preview Panel", hud, true);
@@ -636,11 +672,11 @@ public static partial class Scenes
         Add<Button>(go).onClick.AddListener(item.SelectMod);
     });
 
-    /// <summary>The endless stage layout: two basic waves of grunts.</summary>
+    /// <summary>The endless stage layout: two basic waves of grunts, each with an elite.</summary>
     static StageLayoutPreset EndlessLayout()
     {
-        var density = Asset<PackDensityPreset>("Low Density", ("basicPacks", new[] { new Pack { timeBetweenSpawns = 1f } }), ("elitePacks", new Pack[0]));
-        var wave = Asset<BasicEndlessWave>("Basic Endless Wave", ("groundPacks", new[] { new EndlessWavePack { density = EndlessPackDensity.Low, packDuration = 3f } }),
+        var density = Asset<PackDensityPreset>("Low Density", ("basicPacks", new[] { new Pack { timeBetweenSpawns = 1f } }), ("elitePacks", new[] { new Pack { timeBetweenSpawns = 3f } }));
+        var wave = Asset<BasicEndlessWave>("Basic Endless Wave", ("groundPacks", new[] { new EndlessWavePack { density = EndlessPackDensity.Low, packDuration = 3f, includeElites = true } }),
             ("lowDensityGroundPresets", new[] { density }));
         return Asset<StageLayoutPreset>("Endless Layout", ("myWaves", new[] { EndlessWaveType.Basic, EndlessWaveType.Basic }), ("basicWaves", new[] { wave }));
     }

@@ -78,7 +78,7 @@ public static partial class Scenes
                 Set(shots, "bounceCount", 3);
                 Set(shots, "projectileCount", 1);
                 Set(shots, "flierTargetCount", 1);
-                Set(shots, "animTime", 0.1f);
+                Set(shots, "animTime", 0f);
                 var rotator = h.GetComponent<TowerRotator>();
                 GameObject lanes = Obj("Angle Lanes", h.transform);
                 var lane = Add<CapsuleCollider>(lanes);
@@ -97,9 +97,6 @@ public static partial class Scenes
             ("stats", Enumerable.Range(1, 3).Select(t => Asset<ShockStats>("Lightning Tier " + t + " Shock Stats")))));
         windTile = Prefab("Wind Tile", go => Add<WindyTileEffect>(go, ("effectGos", Looks("Wind")), ("effectTimes", new[] { 2f, 3f, 4f }),
             ("speedReductions", new[] { 20f, 30f, 40f })));
-        // A breach reward: the player picks one tile to turn to fire.
-        Asset<CreateHellementsEventMod>("Create Fire Hellement Mod", ("hellementSelectionType", HellementSelectionType.Any), ("tileSelectionType", HellementSelectionType.Any),
-            ("tileSelectionCount", 1), ("tileTotalCount", 1), ("dontRandomizeElement", true), ("selectedElementType", ElementType.Fire));
 
         // Unlocked later. Gatling: fire that ramps from 1 to 5 attacks a second over 2 s, holds 3 s, then cools down 2 s.
         GatlingTree = Tree("Gatling", 2, 2, 5f, (t, i) => (t, i) == (1, 0) ? Asset<SetAbility>("Gatling Tier 1 1 Bullet Storm", ("ability", Asset<AttackAllInRange>("Bullet Storm",
@@ -186,7 +183,15 @@ public static partial class Scenes
         Give("Curse 1 1", Asset<VoodooDoll>("Voodoo Doll", ("damage", 5), ("maxDamage", 20), ("percentHealthDamage", 0.1f), ("dmgVfx", Vfx("Voodoo Vfx")),
             ("dollObj", Prefab("Voodoo Doll Model", null))), 10f);
         Give("Mushroom 1 1", Asset<DeathCloudAbility>("Death Cloud", ("duration", 5f), ("increasedDamage", 0.2f), ("cloudPf", Prefab("Death Cloud Vfx", go =>
-            Add<DeathCloud>(go, ("cloudObj", Obj("Cloud", go.transform, false)), ("cloudPs", Add<ParticleSystem>(go)))))), 10f);
+        {
+            Add<DeathCloud>(go, ("cloudObj", Obj("Cloud", go.transform, false)), ("cloudPs", Add<ParticleSystem>(go)));
+            // The cloud's trigger: each enemy that enters is marked as inside a death cloud for the cloud's 5 s.
+            var cloud = Add<SphereCollider>(go);
+            cloud.isTrigger = true;
+            cloud.radius = 5f;
+            Add<Rigidbody>(go).isKinematic = true;
+            Add<DebuffInCollider>(go, ("debuffs", new List<Debuff> { Asset<DeathCloudDebuff>("Death Cloud Debuff", ("duration", 5f)) }));
+        }))), 10f);
         Give("Cyclone 1 1", Asset<BladeDancerAbility>("Blade Dancer", ("abilityDuration", 1.5f), ("abilityRangeBonus", Asset<RangeModifier>("Blade Dancer Range", ("range", 1))),
             ("abilityDamageMulti", Asset<DamageMultiplier>("Blade Dancer Damage", ("damageMultiplier", 2f)))), 10f);
         // The hammer grid and its jitter, as the asset keeps them (SetPositions fills them in the editor).
@@ -407,7 +412,7 @@ public static partial class Scenes
                 var rangeHandler = Add<RangeHandler>(h, ("rangeGroup", rangeGroup));
                 Transform start = Obj("Projectile Start", model.transform).transform;
                 start.localPosition = new Vector3(0f, 1f, 0f);
-                projectiles = Add<TShots>(h, ("projStarts", new[] { start }), ("projectilePf", projectile), ("projSpeed", 10f), ("bounceCount", 1), ("firstHitMulti", 1f),
+                projectiles = Add<TShots>(h, ("projStarts", new[] { start }), ("projectilePf", projectile), ("projSpeed", 40f), ("bounceCount", 1), ("firstHitMulti", 1f),
                     ("onHitHandler", onHit), ("aoeGroup", Add<AoEGroup>(h)), ("afterEffectGroup", Add<AfterEffectGroup>(h)), ("rangeHandler", rangeHandler), ("vfxHandler", Add<TowerVfxHandler>(h)));
                 var attack = Add<TAttack>(h, ("rangeHandler", rangeHandler), ("attackSpeedGroup", speed), ("towerAudio", audio));
                 Set(attack, "targetingHandler", targeting);
@@ -415,7 +420,11 @@ public static partial class Scenes
                 Add<Animator>(model).runtimeAnimatorController = new RuntimeAnimatorController { animationClips = new[] { attackClip } };
                 Set(attack, "attackAnimator", Add<AttackAnimator>(model, ("atkHandler", attack), ("towerAudio", audio), ("atkAnimations", new[] { attackClip })));
                 var rotator = Add<TowerRotator>(h, ("rotatedObj", model.transform), ("transformToInit", model.transform));
-                Set(attack.attackAnimator, "retargeter", Add<ProjectileRetargeter>(h, ("myTargetingHandler", targeting), ("myRangeHandler", rangeHandler), ("myRotator", rotator)));
+                // A piercing shot leaves at once for its point past the range; no retargeter turns it onto an enemy.
+                if (projectiles is PiercingProjectileHandler)
+                    Set(attack, "overrideAtkAnim", true);
+                else
+                    Set(attack.attackAnimator, "retargeter", Add<ProjectileRetargeter>(h, ("myTargetingHandler", targeting), ("myRangeHandler", rangeHandler), ("myRotator", rotator)));
             }
             var onHitGroup = Add<OnHitGroup>(h);
             var tracker = Add<TowerDamageTracker>(h, ("myOnHitHandlers", new[] { onHit }));
@@ -484,6 +493,7 @@ public static partial class Scenes
                 ("validRenderer", Add<ArrowRenderer>(Obj("Valid Arrow", arrow.transform))), ("invalidRenderer", Add<ArrowRenderer>(Obj("Invalid Arrow", arrow.transform, false))))));
         Add<TrapTileTracker>(Obj("Trap Tile Tracker"));
         Add<GlobalSporeGenerator>(Obj("Global Spore Generator"));
+        Add<DeathCloudManager>(Obj("Death Cloud Manager"));
 
         var panels = UnityEngine.Object.FindObjectOfType<CanvasPanelManager>(true);
         Set(panels, "botCenPanel", Tooltip("Bottom Tooltip", hud));

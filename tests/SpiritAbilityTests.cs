@@ -31,10 +31,10 @@ public class SpiritAbilityTests
         for (int i = 0; i < grunts.Count; i++)
         {
             grunts[i].movement.crowdControl.AddStun(30f);
-            grunts[i].health.currentHealth = grunts[i].health.maxHealth = 1000;
             grunts[i].transform.position = tiles[i % tiles.Length].transform.position;
         }
-        s.Run("wait 0.1");
+        s.Run("wait 0.5");   // shots already on their way land first
+        grunts.ForEach(e => e.health.currentHealth = e.health.maxHealth = 1000);
         return grunts;
     }
 

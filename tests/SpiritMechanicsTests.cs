@@ -118,9 +118,9 @@ public class SpiritMechanicsTests
         Assert.True(hit.movement.moving);
         Assert.NotEqual(at, hit.transform.position);
 
-        // The sniper's curse lasts 3 s, then the tracker drops it (the enemies held still, the explosive stopped).
+        // The sniper's curse lasts 3 s, then the tracker drops it (the enemies held still, so the sniper does not lead them; the explosive stopped).
         Spirit(0, 0).upgradeHandler.gameObject.SetActive(false);
-        Enemies().ForEach(e => e.movement.crowdControl.AddStun(30f));
+        Enemies().ForEach(e => { e.movement.crowdControl.AddStun(30f); e.movement.speed = 0f; });
         s.Run("key SelectSpirit3", "click Hex[1,-1,0]", "wait 0.5", "click Hex[1,-1,0]", "click Upgrade 2 Buy Button");
         Enemy cursed = null;
         for (int i = 0; i < 300 && cursed == null; i++)

@@ -94,7 +94,11 @@ public class WaveTests
         Assert.Equal(1f, WaveManager.I.countModifier);
         Assert.NotEmpty(SpawnManager.I.eventEnemies);
         s.Run("wait 1", "key StartWave", "wait 0.1");
-        Assert.Equal(2 + 2, EnemyCollection.leftToSpawn + EnemyCollection.enemyCollection.Count);
+        Assert.Equal(1 + 1 + 1 + 2, EnemyCollection.leftToSpawn + EnemyCollection.enemyCollection.Count);   // grunt, elite, the count mod's, two spawned
+        s.Run("wait 1");
+        Enemy elite = EnemyCollection.enemyCollection.Single(e => e.stats.isElite);   // with stage 2's and stage 3's elite mods
+        Assert.Equal((int)(Scenes.Grunt.healthScales[2] * 1.5f), elite.health.maxHealth);
+        Assert.Equal(Scenes.Grunt.armorScales[2] + 2, elite.armorHandler.armor);
         s.Run("wait 14");
         Assert.Contains("Victory Text: VICTORY", s.Run("screen"));
         Assert.Equal(0f, WaveManager.I.countModifier);
@@ -172,31 +176,66 @@ public class WaveTests
     }
 
     [Fact]
-    public void GreedTurnsSoulsIntoGoldAtEachSaveAndGluttonyPricesTheSpiritsBesideIt()
+    public void EachShrineComesUpOnSomeDateAndItsRuleActsInItsChallenge()
     {
-        foreach (string challenge in new[] { "Challenge 1", "Challenge 2" })
+        for (int k = 0; k < 5; k++)
         {
             using var s = new Session();
             s.Run("wait 2");
             MenuTests.Win(1);
-            s.Run("click Play Button", "wait 2", "click Shrines Tab", "wait 1", "click " + challenge, "wait 1", "click Start Challenge Button", "wait 4");
+            s.Run("click Play Button", "wait 2", "click Shrines Tab", "wait 1", "click Challenge 1", "wait 1");
+            var constructor = Object.FindObjectOfType<ChallengeConstructor>(true);
+            GameObject.Find("Challenge 1").GetComponent<ChallengeMenuItem>().myChallenge.shrineType = Scenes.ShrineTypes[k];   // as on that shrine's day
+            s.Run("click Start Challenge Button", "wait 4");
             ShrineScriptable shrine = ChallengeManager.I.shrine.myShrine;
-            if (shrine is GreedShrine greed)
+            HexTile at = ChallengeManager.I.shrine.myTile;
+            void Waves(int count)
             {
-                int souls = ResourceManager.I.souls.Count;
-                CheckpointLoader.I.levelLoader.progressSaver.SaveProgress();   // as each wave's end does
-                s.Run("wait 5");
-                Assert.Equal(souls / 4, greed.gold.Count);
-                Assert.Contains("Gold Text: " + greed.gold.Count, s.Run("screen"));
+                for (int w = 0; w < count; w++)
+                {
+                    s.Run("wait 1.5");
+                    if (GameObject.Find("Event Mod Card(Clone)"))   // a breach waits for its card
+                        s.Run("click Event Mod Card(Clone)", "wait 0.5");
+                    s.Run("key StartWave", "wait 1");
+                    for (int i = 0; i < 120 && WaveManager.I.waveHasStarted; i++)
+                        s.Run("wait 0.5");
+                }
             }
-            else
+            switch (shrine)
             {
-                Assert.Contains("Gluttony Cost: 0", s.Run("screen"));
-                s.Run("key PlaceBlessings", "click Hex[0,0,0]", "key SelectSpirit1", "click Hex[0,0,0]", "wait 1");
-                Assert.Equal(25, ((GluttonyShrine)shrine).SacrificeCost);   // half the resale of the spirit beside it
-                Assert.Contains("Gluttony Cost: 25", s.Run("screen"));
+                case GreedShrine greed:   // souls turn to gold at each save
+                    int souls = ResourceManager.I.souls.Count;
+                    CheckpointLoader.I.levelLoader.progressSaver.SaveProgress();   // as each wave's end does
+                    s.Run("wait 5");
+                    Assert.Equal(souls / 4, greed.gold.Count);
+                    Assert.Contains("Gold Text: " + greed.gold.Count, s.Run("screen"));
+                    break;
+                case GluttonyShrine gluttony:   // the spirit beside it is priced for sacrifice
+                    Assert.Contains("Gluttony Cost: 0", s.Run("screen"));
+                    s.Run("key PlaceBlessings", "click Hex[0,0,0]", "key SelectSpirit1", "click Hex[0,0,0]", "wait 1");
+                    Assert.Equal(25, gluttony.SacrificeCost);   // half the resale of the spirit beside it
+                    Assert.Contains("Gluttony Cost: 25", s.Run("screen"));
+                    break;
+                case DragonShrine _:   // an egg on a blessed, empty tile beside it gains a soul each wave
+                    s.Run("key PlaceBlessings", "click Hex[0,0,0]");
+                    Assert.Equal(1, SpiritLevel.Tile(0, 0).blessingCostModifier);
+                    Waves(1);
+                    Assert.Contains("Dragon Egg Souls: 1", s.Run("screen"));
+                    break;
+                case LuringShrine _:   // the fliers' path passes over it
+                    Assert.Contains(at, LureManager.I.flierPaths.Single().path);
+                    break;
+                case PetrificationShrine _:   // the spirits beside it turn to stone as a breach ends
+                    s.Run("key PlaceBlessings", "click Hex[0,0,0]", "key SelectSpirit1", "click Hex[0,0,0]", "wait 1");
+                    Waves(2);
+                    s.Run("wait 1");
+                    Assert.Null(SpiritLevel.Tile(0, 0).buildingTile);
+                    Assert.True(SpiritLevel.Tile(0, 0).terrainData.isAirSpace);
+                    break;
             }
             Assert.Empty(s.Errors);
+            if (k == 0)   // five days in a row offer the five shrines
+                Assert.Equal(5, Enumerable.Range(0, 5).Select(d => constructor.ConstructChallenge(-d).shrineType).Distinct().Count());
         }
     }
 

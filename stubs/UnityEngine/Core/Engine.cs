@@ -428,6 +428,7 @@ namespace UnityEngine
             Animator.TickAll(dt);
             foreach (Action<float> tick in tickers.ToArray())
                 tick(dt);
+            RunStarts();   // as Unity starts the behaviours added during Update before their first LateUpdate
             Each("LateUpdate");
             ResumeRoutines(r => r.wait is WaitForEndOfFrame);
             EndOfFrame();
