@@ -125,9 +125,12 @@ public class SpiritAbilityTests
         using var s = Level(6);
         Place(s, 4, "Hex[0,-1,1]");
         s.Run("click Hex[-1,-1,2]", "wait 0.5", "click Hex[0,-1,1]", "click Upgrade 1 Buy Button", "wait 0.5");
-        Hold(s, Tile(2, -2));
+        List<Enemy> grunts = Hold(s, Tile(-1, -1), Tile(2, -2));
         s.Run(Cast, "wait 0.1");
         Assert.Equal(Tile(-1, -1).transform.position, Object.FindObjectOfType<DeathCloud>().transform.position);
+        // The grunt on the trap is inside the cloud, the other is not.
+        var inCloud = ScriptableObject.CreateInstance<InDeathCloudCondition>();
+        Assert.Equal(new[] { true, false }, grunts.Select(inCloud.ConditionFulfilled));
         Assert.Empty(s.Errors);
     }
 

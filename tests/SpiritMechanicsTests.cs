@@ -35,6 +35,27 @@ public class SpiritMechanicsTests
     }
 
     [Fact]
+    public void ASnipersShotPiercesTwoGruntsInALine()
+    {
+        using var s = Level();
+        Place(s, 3, "Hex[1,-1,0]");
+        s.Run("key StartWave", "wait 1.2");
+        List<Enemy> grunts = Enemies();
+        Vector3 from = Spirit(1, -1).transform.position, line = (Tile(-1, 0).transform.position - from).normalized;
+        for (int i = 0; i < grunts.Count; i++)
+        {
+            grunts[i].movement.crowdControl.AddStun(30f);
+            grunts[i].movement.speed = 0f;   // held still, so the shot is not led
+            grunts[i].transform.position = from + line * (6f + 6f * i);
+        }
+        for (int i = 0; i < 150 && Damage(1, -1) == 0; i++)
+            s.Run("wait 0.02");
+        s.Run("wait 0.5");
+        Assert.All(grunts, e => Assert.Equal(20 - 12, e.health.currentHealth));
+        Assert.Empty(s.Errors);
+    }
+
+    [Fact]
     public void AnExplosiveShellHitsOnlyTheEnemiesWithinItsRadius()
     {
         using var s = Level();

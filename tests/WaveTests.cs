@@ -108,6 +108,22 @@ public class WaveTests
     }
 
     [Fact]
+    public void AThirdStageBreachOffersAFireHellementThatTheSpiritPlacedOnItTakes()
+    {
+        using var s = NewGame("Map2");
+        s.Run("key StartWave", "key ToggleFastForward", "wait 6", "click Event Mod Card(Clone)", "key StartWave", "key ToggleFastForward", "wait 6",
+            "click Event Mod Card(Clone)", "key StartWave", "key ToggleFastForward", "wait 6");
+        EventModHandler.I.modItems.Single(i => i.GetComponentsInChildren<TMPro.TMP_Text>().Any(t => t.text.Contains("PLACEHELLEMENT"))).SelectMod();
+        s.Run("wait 0.5", "click Hex[0,0,0]", "wait 0.5", "click Hellement Confirm Button", "wait 1");
+        Assert.IsType<BurningTileEffect>(SpiritLevel.Tile(0, 0).moveEffect);
+        s.Run("key PlaceBlessings", "click Hex[0,0,0]", "key SelectSpirit1", "click Hex[0,0,0]", "wait 0.5");
+        UpgradeHandler forest = SpiritLevel.Spirit(0, 0).upgradeHandler;
+        Assert.True(forest.tree.isOnFire);
+        Assert.Equal(5 + 1, forest.damageGroup.baseFinalValue);   // fire tier 1
+        Assert.Empty(s.Errors);
+    }
+
+    [Fact]
     public void EndlessModeAfterVictoryBuildsHarderStagesWithEndlessSoulsAndKeepsTheRecord()
     {
         using var s = NewGame();
