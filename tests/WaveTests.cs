@@ -180,7 +180,7 @@ public class WaveTests
         Assert.True(shrine.myTile.terrainData.isShrine && shrine.myTile.terrainData.isAirSpace);
         Assert.Contains("Forest Cost", screen);
         Assert.Equal(4, shrine.myChallenge.spirits.Count);
-        Assert.Equal(DifficultyType.Baron, DifficultyManager.I.selectedSettings.difficultyType);
+        Assert.Equal(DifficultyType.Marauder, DifficultyManager.I.selectedSettings.difficultyType);
         StageData stages = WaveManager.I.selectedLevel;
 
         // Continuing the saved challenge from the menu plays the challenge map's own stages.
@@ -188,6 +188,34 @@ public class WaveTests
             "click Challenge 1", "wait 1", "click Continue Challenge Button", "wait 4");
         Assert.True(ChallengeManager.I.isChallenge);
         Assert.Same(stages, WaveManager.I.selectedLevel);
+        Assert.Empty(s.Errors);
+    }
+
+    /// <summary>Plays that many waves (fewer if the run ends), taking the first card of each breach.</summary>
+    static void Waves(Session s, int count)
+    {
+        for (int w = 0; w < count && !GameObject.Find("Victory") && !GameObject.Find("Defeat"); w++)
+        {
+            s.Run("wait 1.5");
+            if (GameObject.Find("Event Mod Card(Clone)"))   // a breach waits for its card
+                s.Run("click Event Mod Card(Clone)", "wait 0.5");
+            s.Run("key StartWave", "wait 1");
+            for (int i = 0; i < 120 && WaveManager.I.waveHasStarted; i++)
+                s.Run("wait 0.5");
+        }
+    }
+
+    [Fact]
+    public void TodaysChallengeIsWonByThreeForestsOnThePath()
+    {
+        using var s = new Session();
+        s.Run("wait 2");
+        MenuTests.Win(1);
+        s.Run("click Play Button", "wait 2", "click Shrines Tab", "wait 1", "click Challenge 1", "wait 1", "click Start Challenge Button", "wait 4");
+        foreach (string hex in new[] { "Hex[0,0,0]", "Hex[-1,1,0]", "Hex[-1,0,1]" })
+            s.Run("key PlaceBlessings", "click " + hex, "key SelectSpirit1", "click " + hex);
+        Waves(s, 10);
+        Assert.Contains("Victory Text: VICTORY", s.Run("wait 1", "screen"));
         Assert.Empty(s.Errors);
     }
 
@@ -205,18 +233,6 @@ public class WaveTests
             s.Run("click Start Challenge Button", "wait 4");
             ShrineScriptable shrine = ChallengeManager.I.shrine.myShrine;
             HexTile at = ChallengeManager.I.shrine.myTile;
-            void Waves(int count)
-            {
-                for (int w = 0; w < count; w++)
-                {
-                    s.Run("wait 1.5");
-                    if (GameObject.Find("Event Mod Card(Clone)"))   // a breach waits for its card
-                        s.Run("click Event Mod Card(Clone)", "wait 0.5");
-                    s.Run("key StartWave", "wait 1");
-                    for (int i = 0; i < 120 && WaveManager.I.waveHasStarted; i++)
-                        s.Run("wait 0.5");
-                }
-            }
             switch (shrine)
             {
                 case GreedShrine greed:   // souls turn to gold at each save
@@ -235,7 +251,7 @@ public class WaveTests
                 case DragonShrine _:   // an egg on a blessed, empty tile beside it gains a soul each wave
                     s.Run("key PlaceBlessings", "click Hex[0,0,0]");
                     Assert.Equal(1, SpiritLevel.Tile(0, 0).blessingCostModifier);
-                    Waves(1);
+                    Waves(s, 1);
                     Assert.Contains("Dragon Egg Souls: 1", s.Run("screen"));
                     break;
                 case LuringShrine _:   // the fliers' path passes over it
@@ -243,7 +259,7 @@ public class WaveTests
                     break;
                 case PetrificationShrine _:   // the spirits beside it turn to stone as a breach ends
                     s.Run("key PlaceBlessings", "click Hex[0,0,0]", "key SelectSpirit1", "click Hex[0,0,0]", "wait 1");
-                    Waves(2);
+                    Waves(s, 2);
                     s.Run("wait 1");
                     Assert.Null(SpiritLevel.Tile(0, 0).buildingTile);
                     Assert.True(SpiritLevel.Tile(0, 0).terrainData.isAirSpace);
