@@ -96,9 +96,9 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// The breach of a third stage and of endless stages: blessings, a fire hellement (souls where no
-    /// tile is free for one) or an element tier for the player; armour and an elite modifier, health and speed, or extra grunts and a larger wave
-    /// with regeneration for the enemies.
+    /// The breach of a third stage and of endless stages: blessings, a fire hellement (souls in endless
+    /// stages where no tile is free for one) or an element tier for the player; armour and an elite
+    /// modifier, health and speed, or extra grunts and a larger wave with regeneration for the enemies.
     /// </summary>
     static (PlayerModCollection, PlayerModCollection, EnemyModCollection) RichBreachMods()
     {
@@ -346,7 +346,7 @@ public static partial class Scenes
         }
         if (name == "Map2")
         {
-            // A grunt and an elite in each stage's first wave, then one-wave stages: the third stage's breach offers the rich mods.
+            // Three stages, each opening with a grunt and an elite; stage 1 then has its breach wave. The third stage's breach offers the rich mods.
             Wave WithElite()
             {
                 Wave wave = Grunts(1);

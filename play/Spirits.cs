@@ -23,7 +23,7 @@ public static partial class Scenes
     /// The spirits the player starts with. Forest: a homing arrow (range 2, 5 damage, 1 attack a second).
     /// Explosive: a lobbed shell that splashes (range 2, 4 damage in radius 3, one shell every 2 seconds; meteors at tier 3).
     /// Sniper: a piercing shot past the end of its range (range 3, 12 damage, 3 hits, one shot every 2.5 seconds), aimable.
-    /// Then the unlockable Gatling, Curse and Cyclone; the hellement tiles and the hellement breach reward.
+    /// Then the unlockable Gatling, Curse and Cyclone, and the hellement tiles.
     /// Each spirit has a three-tier upgrade tree whose upgrades carry its mechanics, and fire, lightning and wind placement bonuses.
     /// </summary>
     static void CreateSpiritAssets()
