@@ -22,7 +22,7 @@ public static partial class Scenes
     /// <summary>
     /// The spirits the player starts with. Forest: a homing arrow (range 2, 5 damage, 1 attack a second).
     /// Explosive: a lobbed shell that splashes (range 2, 4 damage in radius 3, one shell every 2 seconds; meteors at tier 3).
-    /// Sniper: a piercing shot past the end of its range (range 3, 12 damage, 3 hits, one shot every 2.5 seconds), aimable.
+    /// Sniper: a piercing shot past the end of its range (range 3, 12 damage, 3 hits, one shot every 2.5 seconds), aimable; on a flier, 5 bonus damage a pierce instead.
     /// Then the unlockable Gatling, Curse and Cyclone, and the hellement tiles.
     /// Each spirit has a three-tier upgrade tree whose upgrades carry its mechanics, and fire, lightning and wind placement bonuses.
     /// </summary>
@@ -50,13 +50,15 @@ public static partial class Scenes
             (3, 0) => Asset<SetToMeteorMode>("Explosive Tier 3 1 Meteors"),
             _ => null,
         }, Asset<AoeModifier>("Explosive Base Radius", ("radiusToAdd", 3f)));
+        var fliers = new Conditional[] { Asset<FlierCondition>("Sniper Flier Condition") };
         SniperTree = Tree("Sniper", 3, 12, 0.4f, (t, i) => (t, i) switch
         {
             (1, 0) => Asset<AddGlobalSpiritMod>("Sniper Tier 1 1 Forest Range", ("spiritType", TowerType.Forest),
                 ("mods", new[] { Asset<RangeModifier>("Sniper Tier 1 1 Forest Range Mod", ("range", 1)) })),
             (1, 1) => Asset<ApplyEffect>("Sniper Tier 1 2 Curse", ("effectToApply", EffectToApply.Curse), ("effectTime", 3f)),
             _ => null,
-        });
+        }, Asset<SniperFlierDamage>("Sniper Flier Damage", ("damagePerPierce", 5), ("multiPerCount", 0.1f),
+            ("damageMod", Asset<DamageModifier>("Sniper Flier Bonus", ("conditionals", fliers))), ("damageMultiMod", Asset<DamageMultiplier>("Sniper Flier Multiplier", ("conditionals", fliers)))));
 
         Forest = SpiritPrefab<AttackHandler, TargetingHandler, ProjectileHandler, TowerStatusSaver>("Forest", 1, TowerType.Forest, ForestCost, ForestTree, 2,
             Missile("Forest Projectile", false), (go, h) => Set(h.GetComponent<RangeHandler>(), "listensForEnemyDeaths", true));
@@ -462,7 +464,7 @@ public static partial class Scenes
         Type[] own = spirit switch
         {
             "Explosive" => aim.Append(typeof(ExplosionRadiusSpiritStat)).ToArray(),
-            "Sniper" => aim.Concat(new[] { typeof(SniperProjectileCountSpiritStat), typeof(SniperPierceSpiritStat), typeof(SniperFlierChainSpiritStat) }).ToArray(),
+            "Sniper" => aim.Concat(new[] { typeof(SniperProjectileCountSpiritStat), typeof(SniperPierceSpiritStat), typeof(SniperFlierChainSpiritStat), typeof(SniperFlierMultiSpiritStat) }).ToArray(),
             "Gatling" => new[] { typeof(GatlingAtkSpeedSpiritStat), typeof(GatlingMaxSpeedDurationSpiritStat), typeof(GatlingTimeToMaxSpiritStat),
                 typeof(GatlingCooldownDurationSpiritSTat), typeof(TargetCountSpiritStat), typeof(FlierTargetingSpiritStat) },
             "Curse" => aim.Concat(new[] { typeof(CurseCurseDurationSpiritStat), typeof(CurseSlowStrengthSpiritStat) }).ToArray(),
@@ -646,7 +648,7 @@ public static partial class Scenes
         Set(panel, "damageTracker", Add<TowerDamageTrackerUI>(Ui("Damage Tracker", body), ("totalTmp", Text("Total Damage", body, "")), ("lastTmp", Text("Last Wave Damage", body, ""))));
         // The stat panel's rows: as many as the longest of the spirits' stat lists.
         Transform stats = Ui("Spirit Stats", body).transform;
-        Set(panel, "statPanel", Add<SpiritStatPanel>(stats.gameObject, ("updateRate", 0.5f), ("statItems", Enumerable.Range(1, 10).Select(i =>
+        Set(panel, "statPanel", Add<SpiritStatPanel>(stats.gameObject, ("updateRate", 0.5f), ("statItems", Enumerable.Range(1, 11).Select(i =>
         {
             string n = "Spirit Stat " + i;
             Transform t = Ui(n, stats).transform;
