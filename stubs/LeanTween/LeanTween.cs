@@ -1,14 +1,13 @@
 // Stand-in for the LeanTween tweening library: each tween runs over its time in the player loop
-// (advanced by an Engine ticker), sets its eased value each frame, then calls its onComplete.
+// (advanced by an Engine ticker) and sets its eased value each frame.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 
 public enum LeanTweenType
 {
-    notUsed, linear, easeOutQuad, easeInQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInOutCubic,
-    easeInSine, easeOutSine, easeInOutSine, easeInCirc, easeOutCirc, easeInOutCirc, easeOutBounce,
-    easeOutElastic, easeInBack, easeOutBack, easeSpring, punch
+    linear, easeInCubic, easeOutCubic, easeInOutCubic, easeOutCirc, easeInOutCirc, easeOutBounce,
+    easeOutElastic, easeSpring, punch
 }
 
 public class LTDescr
@@ -18,7 +17,6 @@ public class LTDescr
     internal bool unscaled, done;
     internal LeanTweenType ease = LeanTweenType.linear;
     internal Action<float> apply;
-    internal Action onComplete;
 
     public LTDescr setEase(LeanTweenType type) { ease = type; return this; }
     public LTDescr setEaseInCubic() => setEase(LeanTweenType.easeInCubic);
@@ -29,7 +27,6 @@ public class LTDescr
     public LTDescr setEasePunch() => setEase(LeanTweenType.punch);
     public LTDescr setEaseSpring() => setEase(LeanTweenType.easeSpring);
     public LTDescr setIgnoreTimeScale(bool useUnScaledTime) { unscaled = useUnScaledTime; return this; }
-    public LTDescr setOnComplete(Action onComplete) { this.onComplete = onComplete; return this; }
 }
 
 public static class LeanTween
@@ -138,31 +135,20 @@ public static class LeanTween
             d.passed += d.unscaled ? Time.unscaledDeltaTime : dt;
             float ratio = d.time <= 0f ? 1f : Math.Min(1f, d.passed / d.time);
             d.apply(Ease(d.ease, ratio));
-            if (ratio >= 1f && !d.done)
-            {
+            if (ratio >= 1f)
                 d.done = true;
-                d.onComplete?.Invoke();
-            }
         }
         tweens.RemoveAll(d => d.done);
     }
 
     static float Ease(LeanTweenType type, float t)
     {
-        const float c1 = 1.70158f, c3 = c1 + 1f;
         float u = 1f - t;
         switch (type)
         {
-            case LeanTweenType.easeInQuad: return t * t;
-            case LeanTweenType.easeOutQuad: return 1f - u * u;
-            case LeanTweenType.easeInOutQuad: return t < 0.5f ? 2f * t * t : 1f - 2f * u * u;
             case LeanTweenType.easeInCubic: return t * t * t;
             case LeanTweenType.easeOutCubic: return 1f - u * u * u;
             case LeanTweenType.easeInOutCubic: return t < 0.5f ? 4f * t * t * t : 1f - 4f * u * u * u;
-            case LeanTweenType.easeInSine: return 1f - MathF.Cos(t * MathF.PI / 2f);
-            case LeanTweenType.easeOutSine: return MathF.Sin(t * MathF.PI / 2f);
-            case LeanTweenType.easeInOutSine: return (1f - MathF.Cos(t * MathF.PI)) / 2f;
-            case LeanTweenType.easeInCirc: return 1f - MathF.Sqrt(1f - t * t);
             case LeanTweenType.easeOutCirc: return MathF.Sqrt(1f - u * u);
             case LeanTweenType.easeInOutCirc:
                 return t < 0.5f ? (1f - MathF.Sqrt(1f - 4f * t * t)) / 2f : (MathF.Sqrt(1f - 4f * u * u) + 1f) / 2f;
@@ -173,8 +159,6 @@ public static class LeanTween
                 t -= 2.625f / 2.75f; return 7.5625f * t * t + 0.984375f;
             case LeanTweenType.easeOutElastic:
                 return t <= 0f || t >= 1f ? t : MathF.Pow(2f, -10f * t) * MathF.Sin((t * 10f - 0.75f) * 2f * MathF.PI / 3f) + 1f;
-            case LeanTweenType.easeInBack: return c3 * t * t * t - c1 * t * t;
-            case LeanTweenType.easeOutBack: return 1f - c3 * u * u * u + c1 * u * u;
             case LeanTweenType.easeSpring:
                 return (MathF.Sin(t * MathF.PI * (0.2f + 2.5f * t * t * t)) * MathF.Pow(u, 2.2f) + t) * (1f + 1.2f * u);
             case LeanTweenType.punch: return MathF.Sin(t * MathF.PI * 3f) * u;

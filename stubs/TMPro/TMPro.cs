@@ -1,4 +1,4 @@
-// Stand-in for TextMeshPro (TMPro): texts keep their string, colour and size; nothing is drawn.
+// Stand-in for TextMeshPro (TMPro): texts keep their string and colour; nothing is drawn.
 // TMP_Dropdown keeps its options and value.
 using System.Collections.Generic;
 using UnityEngine;
@@ -10,7 +10,6 @@ namespace TMPro
     {
         [SerializeField] protected string m_text = "";
         public Color color = Color.white;
-        public float fontSize = 36f;
         protected bool m_autoSizeTextContainer;
 
         public virtual string text { get => m_text; set => m_text = value; }

@@ -4,7 +4,7 @@ using System;
 
 namespace Unity.Collections
 {
-    public enum Allocator { Invalid, None, Temp, TempJob, Persistent }
+    public enum Allocator { TempJob }
 
     /// <summary>A fixed-length array; copies share the same storage, as Unity's do.</summary>
     public struct NativeArray<T> : IDisposable where T : struct

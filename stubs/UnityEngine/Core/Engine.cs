@@ -18,7 +18,6 @@ namespace UnityEngine
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         static readonly List<Action<float>> tickers = new List<Action<float>>();
         static readonly List<Routine> routines = new List<Routine>();
-        static readonly List<Invocation> invocations = new List<Invocation>();
         static readonly List<(Object obj, float at)> toDestroy = new List<(Object, float)>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static readonly Dictionary<MethodInfo, int> paramCounts = new Dictionary<MethodInfo, int>();
@@ -146,7 +145,7 @@ namespace UnityEngine
                 mb.running = false;
                 Send(mb, "OnDisable");
                 if (!mb.gameObject.activeInHierarchy)
-                    StopCoroutine(mb, null, null);
+                    StopCoroutine(mb, null);
             }
         }
 
@@ -212,8 +211,7 @@ namespace UnityEngine
             {
                 if (mb.awoken)
                     Send(mb, "OnDestroy");
-                StopCoroutine(mb, null, null);
-                CancelInvoke(mb, null);
+                StopCoroutine(mb, null);
             }
             c.isDestroyed = true;
         }
@@ -224,8 +222,6 @@ namespace UnityEngine
         {
             public MonoBehaviour owner;
             public readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-            public IEnumerator root;
-            public string method;
             public Coroutine handle;
             public object wait;
             public float until;
@@ -242,7 +238,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var r = new Routine { owner = owner, root = routine, method = routine.GetType().Name };
+            var r = new Routine { owner = owner };
             r.handle = new Coroutine { routine = r };
             r.stack.Push(routine);
             routines.Add(r);
@@ -250,14 +246,13 @@ namespace UnityEngine
             return r.handle;
         }
 
-        internal static void StopCoroutine(MonoBehaviour owner, Coroutine handle, IEnumerator routine, string method = null)
+        internal static void StopCoroutine(MonoBehaviour owner, Coroutine handle)
         {
             foreach (Routine r in routines.ToArray())
             {
                 if (r.owner != owner && !ReferenceEquals(r.owner, owner))
                     continue;
-                if ((handle == null && routine == null && method == null) || r.handle == handle
-                    || (routine != null && r.root == routine) || (method != null && r.method.Contains("<" + method + ">")))
+                if (handle == null || r.handle == handle)
                 {
                     r.done = true;
                     routines.Remove(r);
@@ -296,7 +291,7 @@ namespace UnityEngine
                     continue;
                 }
                 object current = top.Current;
-                if (current is IEnumerator nested && !(current is CustomYieldInstruction))
+                if (current is IEnumerator nested)
                 {
                     r.stack.Push(nested);
                     continue;
@@ -305,8 +300,6 @@ namespace UnityEngine
                 r.yieldFrame = frame;
                 if (current is WaitForSeconds s)
                     r.until = Time.time + s.seconds;
-                else if (current is WaitForSecondsRealtime rt)
-                    r.until = Time.realtimeSinceStartup + rt.waitTime;
                 break;
             }
             if (r.done)
@@ -329,51 +322,10 @@ namespace UnityEngine
                     return false;
                 case WaitForSeconds _:
                     return Time.time >= r.until - 1e-5f;
-                case WaitForSecondsRealtime _:
-                    return Time.realtimeSinceStartup >= r.until - 1e-5f;
-                case CustomYieldInstruction c:
-                    return !c.keepWaiting;
                 case Coroutine c:
                     return c.routine == null || c.routine.done;
-                case AsyncOperation op:
-                    return op.isDone;
                 default:
                     return r.yieldFrame < frame;
-            }
-        }
-
-        // Invoke
-
-        sealed class Invocation
-        {
-            public MonoBehaviour owner;
-            public string method;
-            public float at, repeat;
-        }
-
-        internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
-            => invocations.Add(new Invocation { owner = owner, method = method, at = Time.time + time, repeat = repeat });
-        internal static void CancelInvoke(MonoBehaviour owner, string method)
-            => invocations.RemoveAll(i => ReferenceEquals(i.owner, owner) && (method == null || i.method == method));
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-            => invocations.Any(i => ReferenceEquals(i.owner, owner) && i.method == method);
-
-        static void RunInvocations()
-        {
-            foreach (Invocation i in invocations.ToArray())
-            {
-                if (i.owner.isDestroyed)
-                {
-                    invocations.Remove(i);
-                    continue;
-                }
-                if (Time.time < i.at - 1e-5f || !invocations.Contains(i))
-                    continue;
-                if (i.repeat < 0f)
-                    invocations.Remove(i);
-                else
-                    i.at += Math.Max(i.repeat, FrameTime);
-                Send(i.owner, i.method);
             }
         }
 
@@ -405,7 +357,6 @@ namespace UnityEngine
             frame++;
             Time.frameCount = frame;
             Time.unscaledDeltaTime = FrameTime;
-            Time.unscaledTime += FrameTime;
             Time.realtimeSinceStartup += FrameTime;
             float dt = FrameTime * Time.timeScale;
             fixedAccumulator += dt;
@@ -424,7 +375,6 @@ namespace UnityEngine
             RunStarts();
             Each("Update");
             ResumeRoutines(ReadyInUpdate);
-            RunInvocations();
             Animator.TickAll(dt);
             foreach (Action<float> tick in tickers.ToArray())
                 tick(dt);
@@ -465,7 +415,6 @@ namespace UnityEngine
             objects.Clear();
             behaviours.Clear();
             routines.Clear();
-            invocations.Clear();
             toDestroy.Clear();
             Time.Reset();
             SceneManager.Reset();
@@ -480,17 +429,15 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; } = Engine.FrameTime;
         public static float unscaledDeltaTime { get; internal set; } = Engine.FrameTime;
-        public static float unscaledTime { get; internal set; }
         public static float fixedTime { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float realtimeSinceStartup { get; internal set; }
-        public static float timeSinceLevelLoad => time;
         public static int frameCount { get; internal set; }
         public static float timeScale { get; set; } = 1f;
 
         internal static void Reset()
         {
-            time = unscaledTime = fixedTime = realtimeSinceStartup = 0f;
+            time = fixedTime = realtimeSinceStartup = 0f;
             timeScale = 1f;
             fixedDeltaTime = 0.02f;
             frameCount = 0;
@@ -513,50 +460,5 @@ namespace UnityEngine
     public sealed class WaitForFixedUpdate : YieldInstruction { }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public void Reset() { }
-    }
-
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        public float waitTime { get; set; }
-        readonly float end;
-        public WaitForSecondsRealtime(float time)
-        {
-            waitTime = time;
-            end = Time.realtimeSinceStartup + time;
-        }
-        public override bool keepWaiting => Time.realtimeSinceStartup < end - 1e-5f;
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) => this.predicate = predicate;
-        public override bool keepWaiting => !predicate();
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) => this.predicate = predicate;
-        public override bool keepWaiting => predicate();
-    }
-
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone { get; internal set; }
-        public float progress => isDone ? 1f : 0.9f;
-        public bool allowSceneActivation { get; set; } = true;
-        public event Action<AsyncOperation> completed;
-        internal void Complete()
-        {
-            isDone = true;
-            completed?.Invoke(this);
-        }
-    }
+    public class AsyncOperation : YieldInstruction { }
 }

@@ -41,7 +41,6 @@ namespace UnityEngine
         public bool activeInHierarchy => active && (transform.parent == null ? !assetRoot : transform.parent.gameObject.activeInHierarchy);
         internal bool assetRoot;
         internal bool isAsset => transform.root.gameObject.assetRoot;
-        public bool isStatic { get; set; }
 
         internal void SetScene(Scene s) => sceneOf = s;
         internal void SetActiveQuiet(bool value) => active = value;
@@ -78,12 +77,6 @@ namespace UnityEngine
             return component != null;
         }
         public T[] GetComponents<T>() => components.Where(c => !c.isDestroyed).OfType<T>().ToArray();
-        public void GetComponents<T>(List<T> results)
-        {
-            results.Clear();
-            results.AddRange(GetComponents<T>());
-        }
-
         IEnumerable<GameObject> Tree(bool includeInactive)
         {
             if (!includeInactive && !activeInHierarchy)
@@ -114,12 +107,6 @@ namespace UnityEngine
             return result.ToArray();
         }
 
-        public void SendMessage(string methodName, object value = null)
-        {
-            foreach (var mb in GetComponents<MonoBehaviour>())
-                Engine.Send(mb, methodName, value == null ? new object[0] : new[] { value });
-        }
-
         public static GameObject Find(string name)
         {
             if (name.Contains('/'))
@@ -135,8 +122,6 @@ namespace UnityEngine
         public static GameObject FindGameObjectWithTag(string tag) => Engine.Live().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
         public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.Live().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
     }
-
-    public enum Space { World, Self }
 
     public class Transform : Component, IEnumerable
     {
@@ -198,17 +183,8 @@ namespace UnityEngine
             return new Vector3(local.x / Nz(s.x), local.y / Nz(s.y), local.z / Nz(s.z));
         }
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
-        public void Translate(Vector3 v) => position += rotation * v;
         public void Rotate(Vector3 euler) => localRotation = localRotation * Quaternion.Euler(euler);
-        public void Rotate(Vector3 euler, Space space)
-        {
-            if (space == Space.Self)
-                Rotate(euler);
-            else
-                rotation = Quaternion.Euler(euler) * rotation;
-        }
         public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
         public void LookAt(Transform target) => LookAt(target.position);
         public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
@@ -218,11 +194,6 @@ namespace UnityEngine
             Vector3 dir = worldPosition - position;
             if (dir != Vector3.zero)
                 rotation = Quaternion.LookRotation(dir, worldUp);
-        }
-        public void SetPositionAndRotation(Vector3 p, Quaternion r)
-        {
-            position = p;
-            rotation = r;
         }
 
         internal RectTransform BecomeRect()
@@ -257,21 +228,12 @@ namespace UnityEngine
             parentTransform.children.Remove(this);
             parentTransform.children.Insert(Math.Max(0, Math.Min(index, parentTransform.children.Count)), this);
         }
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public void DetachChildren()
-        {
-            foreach (Transform c in children.ToArray())
-                c.SetParent(null);
-        }
     }
 
     public class RectTransform : Transform
     {
         public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
         public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
-        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
         public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
         public void GetWorldCorners(Vector3[] corners)

@@ -13,8 +13,8 @@ namespace UnityEngine
     public sealed class HideInInspector : Attribute { }
     public class PropertyAttribute : Attribute { }
     public sealed class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string header) { } }
-    public sealed class SpaceAttribute : PropertyAttribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
-    public sealed class TextAreaAttribute : PropertyAttribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
+    public sealed class SpaceAttribute : PropertyAttribute { }
+    public sealed class TextAreaAttribute : PropertyAttribute { }
     public sealed class RangeAttribute : PropertyAttribute { public RangeAttribute(float min, float max) { } }
     public sealed class TooltipAttribute : PropertyAttribute { public TooltipAttribute(string tooltip) { } }
     public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
@@ -24,31 +24,24 @@ namespace UnityEngine
     {
         public string fileName { get; set; }
         public string menuName { get; set; }
-        public int order { get; set; }
     }
-    public enum RuntimeInitializeLoadType { AfterSceneLoad, BeforeSceneLoad, AfterAssembliesLoaded, BeforeSplashScreen, SubsystemRegistration }
+    public enum RuntimeInitializeLoadType { AfterSceneLoad, BeforeSceneLoad }
     [AttributeUsage(AttributeTargets.Method)]
     public sealed class RuntimeInitializeOnLoadMethodAttribute : Attribute
     {
         public RuntimeInitializeLoadType loadType { get; }
-        public RuntimeInitializeOnLoadMethodAttribute() : this(RuntimeInitializeLoadType.AfterSceneLoad) { }
         public RuntimeInitializeOnLoadMethodAttribute(RuntimeInitializeLoadType loadType) => this.loadType = loadType;
     }
 
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType { Error, Warning, Log, Exception }
 
     public static class Debug
     {
         public static bool isDebugBuild => false;
         public static void Log(object message) => Write(LogType.Log, message);
-        public static void Log(object message, Object context) => Write(LogType.Log, message);
         public static void LogWarning(object message) => Write(LogType.Warning, message);
-        public static void LogWarning(object message, Object context) => Write(LogType.Warning, message);
         public static void LogError(object message) => Write(LogType.Error, message);
-        public static void LogError(object message, Object context) => Write(LogType.Error, message);
         public static void LogException(Exception exception) => Write(LogType.Exception, exception);
-        public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0f) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color = default, float duration = 0f) { }
 
         static void Write(LogType type, object message)
         {
@@ -90,20 +83,14 @@ namespace UnityEngine
         public static Object Load(string path) => assets.TryGetValue(path, out Object asset) ? asset : null;
         public static T Load<T>(string path) where T : Object => Load(path) as T;
         public static Object Load(string path, Type type) => type.IsInstanceOfType(Load(path)) ? Load(path) : null;
-        public static AsyncOperation UnloadUnusedAssets()
-        {
-            var op = new AsyncOperation();
-            op.Complete();
-            return op;
-        }
+        public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
     }
 
-    public enum FullScreenMode { ExclusiveFullScreen, FullScreenWindow, MaximizedWindow, Windowed }
+    public enum FullScreenMode { ExclusiveFullScreen, FullScreenWindow, Windowed }
 
     public struct Resolution
     {
         public int width, height, refreshRate;
-        public override string ToString() => width + " x " + height + " @ " + refreshRate + "Hz";
     }
 
     public static class Screen
@@ -124,36 +111,20 @@ namespace UnityEngine
         public static void SetResolution(int w, int h, bool full) => SetResolution(w, h, full ? FullScreenMode.FullScreenWindow : FullScreenMode.Windowed);
     }
 
-    public enum CursorMode { Auto, ForceSoftware }
+    public enum CursorMode { Auto }
 
     public static class Cursor
     {
-        public static Texture2D current { get; private set; }
-        public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode mode) => current = texture;
+        public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode mode) { }
     }
 
-    public enum KeyCode
-    {
-        None = 0, Escape = 27, Space = 32, Return = 13, Tab = 9,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-    }
+    public enum KeyCode { H, I, K, L, M, N, U, X, Z }
 
-    /// <summary>The old input manager: no device here, so nothing is held unless a key is pressed by Press.</summary>
+    /// <summary>The old input manager: no device here, so no key is ever held.</summary>
     public static class Input
     {
-        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
-        static readonly Dictionary<KeyCode, int> pressedAt = new Dictionary<KeyCode, int>();
-        public static Vector3 mousePosition { get; set; }
-        public static void Press(KeyCode key, bool down)
-        {
-            if (down && held.Add(key))
-                pressedAt[key] = Time.frameCount + 1;
-            else if (!down)
-                held.Remove(key);
-        }
-        public static bool GetKey(KeyCode key) => held.Contains(key);
-        public static bool GetKeyDown(KeyCode key) => held.Contains(key) && pressedAt[key] == Time.frameCount;
+        public static bool GetKey(KeyCode key) => false;
+        public static bool GetKeyDown(KeyCode key) => false;
         public static float GetAxis(string axisName) => 0f;
         public static bool GetButtonDown(string buttonName) => false;
     }
@@ -189,8 +160,6 @@ namespace UnityEngine
         static readonly Dictionary<int, float> globals = new Dictionary<int, float>();
         public static int PropertyToID(string name) => name.GetHashCode();
         public static void SetGlobalFloat(int id, float value) => globals[id] = value;
-        public static void SetGlobalFloat(string name, float value) => globals[PropertyToID(name)] = value;
-        public static float GetGlobalFloat(int id) => globals.TryGetValue(id, out float v) ? v : 0f;
         public static Shader Find(string name) => new Shader { name = name };
     }
 }
@@ -200,26 +169,18 @@ namespace UnityEngine.Scripting
     public sealed class PreserveAttribute : Attribute { }
 }
 
-namespace UnityEngine.Serialization
-{
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public sealed class FormerlySerializedAsAttribute : Attribute { public FormerlySerializedAsAttribute(string oldName) { } }
-}
+namespace UnityEngine.Serialization { }
 
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
     [Serializable]
     public abstract class UnityEventBase
     {
         protected List<Delegate> calls = new List<Delegate>();
         protected void Add(Delegate call) => calls.Add(call);
-        protected void Remove(Delegate call) => calls.Remove(call);
-        public void RemoveAllListeners() => calls.Clear();
-        public int GetPersistentEventCount() => calls.Count;
         protected void Raise(params object[] args)
         {
             foreach (Delegate call in calls.ToArray())
@@ -240,7 +201,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => Add(call);
-        public void RemoveListener(UnityAction call) => Remove(call);
         public void Invoke() => Raise();
     }
 
@@ -248,15 +208,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => Add(call);
-        public void RemoveListener(UnityAction<T0> call) => Remove(call);
         public void Invoke(T0 arg0) => Raise(arg0);
-    }
-
-    [Serializable]
-    public class UnityEvent<T0, T1> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1> call) => Add(call);
-        public void RemoveListener(UnityAction<T0, T1> call) => Remove(call);
-        public void Invoke(T0 arg0, T1 arg1) => Raise(arg0, arg1);
     }
 }

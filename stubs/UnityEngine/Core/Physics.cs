@@ -7,25 +7,13 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public struct LayerMask
-    {
-        public int value;
-        public static implicit operator int(LayerMask mask) => mask.value;
-        public static implicit operator LayerMask(int value) => new LayerMask { value = value };
-        public static int NameToLayer(string name) => Array.IndexOf(names, name);
-        public static string LayerToName(int layer) => layer >= 0 && layer < names.Length ? names[layer] : "";
-        public static int GetMask(params string[] layers) => layers.Select(NameToLayer).Where(l => l >= 0).Aggregate(0, (m, l) => m | (1 << l));
-        static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
-    }
-
-    public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
+    public enum QueryTriggerInteraction { UseGlobal, Ignore }
 
     public class Collider : Component
     {
         bool on = true;
         public bool enabled { get => on; set => on = value; }
         public bool isTrigger { get; set; }
-        public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
         internal bool Live => on && !isDestroyed && gameObject.activeInHierarchy;
         internal virtual float Reach => 0f;
         /// <summary>Distance from a point to the shape's surface; zero or less inside.</summary>
@@ -39,11 +27,6 @@ namespace UnityEngine
             }
         }
         internal virtual Vector3 Centre => transform.position;
-        public Vector3 ClosestPoint(Vector3 p)
-        {
-            float d = Distance(p);
-            return d <= 0f ? p : Vector3.MoveTowards(p, Centre, d);
-        }
         static float MaxScale(Vector3 s) => Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
         internal float Scale => MaxScale(transform.lossyScale);
     }
@@ -51,8 +34,6 @@ namespace UnityEngine
     public class SphereCollider : Collider
     {
         public float radius { get; set; } = 0.5f;
-        public Vector3 center { get; set; }
-        internal override Vector3 Centre => transform.TransformPoint(center);
         internal override float Reach => radius * Scale;
         internal override float Distance(Vector3 p) => Vector3.Distance(p, Centre) - Reach;
     }
@@ -78,8 +59,6 @@ namespace UnityEngine
     public class BoxCollider : Collider
     {
         public Vector3 size { get; set; } = Vector3.one;
-        public Vector3 center { get; set; }
-        internal override Vector3 Centre => transform.TransformPoint(center);
         Vector3 Half => Vector3.Scale(size, transform.lossyScale) / 2f;
         internal override float Reach => Half.magnitude;
         internal override float Distance(Vector3 p)
@@ -90,25 +69,17 @@ namespace UnityEngine
         }
     }
 
-    public class MeshCollider : Collider
-    {
-        public Mesh sharedMesh { get; set; }
-        internal override float Reach => sharedMesh == null ? 0.5f * Scale : sharedMesh.bounds.extents.magnitude * Scale;
-    }
-
     [Flags]
-    public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64 }
+    public enum RigidbodyConstraints { None = 0, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64 }
 
     public class Rigidbody : Component
     {
         public bool isKinematic { get; set; }
         public bool useGravity { get; set; } = true;
-        public Vector3 velocity { get; set; }
-        public Vector3 angularVelocity { get; set; }
         public float angularDrag { get; set; }
         public RigidbodyConstraints constraints { get; set; }
-        public void AddForce(Vector3 force) => velocity += force * Time.fixedDeltaTime;
-        public void AddTorque(Vector3 torque) => angularVelocity += torque * Time.fixedDeltaTime;
+        public void AddForce(Vector3 force) { }
+        public void AddTorque(Vector3 torque) { }
     }
 
     public struct ContactPoint
@@ -118,18 +89,12 @@ namespace UnityEngine
 
     public class Collision
     {
-        public Collider collider { get; internal set; }
         public ContactPoint[] contacts { get; internal set; } = new ContactPoint[0];
-        public GameObject gameObject => collider?.gameObject;
-        public Transform transform => collider?.transform;
     }
 
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
-        public Transform transform => collider?.transform;
     }
 
     public static class Physics
@@ -208,7 +173,7 @@ namespace UnityEngine
                     if (d <= 1e-3f)
                     {
                         best = t;
-                        hit = new RaycastHit { collider = c, point = ray.GetPoint(t), distance = t };
+                        hit = new RaycastHit { collider = c };
                         break;
                     }
                     t += d;
@@ -216,7 +181,5 @@ namespace UnityEngine
             }
             return hit.collider != null;
         }
-
-        public static bool Raycast(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = ~0) => Raycast(ray, out _, maxDistance, layerMask);
     }
 }

@@ -15,8 +15,6 @@ namespace UnityEngine.SceneManagement
         public string name { get; internal set; }
         public int buildIndex { get; internal set; }
         public bool isLoaded { get; internal set; }
-        public bool IsValid() => true;
-        public GameObject[] GetRootGameObjects() => Engine.Live().Where(g => g.transform.parent == null && g.scene == this).ToArray();
     }
 
     public static class SceneManager
@@ -24,10 +22,8 @@ namespace UnityEngine.SceneManagement
         static readonly List<string> buildOrder = new List<string>();
         static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
         static readonly List<Scene> loaded = new List<Scene> { new Scene { name = "", buildIndex = -1, isLoaded = true } };
-        static readonly List<(string name, LoadSceneMode mode, AsyncOperation op)> pending = new List<(string, LoadSceneMode, AsyncOperation)>();
+        static readonly List<(string name, LoadSceneMode mode)> pending = new List<(string, LoadSceneMode)>();
         static Scene active = loaded[0];
-
-        public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
         /// <summary>Adds a scene to the build: play/ registers each scene's builder in build order.</summary>
         public static void Register(string name, Action build)
@@ -47,26 +43,16 @@ namespace UnityEngine.SceneManagement
         public static int sceneCount => loaded.Count;
         public static Scene GetSceneAt(int index) => loaded[index];
         public static Scene GetActiveScene() => active;
-        public static Scene GetSceneByName(string name) => loaded.FirstOrDefault(s => s.name == name);
 
         public static void LoadScene(int buildIndex) => LoadScene(buildOrder[buildIndex]);
-        public static void LoadScene(string name, LoadSceneMode mode = LoadSceneMode.Single) => Queue(name, mode, new AsyncOperation());
-        public static AsyncOperation LoadSceneAsync(int buildIndex) => LoadSceneAsync(buildOrder[buildIndex]);
-        public static AsyncOperation LoadSceneAsync(string name, LoadSceneMode mode = LoadSceneMode.Single)
-        {
-            var op = new AsyncOperation();
-            Queue(name, mode, op);
-            return op;
-        }
-
-        static void Queue(string name, LoadSceneMode mode, AsyncOperation op)
+        public static void LoadScene(string name, LoadSceneMode mode = LoadSceneMode.Single)
         {
             if (!builders.ContainsKey(name))
             {
                 Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
                 return;
             }
-            pending.Add((name, mode, op));
+            pending.Add((name, mode));
             if (!Engine.inFrame)
                 ProcessPending();
         }
@@ -75,10 +61,9 @@ namespace UnityEngine.SceneManagement
         {
             while (pending.Count > 0)
             {
-                var (name, mode, op) = pending[0];
+                var (name, mode) = pending[0];
                 pending.RemoveAt(0);
                 Load(name, mode);
-                op.Complete();
             }
         }
 
@@ -100,7 +85,6 @@ namespace UnityEngine.SceneManagement
             Engine.Build(builders[name]);
             if (mode == LoadSceneMode.Additive && previous.isLoaded)
                 active = previous;
-            sceneLoaded?.Invoke(scene, mode);
         }
     }
 }

@@ -19,7 +19,7 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton { Left, Right, Middle }
+        public enum InputButton { Left, Right }
 
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
         public InputButton button;
@@ -30,7 +30,6 @@ namespace UnityEngine.EventSystems
     public struct RaycastResult
     {
         public GameObject gameObject;
-        public float distance;
     }
 
     public class EventSystem : MonoBehaviour
@@ -56,13 +55,12 @@ namespace UnityEngine.EventSystems
                 Canvas canvas = g.canvas;
                 if (!g.enabled || !g.raycastTarget || canvas == null || !CanvasGroup.Allows(g.transform, cg => cg.blocksRaycasts))
                     continue;
-                Camera cam = canvas.renderMode == RenderMode.WorldSpace ? (canvas.worldCamera != null ? canvas.worldCamera : Camera.main) : null;
-                if (g.transform is RectTransform rt && RectTransformUtility.RectangleContainsScreenPoint(rt, eventData.position, cam))
+                if (g.transform is RectTransform rt && RectTransformUtility.RectangleContainsScreenPoint(rt, eventData.position))
                     raycastResults.Insert(0, new RaycastResult { gameObject = g.gameObject });
             }
             Camera main = Camera.main;
             if (main != null && Physics.Raycast(main.ScreenPointToRay(eventData.position), out RaycastHit hit))
-                raycastResults.Add(new RaycastResult { gameObject = hit.collider.gameObject, distance = hit.distance });
+                raycastResults.Add(new RaycastResult { gameObject = hit.collider.gameObject });
         }
 
         void Update()

@@ -30,23 +30,14 @@ namespace UnityEngine.InputSystem.Controls
         }
     }
 
-    public class KeyControl : ButtonControl
-    {
-        public Key keyCode;
-    }
+    public class KeyControl : ButtonControl { }
 }
 
 namespace UnityEngine.InputSystem
 {
     using UnityEngine.InputSystem.Controls;
 
-    public enum Key
-    {
-        None, Space, Enter, Tab, Escape, Backspace, LeftShift, LeftCtrl, LeftAlt,
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Digit1, Digit2, Digit3, Digit4, Digit5, Digit6, Digit7, Digit8, Digit9, Digit0,
-        LeftArrow, RightArrow, UpArrow, DownArrow
-    }
+    public enum Key { }
 
     public class InputDevice { }
 
@@ -67,7 +58,7 @@ namespace UnityEngine.InputSystem
             get
             {
                 if (!keys.TryGetValue(key, out KeyControl k))
-                    keys[key] = k = new KeyControl { keyCode = key };
+                    keys[key] = k = new KeyControl();
                 return k;
             }
         }

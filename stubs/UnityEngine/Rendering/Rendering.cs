@@ -7,11 +7,9 @@ namespace UnityEngine
 {
     public static class QualitySettings
     {
-        static int level;
         public static int vSyncCount { get; set; }
         public static Rendering.RenderPipelineAsset renderPipeline { get; set; }
-        public static int GetQualityLevel() => level;
-        public static void SetQualityLevel(int index) => level = index;
+        public static void SetQualityLevel(int index) { }
     }
 
     public static class RenderSettings
@@ -32,7 +30,7 @@ namespace UnityEngine.Rendering
 {
     public class RenderPipelineAsset : ScriptableObject { }
 
-    public enum AmbientMode { Skybox, Trilight, Flat = 3, Custom = 4 }
+    public enum AmbientMode { Skybox, Custom = 4 }
 
     /// <summary>An ambient light probe; its coefficients are not used here.</summary>
     public struct SphericalHarmonicsL2 { }
@@ -42,10 +40,7 @@ namespace UnityEngine.Rendering
         public VolumeProfile profile;
     }
 
-    public class VolumeComponent : ScriptableObject
-    {
-        public bool active = true;
-    }
+    public class VolumeComponent : ScriptableObject { }
 
     public class VolumeProfile : ScriptableObject
     {
@@ -103,7 +98,7 @@ namespace UnityEngine.Rendering.Universal
 {
     public class UniversalRenderPipelineAsset : RenderPipelineAsset { }
 
-    public enum DepthOfFieldMode { Off, Gaussian, Bokeh }
+    public enum DepthOfFieldMode { Off, Bokeh }
 
     public class DepthOfFieldModeParameter : VolumeParameter<DepthOfFieldMode>
     {

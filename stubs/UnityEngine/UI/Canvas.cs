@@ -1,14 +1,11 @@
 // Stand-in for Unity's Canvas, CanvasGroup and RectTransformUtility: values kept; a screen point is
-// tested against a RectTransform's corners (screen pixels, or projected by a camera for world canvases).
+// tested against a RectTransform's corners (screen pixels).
 using System;
 
 namespace UnityEngine
 {
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
-
     public class Canvas : Behaviour
     {
-        public RenderMode renderMode;
         public Camera worldCamera;
     }
 
@@ -30,16 +27,13 @@ namespace UnityEngine
 
     public static class RectTransformUtility
     {
-        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint) => RectangleContainsScreenPoint(rect, screenPoint, null);
-
-        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam)
+        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint)
         {
             var corners = new Vector3[4];
             rect.GetWorldCorners(corners);
             float xMin = float.MaxValue, xMax = float.MinValue, yMin = float.MaxValue, yMax = float.MinValue;
-            foreach (Vector3 c in corners)
+            foreach (Vector3 p in corners)
             {
-                Vector3 p = cam != null ? cam.WorldToScreenPoint(c) : c;
                 xMin = Mathf.Min(xMin, p.x);
                 xMax = Mathf.Max(xMax, p.x);
                 yMin = Mathf.Min(yMin, p.y);
