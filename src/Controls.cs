@@ -1,14 +1,11 @@
 // Stands in for the C# class that the Input System generates from the game's input actions
 // asset (maps Keyboard, Mouse and CameraMovement with their default bindings).
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine.InputSystem;
 
 /// <summary>
 /// The game's input actions; InputManager holds the one shared instance.
 /// </summary>
-public partial class Controls : IInputActionCollection2, IDisposable
+public partial class Controls
 {
     public InputActionAsset asset { get; }
 
@@ -94,58 +91,43 @@ public partial class Controls : IInputActionCollection2, IDisposable
             ""controlSchemes"": []
         }");
         // Keyboard
-        m_Keyboard = asset.FindActionMap("Keyboard", throwIfNotFound: true);
-        m_Keyboard_EnterEscMenu = m_Keyboard.FindAction("EnterEscMenu", throwIfNotFound: true);
-        m_Keyboard_ResetMode = m_Keyboard.FindAction("ResetMode", throwIfNotFound: true);
-        m_Keyboard_PlaceBlessings = m_Keyboard.FindAction("PlaceBlessings", throwIfNotFound: true);
-        m_Keyboard_RemoveBlessings = m_Keyboard.FindAction("RemoveBlessings", throwIfNotFound: true);
-        m_Keyboard_ToggleFastForward = m_Keyboard.FindAction("ToggleFastForward", throwIfNotFound: true);
-        m_Keyboard_StartWave = m_Keyboard.FindAction("StartWave", throwIfNotFound: true);
-        m_Keyboard_OpenUpgradeTree = m_Keyboard.FindAction("OpenUpgradeTree", throwIfNotFound: true);
-        m_Keyboard_SelectSpirit1 = m_Keyboard.FindAction("SelectSpirit1", throwIfNotFound: true);
-        m_Keyboard_SelectSpirit2 = m_Keyboard.FindAction("SelectSpirit2", throwIfNotFound: true);
-        m_Keyboard_SelectSpirit3 = m_Keyboard.FindAction("SelectSpirit3", throwIfNotFound: true);
-        m_Keyboard_SelectSpirit4 = m_Keyboard.FindAction("SelectSpirit4", throwIfNotFound: true);
-        m_Keyboard_SelectSpirit5 = m_Keyboard.FindAction("SelectSpirit5", throwIfNotFound: true);
-        m_Keyboard_SelectSpirit6 = m_Keyboard.FindAction("SelectSpirit6", throwIfNotFound: true);
-        m_Keyboard_SelectSpirit7 = m_Keyboard.FindAction("SelectSpirit7", throwIfNotFound: true);
-        m_Keyboard_SelectSpirit8 = m_Keyboard.FindAction("SelectSpirit8", throwIfNotFound: true);
-        m_Keyboard_SelectSpirit9 = m_Keyboard.FindAction("SelectSpirit9", throwIfNotFound: true);
-        m_Keyboard_SelectSpirit10 = m_Keyboard.FindAction("SelectSpirit10", throwIfNotFound: true);
-        m_Keyboard_CycleTargeting = m_Keyboard.FindAction("CycleTargeting", throwIfNotFound: true);
-        m_Keyboard_CycleGroundOrAir = m_Keyboard.FindAction("CycleGroundOrAir", throwIfNotFound: true);
-        m_Keyboard_MoveSpiritAccessory = m_Keyboard.FindAction("MoveSpiritAccessory", throwIfNotFound: true);
+        InputActionMap keyboard = asset.FindActionMap("Keyboard", throwIfNotFound: true);
+        m_Keyboard_EnterEscMenu = keyboard.FindAction("EnterEscMenu", throwIfNotFound: true);
+        m_Keyboard_ResetMode = keyboard.FindAction("ResetMode", throwIfNotFound: true);
+        m_Keyboard_PlaceBlessings = keyboard.FindAction("PlaceBlessings", throwIfNotFound: true);
+        m_Keyboard_RemoveBlessings = keyboard.FindAction("RemoveBlessings", throwIfNotFound: true);
+        m_Keyboard_ToggleFastForward = keyboard.FindAction("ToggleFastForward", throwIfNotFound: true);
+        m_Keyboard_StartWave = keyboard.FindAction("StartWave", throwIfNotFound: true);
+        m_Keyboard_OpenUpgradeTree = keyboard.FindAction("OpenUpgradeTree", throwIfNotFound: true);
+        m_Keyboard_SelectSpirit1 = keyboard.FindAction("SelectSpirit1", throwIfNotFound: true);
+        m_Keyboard_SelectSpirit2 = keyboard.FindAction("SelectSpirit2", throwIfNotFound: true);
+        m_Keyboard_SelectSpirit3 = keyboard.FindAction("SelectSpirit3", throwIfNotFound: true);
+        m_Keyboard_SelectSpirit4 = keyboard.FindAction("SelectSpirit4", throwIfNotFound: true);
+        m_Keyboard_SelectSpirit5 = keyboard.FindAction("SelectSpirit5", throwIfNotFound: true);
+        m_Keyboard_SelectSpirit6 = keyboard.FindAction("SelectSpirit6", throwIfNotFound: true);
+        m_Keyboard_SelectSpirit7 = keyboard.FindAction("SelectSpirit7", throwIfNotFound: true);
+        m_Keyboard_SelectSpirit8 = keyboard.FindAction("SelectSpirit8", throwIfNotFound: true);
+        m_Keyboard_SelectSpirit9 = keyboard.FindAction("SelectSpirit9", throwIfNotFound: true);
+        m_Keyboard_SelectSpirit10 = keyboard.FindAction("SelectSpirit10", throwIfNotFound: true);
+        m_Keyboard_CycleTargeting = keyboard.FindAction("CycleTargeting", throwIfNotFound: true);
+        m_Keyboard_CycleGroundOrAir = keyboard.FindAction("CycleGroundOrAir", throwIfNotFound: true);
+        m_Keyboard_MoveSpiritAccessory = keyboard.FindAction("MoveSpiritAccessory", throwIfNotFound: true);
         // Mouse
-        m_Mouse = asset.FindActionMap("Mouse", throwIfNotFound: true);
-        m_Mouse_Click = m_Mouse.FindAction("Click", throwIfNotFound: true);
-        m_Mouse_Position = m_Mouse.FindAction("Position", throwIfNotFound: true);
+        InputActionMap mouse = asset.FindActionMap("Mouse", throwIfNotFound: true);
+        m_Mouse_Click = mouse.FindAction("Click", throwIfNotFound: true);
+        m_Mouse_Position = mouse.FindAction("Position", throwIfNotFound: true);
         // CameraMovement
-        m_CameraMovement = asset.FindActionMap("CameraMovement", throwIfNotFound: true);
-        m_CameraMovement_MoveCamera = m_CameraMovement.FindAction("MoveCamera", throwIfNotFound: true);
-        m_CameraMovement_ZoomCamera = m_CameraMovement.FindAction("ZoomCamera", throwIfNotFound: true);
+        InputActionMap cameraMovement = asset.FindActionMap("CameraMovement", throwIfNotFound: true);
+        m_CameraMovement_MoveCamera = cameraMovement.FindAction("MoveCamera", throwIfNotFound: true);
+        m_CameraMovement_ZoomCamera = cameraMovement.FindAction("ZoomCamera", throwIfNotFound: true);
     }
-
-    public void Dispose()
-    {
-        UnityEngine.Object.Destroy(asset);
-    }
-
-    public IEnumerator<InputAction> GetEnumerator() => asset.GetEnumerator();
-
-    IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
 
     public void Enable()
     {
         asset.Enable();
     }
 
-    public void Disable()
-    {
-        asset.Disable();
-    }
-
     // Keyboard
-    private readonly InputActionMap m_Keyboard;
     private readonly InputAction m_Keyboard_EnterEscMenu;
     private readonly InputAction m_Keyboard_ResetMode;
     private readonly InputAction m_Keyboard_PlaceBlessings;
@@ -196,34 +178,11 @@ public partial class Controls : IInputActionCollection2, IDisposable
         public InputAction CycleTargeting => m_Wrapper.m_Keyboard_CycleTargeting;
         public InputAction CycleGroundOrAir => m_Wrapper.m_Keyboard_CycleGroundOrAir;
         public InputAction MoveSpiritAccessory => m_Wrapper.m_Keyboard_MoveSpiritAccessory;
-
-        public InputActionMap Get()
-        {
-            return m_Wrapper.m_Keyboard;
-        }
-
-        public void Enable()
-        {
-            Get().Enable();
-        }
-
-        public void Disable()
-        {
-            Get().Disable();
-        }
-
-        public bool enabled => Get().enabled;
-
-        public static implicit operator InputActionMap(KeyboardActions set)
-        {
-            return set.Get();
-        }
     }
 
     public KeyboardActions Keyboard => new KeyboardActions(this);
 
     // Mouse
-    private readonly InputActionMap m_Mouse;
     private readonly InputAction m_Mouse_Click;
     private readonly InputAction m_Mouse_Position;
 
@@ -238,34 +197,11 @@ public partial class Controls : IInputActionCollection2, IDisposable
 
         public InputAction Click => m_Wrapper.m_Mouse_Click;
         public InputAction Position => m_Wrapper.m_Mouse_Position;
-
-        public InputActionMap Get()
-        {
-            return m_Wrapper.m_Mouse;
-        }
-
-        public void Enable()
-        {
-            Get().Enable();
-        }
-
-        public void Disable()
-        {
-            Get().Disable();
-        }
-
-        public bool enabled => Get().enabled;
-
-        public static implicit operator InputActionMap(MouseActions set)
-        {
-            return set.Get();
-        }
     }
 
     public MouseActions Mouse => new MouseActions(this);
 
     // CameraMovement
-    private readonly InputActionMap m_CameraMovement;
     private readonly InputAction m_CameraMovement_MoveCamera;
     private readonly InputAction m_CameraMovement_ZoomCamera;
 
@@ -280,28 +216,6 @@ public partial class Controls : IInputActionCollection2, IDisposable
 
         public InputAction MoveCamera => m_Wrapper.m_CameraMovement_MoveCamera;
         public InputAction ZoomCamera => m_Wrapper.m_CameraMovement_ZoomCamera;
-
-        public InputActionMap Get()
-        {
-            return m_Wrapper.m_CameraMovement;
-        }
-
-        public void Enable()
-        {
-            Get().Enable();
-        }
-
-        public void Disable()
-        {
-            Get().Disable();
-        }
-
-        public bool enabled => Get().enabled;
-
-        public static implicit operator InputActionMap(CameraMovementActions set)
-        {
-            return set.Get();
-        }
     }
 
     public CameraMovementActions CameraMovement => new CameraMovementActions(this);

@@ -2,7 +2,6 @@
 // InputBinding): an asset is read from the generated class's JSON with Newtonsoft.Json, and play/
 // performs an action with Press/Release/Trigger, which raise started/performed/canceled as a key would.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -18,9 +17,6 @@ namespace UnityEngine.InputSystem
         public string name, path, processors, action;
         public bool isComposite, isPartOfComposite;
     }
-
-    public interface IInputActionCollection : IEnumerable<InputAction> { }
-    public interface IInputActionCollection2 : IInputActionCollection { }
 
     public class InputAction
     {
@@ -41,13 +37,6 @@ namespace UnityEngine.InputSystem
         {
             enabled = true;
             phase = InputActionPhase.Waiting;
-        }
-
-        public void Disable()
-        {
-            enabled = false;
-            value = null;
-            phase = InputActionPhase.Disabled;
         }
 
         /// <summary>The value of the current press; a mouse-position binding reads Mouse.current.</summary>
@@ -136,7 +125,7 @@ namespace UnityEngine.InputSystem
         }
     }
 
-    public sealed class InputActionMap : IInputActionCollection2
+    public sealed class InputActionMap
     {
         internal readonly List<InputAction> actions = new List<InputAction>();
 
@@ -144,9 +133,7 @@ namespace UnityEngine.InputSystem
 
         public string name { get; }
         public InputActionAsset asset { get; internal set; }
-        public bool enabled => actions.Any(a => a.enabled);
         public void Enable() => actions.ForEach(a => a.Enable());
-        public void Disable() => actions.ForEach(a => a.Disable());
 
         public InputAction FindAction(string actionName, bool throwIfNotFound = false)
         {
@@ -155,17 +142,13 @@ namespace UnityEngine.InputSystem
                 throw new ArgumentException($"No action '{actionName}' in map '{name}'");
             return a;
         }
-
-        public IEnumerator<InputAction> GetEnumerator() => actions.GetEnumerator();
-        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
-    public class InputActionAsset : ScriptableObject, IInputActionCollection2
+    public class InputActionAsset : ScriptableObject
     {
         readonly List<InputActionMap> maps = new List<InputActionMap>();
 
         public void Enable() => maps.ForEach(m => m.Enable());
-        public void Disable() => maps.ForEach(m => m.Disable());
 
         /// <summary>Reads an .inputactions JSON text: maps with their actions and bindings.</summary>
         public static InputActionAsset FromJson(string json)
@@ -207,8 +190,5 @@ namespace UnityEngine.InputSystem
                 throw new ArgumentException($"No action '{actionName}' in asset '{name}'");
             return action;
         }
-
-        public IEnumerator<InputAction> GetEnumerator() => maps.SelectMany(m => m.actions).GetEnumerator();
-        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 }
