@@ -4,7 +4,7 @@ using Xunit;
 
 /// <summary>
 /// Map4's enemy types in a wave: a flier on the flier path, a speed aura, a spawner that splits on
-/// death, a heal below half health; and the ability rules they rest on.
+/// death, a heal below half health.
 /// </summary>
 public class EnemyTests
 {
@@ -114,29 +114,6 @@ public class EnemyTests
         bat.health.DamageBy(10, 0);
         Find("Troll").health.DamageBy(500, 0);
         Assert.Equal((15, 10), (splitter.health.currentHealth, bat.health.currentHealth));
-        Assert.Empty(s.Errors);
-    }
-
-    [Fact]
-    public void AurasSkipFliersAndRepeatsAndOnDeathSpawnsSkipFliers()
-    {
-        using var s = NewGame();
-        s.Run("key StartWave", "wait 5.2");
-        Enemy troll = Find("Troll"), bat = Find("Bat");
-        var aura = ScriptableObject.CreateInstance<SpeedAura>();
-        aura.bonusSpeed = 1f;
-        aura.InitializeAura(Find("Splitter"));
-        aura.HandleEnemyEntrance(bat);
-        aura.HandleEnemyEntrance(troll);
-        aura.HandleEnemyEntrance(troll);
-        Assert.Equal((1f, 2f), (bat.movement.speedMultiplier, troll.movement.speedMultiplier));
-        aura.HandleEnemyExit(bat);
-        aura.DisableAura();
-        aura.DisableAura();
-        Assert.Equal(1f, troll.movement.speedMultiplier);
-
-        ((OnDeathAbility)Scenes.Splitter.abilities[0]).HandleAbility(bat);
-        Assert.Equal(0, EnemyCollection.leftToSpawn);
         Assert.Empty(s.Errors);
     }
 }

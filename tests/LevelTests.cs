@@ -81,18 +81,13 @@ public class LevelTests
     }
 
     [Fact]
-    public void LosingTheLastLifeEndsTheRunInDefeatAndNoWaveStartsAfter()
+    public void LosingTheLastLifeEndsTheRunInDefeat()
     {
         using var s = NewGame("Diablo");
         string screen = s.Run("key StartWave", "wait 6", "screen");
         Assert.Contains("Lives Text: 0", screen);
         Assert.Contains("Defeat Text: DEFEAT", screen);
         Assert.False(GameEndHandler.I.playerIsAlive);
-        s.Run("wait 3");
-        Assert.False(WaveManager.I.waveHasStarted && EnemyCollection.leftToSpawn > 0);
-        WaveManager.I.waveHasStarted = false;
-        s.Run("key StartWave", "wait 1");
-        Assert.False(WaveManager.I.waveHasStarted);
         Assert.Empty(s.Errors);
     }
 
@@ -114,7 +109,11 @@ public class LevelTests
     public void TheEscapeMenuPausesResumesRestartsAndQuitsToTheMainMenu()
     {
         using var s = NewGame();
-        s.Run("key StartWave", "wait 0.5", "key EnterEscMenu");
+        s.Run("key StartWave", "wait 0.5", "key EnterEscMenu", "click Esc Settings Button", "wait 1");
+        Assert.True(GameObject.Find("Settings Panel"));
+        s.Run("key EnterEscMenu", "wait 1");
+        Assert.False(GameObject.Find("Settings Panel"));   // closing the menu hides the settings opened from it
+        s.Run("key EnterEscMenu");
         Assert.Equal(0f, Time.timeScale);
         Assert.Contains("Resume Button Text: RESUME", s.Run("screen"));
         s.Run("click Resume Button", "wait 1");

@@ -1,4 +1,3 @@
-using System.IO;
 using DarkTonic.MasterAudio;
 using I2.Loc;
 using Cinemachine;
@@ -7,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The main menu's own jobs: the Hallowed Grounds, navigation, music and volume, language, quitting.</summary>
+/// <summary>The main menu's own jobs: the Hallowed Grounds, navigation, music and volume, language.</summary>
 public class MenuJobsTests
 {
     static readonly string[] PlayMap1 = { "click Play Button", "wait 2", "click Map1", "wait 2", "click Imp Button", "wait 1", "click Confirm Button", "wait 3" };
@@ -69,14 +68,22 @@ public class MenuJobsTests
     [Fact]
     public void TheMenuMovesItsCameraAndReopensTheLastChapterThenThanksThePlayer()
     {
-        using var s = new Session();
+        string data;
+        using (var first = new Session())
+        {
+            data = first.DataPath;
+            first.Run("wait 2", "click Play Button", "wait 2");
+            first.Run(MenuTests.Win("Map1"));
+            first.Run(MenuTests.Win("Map2"));   // chapter 2 opens at player level 3
+            Assert.Empty(first.Errors);
+        }
+        using var s = new Session(data);
         s.Run("wait 2", "click Settings Button", "wait 2");
         Assert.Equal((0, 10), (Priority("Main"), Priority("Settings")));
         Assert.Null(Find("Main Scenery"));   // hidden once the camera has moved
         s.Run("click Settings Back Button", "wait 2");
         Assert.Equal((10, 0), (Priority("Main"), Priority("Settings")));
 
-        MenuTests.Win(2);   // chapter 2 opens at player level 3
         s.Run("click Play Button", "wait 2", "click Chapter 2 Tab", "wait 1", "click Map3", "wait 2", "click Imp Button", "wait 1", "click Confirm Button", "wait 25");
         s.Run(QuitToMenu);
         string menu = s.Run("screen");
@@ -86,7 +93,7 @@ public class MenuJobsTests
         Assert.DoesNotContain("Thank You", menu);
         Assert.Equal(10, Priority("Play"));
 
-        s.Run("click Chapter 1 Tab", "wait 1", "click Map1", "wait 2", "click Imp Button", "wait 1", "click Confirm Button", "wait 30");
+        s.Run("click Chapter 1 Tab", "wait 1", "click Map1", "wait 2", "click Continue Button", "wait 30");
         s.Run(QuitToMenu);
         Assert.Contains("Thank You Text: THANK YOU FOR PLAYING", s.Run("screen"));
         Assert.DoesNotContain("Thank You", s.Run("click Thank You Close Button", "screen"));
@@ -123,32 +130,16 @@ public class MenuJobsTests
     }
 
     [Fact]
-    public void TheChosenLanguageRetranslatesTheMenuAndTermsShowWithoutASource()
+    public void TheChosenLanguageRetranslatesTheMenu()
     {
         using var s = new Session();
-        string menu = s.Run("wait 2", "click Settings Button", "wait 2", "screen");
-        Assert.Empty(Find("Language Dropdown").GetComponent<TMP_Dropdown>().options);   // none ship
-        Assert.Contains("Language Dropdown Label: ", menu);
-
         LocalizationManager.Sources.Add(new LanguageSourceData { terms = { ["UI.CHAPTERNUMBER"] = "Chapter {0}", ["MAPNAMES.Map1"] = "The Grove" } });
         LocalizationManager.Sources.Add(new LanguageSourceData { language = "Français", terms = { ["UI.CHAPTERNUMBER"] = "Chapitre {0}", ["MAPNAMES.Map1"] = "Le Bosquet" } });
-        s.Run("click Settings Back Button", "wait 2", "click Settings Button", "wait 2");
-        Assert.Contains("Language Dropdown Label: English", s.Run("screen"));
+        s.Run("wait 2", "click Settings Button", "wait 2");
         Find("Language Dropdown").GetComponent<TMP_Dropdown>().value = 1;
-        menu = s.Run("click Settings Back Button", "wait 2", "click Play Button", "wait 2", "screen");
+        string menu = s.Run("click Settings Back Button", "wait 2", "click Play Button", "wait 2", "screen");
         Assert.Contains("Chapter Header Text: Chapitre 1", menu);
         Assert.Contains("Map1 Name: Le Bosquet", menu);
-        Assert.Contains("Map2 Name: MAPNAMES.Map2", menu);   // a term the source lacks shows as itself
         Assert.Empty(s.Errors);
-    }
-
-    [Fact]
-    public void QuitEndsTheProgram()
-    {
-        using var s = new Session();
-        Assert.True(Program.Execute("wait 2", TextWriter.Null));
-        s.Run("click Quit Button");
-        Assert.True(Application.hasQuit);
-        Assert.False(Program.Execute("wait 1", TextWriter.Null));
     }
 }

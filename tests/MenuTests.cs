@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -10,21 +9,17 @@ public class MenuTests
 {
     static GameObject Find(string name) => GameObject.Find(name);
 
-    /// <summary>Wins matches as the end of a match does, through the progression manager's exp handler and an exp bar.</summary>
-    internal static void Win(int times)
-    {
-        for (int i = 0; i < times; i++)
-        {
-            var go = new GameObject("Exp Bar", typeof(RectTransform));
-            TextMeshProUGUI Tmp() => Scenes.Add<TextMeshProUGUI>(new GameObject("Tmp", typeof(RectTransform)));
-            var displayers = Enumerable.Range(0, 9).Select(_ => Scenes.Add<LevelRewardDisplayer>(new GameObject("Reward"),
-                ("image", Scenes.Add<Image>(new GameObject("Icon"))), ("labelTmp", Tmp()))).ToList();
-            ProgressionManager.I.expHandler.HandleExpVictory(Scenes.Add<ExpBar>(go, ("xpAnimatedPerFrame", 500),
-                ("currentLvlTmp", Tmp()), ("nextLvlTmp", Tmp()), ("slider", Scenes.Add<Slider>(new GameObject("Slider"))),
-                ("rewardDisplayers", displayers), ("continueButtons", new GameObject("Continue"))));
-            Engine.Run(1);
-        }
-    }
+    /// <summary>
+    /// From the Play page, wins the map through its breaches (a player level) and goes back to the page:
+    /// Map2 has three one-wave stages, the others two stages.
+    /// </summary>
+    internal static string[] Win(string map) => new[] { "click " + map, "wait 2", "click Imp Button", "wait 1", "click Confirm Button", "wait 3" }
+        .Concat(map == "Map2"
+            ? new[] { "key StartWave", "wait 6", "key StartWave", "wait 1.5", "click Event Mod Card(Clone)", "wait 1", "key StartWave", "wait 7.5",
+                "click Event Mod Card(Clone)", "wait 1", "key StartWave", "wait 7.5", "click Event Mod Card(Clone)", "wait 1" }
+            : new[] { "key StartWave", "wait 8", "key StartWave", "wait 1.5", "click Event Mod Card(Clone)", "wait 0.5", "click Start Wave Button",
+                "wait 10.5", "click Event Mod Card(Clone)" })
+        .Concat(new[] { "key StartWave", "wait 11", "click Continue To Menu Button", "wait 3" }).ToArray();
 
     [Fact]
     public void ChaptersLevelsAndDifficultyWithLockedModifiersLeadIntoTheGame()
@@ -73,9 +68,9 @@ public class MenuTests
         using (var first = new Session())
         {
             data = first.DataPath;
-            first.Run("wait 2");
-            Win(1);   // challenges open at player level 2
-            shown = Challenge(first.Run("click Play Button", "wait 2", "click Shrines Tab", "wait 1", "click Challenge 1", "wait 1", "screen"));
+            first.Run("wait 2", "click Play Button", "wait 2");
+            first.Run(Win("Map1"));   // challenges open at player level 2
+            shown = Challenge(first.Run("click Shrines Tab", "wait 1", "click Challenge 1", "wait 1", "screen"));
             Assert.Contains("Challenge Shrine Name: SHRINES.", shown);
             Assert.Contains("Start Challenge Button Text: START", shown);
             var items = new[] { "Challenge 1", "Challenge 2", "Challenge 3" }.Select(n => Find(n).GetComponent<ChallengeMenuItem>().myChallenge).ToList();

@@ -15,14 +15,16 @@ public class SaveTests
         using (var first = new Session())
         {
             data = first.DataPath;
-            first.Run("wait 2");
-            MenuTests.Win(1);
+            first.Run("wait 2", "click Play Button", "wait 2");
+            first.Run(MenuTests.Win("Map1"));
             Assert.Contains("Exp Gain Loop", DarkTonic.MasterAudio.MasterAudio.PlayedSounds);
             Assert.DoesNotContain("Exp Gain Loop", DarkTonic.MasterAudio.MasterAudio.PlayingSounds);   // the bar stops its loop
             Assert.Equal(2, ES3.Load<PlayerProgData>("myPlayerProgress").currentLevel);
             Assert.True(ES3.Load<SpiritProgData>("GatlingSpiritProgData").isUnlocked);
             Assert.False(ES3.KeyExists("Chapter2ProgData"));   // chapter 2 opens at level 3
-            MenuTests.Win(2);
+            first.Run(MenuTests.Win("Map2"));
+            first.Run("click Chapter 2 Tab", "wait 1");
+            first.Run(MenuTests.Win("Map3"));
             Assert.Empty(first.Errors);
         }
         using var second = new Session(data);
@@ -32,7 +34,6 @@ public class SaveTests
         string chapter2 = second.Run("click Play Button", "wait 2", "click Chapter 2 Tab", "wait 1", "screen");
         Assert.DoesNotContain("Chapter 2 Lock Text", chapter2);
         Assert.DoesNotContain("Map3 Lock Text", chapter2);
-        Assert.Contains("Map4 Lock Text: LOCKED", chapter2);
         Assert.True(Achieved("Level 2") && Achieved("Gatling Unlocked"));
         Assert.False(Achieved("Level 5") || Achieved("Any Unseal") || Achieved("Chapter 1 Complete"));
         Assert.Empty(second.Errors);
@@ -45,8 +46,8 @@ public class SaveTests
         using (var first = new Session())
         {
             data = first.DataPath;
-            first.Run("wait 2");
-            MenuTests.Win(1);
+            first.Run("wait 2", "click Play Button", "wait 2");
+            first.Run(MenuTests.Win("Map1"));
         }
         using (var second = new Session(data))
             second.Run("wait 2");   // the backup now holds level 2

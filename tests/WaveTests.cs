@@ -152,9 +152,9 @@ public class WaveTests
     public void ADailyChallengeStartsWithItsSpiritsAndShrine()
     {
         using var s = new Session();
-        s.Run("wait 2");
-        MenuTests.Win(1);
-        string screen = s.Run("click Play Button", "wait 2", "click Shrines Tab", "wait 1", "click Challenge 1", "wait 1", "click Start Challenge Button", "wait 4", "screen");
+        s.Run("wait 2", "click Play Button", "wait 2");
+        s.Run(MenuTests.Win("Map1"));
+        string screen = s.Run("click Shrines Tab", "wait 1", "click Challenge 1", "wait 1", "click Start Challenge Button", "wait 4", "screen");
         ChallengeShrine shrine = ChallengeManager.I.shrine;
         Assert.True(ChallengeManager.I.isChallenge);
         Assert.True(shrine.myTile.terrainData.isShrine && shrine.myTile.terrainData.isAirSpace);
@@ -164,7 +164,7 @@ public class WaveTests
         StageData stages = WaveManager.I.selectedLevel;
 
         // Continuing the saved challenge from the menu plays the challenge map's own stages.
-        s.Run("key EnterEscMenu", "click Quit To Menu Button", "wait 3", "click Play Button", "wait 2", "click Shrines Tab", "wait 1",
+        s.Run("key EnterEscMenu", "click Quit To Menu Button", "wait 3", "click Shrines Tab", "wait 1",
             "click Challenge 1", "wait 1", "click Continue Challenge Button", "wait 4");
         Assert.True(ChallengeManager.I.isChallenge);
         Assert.Same(stages, WaveManager.I.selectedLevel);
@@ -177,16 +177,22 @@ public class WaveTests
         foreach (string challenge in new[] { "Challenge 1", "Challenge 2" })
         {
             using var s = new Session();
-            s.Run("wait 2");
-            MenuTests.Win(1);
-            s.Run("click Play Button", "wait 2", "click Shrines Tab", "wait 1", "click " + challenge, "wait 1", "click Start Challenge Button", "wait 4");
+            s.Run("wait 2", "click Play Button", "wait 2");
+            s.Run(MenuTests.Win("Map1"));
+            s.Run("click Shrines Tab", "wait 1", "click " + challenge, "wait 1", "click Start Challenge Button", "wait 4");
             ShrineScriptable shrine = ChallengeManager.I.shrine.myShrine;
             if (shrine is GreedShrine greed)
             {
+                int gold = greed.gold.Count;
+                s.Run("key StartWave");
+                for (int i = 0; i < 60 && WaveManager.I.waveHasStarted; i++)   // each enemy falls as it spawns (one life here)
+                {
+                    s.Run("wait 0.5");
+                    SpiritLevel.Enemies().ForEach(e => e.health.DamageBy(1000, 0));
+                }
                 int souls = ResourceManager.I.souls.Count;
-                CheckpointLoader.I.levelLoader.progressSaver.SaveProgress();   // as each wave's end does
-                s.Run("wait 5");
-                Assert.Equal(souls / 4, greed.gold.Count);
+                s.Run("wait 5");   // the wave's end saved the run
+                Assert.Equal(gold + souls / 4, greed.gold.Count);
                 Assert.Contains("Gold Text: " + greed.gold.Count, s.Run("screen"));
             }
             else
