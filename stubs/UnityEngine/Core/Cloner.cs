@@ -14,7 +14,7 @@ namespace UnityEngine
     {
         static readonly Dictionary<Type, FieldInfo[]> fieldCache = new Dictionary<Type, FieldInfo[]>();
 
-        internal static Object Instantiate(Object original, Transform parent, Vector3? position, Quaternion? rotation, bool worldPositionStays = false)
+        internal static Object Instantiate(Object original, Transform parent, bool worldPositionStays = false)
         {
             if (original == null)
                 throw new ArgumentException("The Object you want to instantiate is null.");
@@ -38,12 +38,7 @@ namespace UnityEngine
             Transform t = clone.transform;
             if (parent != null)
                 t.SetParent(parent, false);
-            if (position.HasValue)
-            {
-                t.position = position.Value;
-                t.rotation = rotation.Value;
-            }
-            else if (parent != null && worldPositionStays)
+            if (parent != null && worldPositionStays)
             {
                 t.position = source.transform.position;
                 t.rotation = source.transform.rotation;

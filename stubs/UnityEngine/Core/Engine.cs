@@ -1,5 +1,5 @@
 // Stand-in for Unity's player loop: lifecycle messages found by reflection, fixed steps of
-// 0.02 s, coroutines and their yield instructions, Invoke, end-of-frame Destroy, and Time.
+// 0.02 s, coroutines and their yield instructions, end-of-frame Destroy, and Time.
 // Engine is the stand-in's own entry point: play/ and the tests call Engine.Frame/Run.
 using System;
 using System.Collections;
@@ -18,7 +18,7 @@ namespace UnityEngine
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         static readonly List<Action<float>> tickers = new List<Action<float>>();
         static readonly List<Routine> routines = new List<Routine>();
-        static readonly List<(Object obj, float at)> toDestroy = new List<(Object, float)>();
+        static readonly List<Object> toDestroy = new List<Object>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static readonly Dictionary<MethodInfo, int> paramCounts = new Dictionary<MethodInfo, int>();
         static float fixedAccumulator;
@@ -157,10 +157,10 @@ namespace UnityEngine
 
         // Destroy
 
-        internal static void Destroy(Object obj, float delay)
+        internal static void Destroy(Object obj)
         {
             if (obj != null)
-                toDestroy.Add((obj, Time.time + delay));
+                toDestroy.Add(obj);
         }
 
         internal static void DestroyNow(Object obj)
@@ -388,13 +388,10 @@ namespace UnityEngine
         internal static void EndOfFrame()
         {
             behaviours.RemoveAll(mb => mb.isDestroyed);
-            foreach (var d in toDestroy.ToArray())
+            foreach (Object obj in toDestroy.ToArray())
             {
-                if (d.at <= Time.time + 1e-5f)
-                {
-                    toDestroy.Remove(d);
-                    DestroyNow(d.obj);
-                }
+                toDestroy.Remove(obj);
+                DestroyNow(obj);
             }
         }
 

@@ -1,6 +1,6 @@
 // Stand-in for Unity's physics: sphere, capsule and box colliders (boxes axis-aligned), trigger
 // enter/exit for overlapping pairs checked each fixed step, OverlapSphere and Raycast with layer
-// masks. Rigidbody and Collision hold values.
+// masks. Rigidbody holds its settings, Collision its contacts.
 using System;
 using System.Collections.Generic;
 using System.Linq;
