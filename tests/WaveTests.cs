@@ -200,9 +200,9 @@ public class WaveTests
     public void ADailyChallengeStartsWithItsSpiritsAndShrine()
     {
         using var s = new Session();
-        s.Run("wait 2");
-        MenuTests.Win(1);
-        string screen = s.Run("click Play Button", "wait 2", "click Shrines Tab", "wait 1", "click Challenge 1", "wait 1", "click Start Challenge Button", "wait 4", "screen");
+        s.Run("wait 2", "click Play Button", "wait 2");
+        s.Run(MenuTests.Win("Map1"));
+        string screen = s.Run("click Shrines Tab", "wait 1", "click Challenge 1", "wait 1", "click Start Challenge Button", "wait 4", "screen");
         ChallengeShrine shrine = ChallengeManager.I.shrine;
         Assert.True(ChallengeManager.I.isChallenge);
         Assert.True(shrine.myTile.terrainData.isShrine && shrine.myTile.terrainData.isAirSpace);
@@ -212,7 +212,7 @@ public class WaveTests
         StageData stages = WaveManager.I.selectedLevel;
 
         // Continuing the saved challenge from the menu plays the challenge map's own stages.
-        s.Run("key EnterEscMenu", "click Quit To Menu Button", "wait 3", "click Play Button", "wait 2", "click Shrines Tab", "wait 1",
+        s.Run("key EnterEscMenu", "click Quit To Menu Button", "wait 3", "click Shrines Tab", "wait 1",
             "click Challenge 1", "wait 1", "click Continue Challenge Button", "wait 4");
         Assert.True(ChallengeManager.I.isChallenge);
         Assert.Same(stages, WaveManager.I.selectedLevel);
@@ -237,9 +237,9 @@ public class WaveTests
     public void TodaysChallengeIsWonByThreeForestsOnThePath()
     {
         using var s = new Session();
-        s.Run("wait 2");
-        MenuTests.Win(1);
-        s.Run("click Play Button", "wait 2", "click Shrines Tab", "wait 1", "click Challenge 1", "wait 1", "click Start Challenge Button", "wait 4");
+        s.Run("wait 2", "click Play Button", "wait 2");
+        s.Run(MenuTests.Win("Map1"));
+        s.Run("click Shrines Tab", "wait 1", "click Challenge 1", "wait 1", "click Start Challenge Button", "wait 4");
         foreach (string hex in new[] { "Hex[0,0,0]", "Hex[-1,1,0]", "Hex[-1,0,1]" })
             s.Run("key PlaceBlessings", "click " + hex, "key SelectSpirit1", "click " + hex);
         Waves(s, 10);
@@ -253,9 +253,9 @@ public class WaveTests
         for (int k = 0; k < 5; k++)
         {
             using var s = new Session();
-            s.Run("wait 2");
-            MenuTests.Win(1);
-            s.Run("click Play Button", "wait 2", "click Shrines Tab", "wait 1", "click Challenge 1", "wait 1");
+            s.Run("wait 2", "click Play Button", "wait 2");
+            s.Run(MenuTests.Win("Map1"));
+            s.Run("click Shrines Tab", "wait 1", "click Challenge 1", "wait 1");
             var constructor = Object.FindObjectOfType<ChallengeConstructor>(true);
             GameObject.Find("Challenge 1").GetComponent<ChallengeMenuItem>().myChallenge.shrineType = Scenes.ShrineTypes[k];   // as on that shrine's day
             s.Run("click Start Challenge Button", "wait 4");
@@ -264,10 +264,16 @@ public class WaveTests
             switch (shrine)
             {
                 case GreedShrine greed:   // souls turn to gold at each save
+                    int gold = greed.gold.Count;
+                    s.Run("key StartWave");
+                    for (int i = 0; i < 60 && WaveManager.I.waveHasStarted; i++)   // each enemy falls as it spawns
+                    {
+                        s.Run("wait 0.5");
+                        SpiritLevel.Enemies().ForEach(e => e.health.DamageBy(1000, 0));
+                    }
                     int souls = ResourceManager.I.souls.Count;
-                    CheckpointLoader.I.levelLoader.progressSaver.SaveProgress();   // as each wave's end does
-                    s.Run("wait 5");
-                    Assert.Equal(souls / 4, greed.gold.Count);
+                    s.Run("wait 5");   // the wave's end saved the run
+                    Assert.Equal(gold + souls / 4, greed.gold.Count);
                     Assert.Contains("Gold Text: " + greed.gold.Count, s.Run("screen"));
                     break;
                 case GluttonyShrine gluttony:   // the spirit beside it is priced for sacrifice
