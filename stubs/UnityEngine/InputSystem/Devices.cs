@@ -12,22 +12,12 @@ namespace UnityEngine.InputSystem.Controls
 
     public class Vector2Control : InputControl<Vector2> { }
 
+    /// <summary>No device here: play/ performs the game's actions, so no key or button is ever pressed.</summary>
     public class ButtonControl : InputControl<float>
     {
-        int downFrame = -1, upFrame = -1;
         public bool isPressed => value >= 0.5f;
-        public bool wasPressedThisFrame => downFrame == Time.frameCount;
-        public bool wasReleasedThisFrame => upFrame == Time.frameCount;
-
-        /// <summary>Presses or releases the button this frame.</summary>
-        public void SetPressed(bool down)
-        {
-            value = down ? 1f : 0f;
-            if (down)
-                downFrame = Time.frameCount;
-            else
-                upFrame = Time.frameCount;
-        }
+        public bool wasPressedThisFrame => false;
+        public bool wasReleasedThisFrame => false;
     }
 
     public class KeyControl : ButtonControl { }

@@ -118,7 +118,6 @@ namespace UnityEngine.InputSystem
         {
             public InputAction action { get; internal set; }
             public InputActionPhase phase { get; internal set; }
-            public bool started => phase == InputActionPhase.Started;
             public bool performed => phase == InputActionPhase.Performed;
             public bool canceled => phase == InputActionPhase.Canceled;
             public TValue ReadValue<TValue>() where TValue : struct => action.ReadValue<TValue>();
