@@ -648,7 +648,7 @@ public static partial class Scenes
         Set(panel, "damageTracker", Add<TowerDamageTrackerUI>(Ui("Damage Tracker", body), ("totalTmp", Text("Total Damage", body, "")), ("lastTmp", Text("Last Wave Damage", body, ""))));
         // The stat panel's rows: as many as the longest of the spirits' stat lists.
         Transform stats = Ui("Spirit Stats", body).transform;
-        Set(panel, "statPanel", Add<SpiritStatPanel>(stats.gameObject, ("updateRate", 0.5f), ("statItems", Enumerable.Range(1, 11).Select(i =>
+        Set(panel, "statPanel", Add<SpiritStatPanel>(stats.gameObject, ("updateRate", 0.5f), ("statItems", Enumerable.Range(1, SpiritPrefabs.Max(p => p.GetComponent<SpiritStatHandler>().myStats.Count)).Select(i =>
         {
             string n = "Spirit Stat " + i;
             Transform t = Ui(n, stats).transform;
