@@ -152,7 +152,7 @@ public static partial class Scenes
     /// Sniper tier 1 3, Shrapnel: 0.5 s after the cast, 10 damage to every enemy within 5 of its first enemy in range.
     /// Gatling tier 1 2, Overdrive (the game's Bullet Storm): 3 s at top speed with +1 range and +2 targets.
     /// Curse tier 1 1, Voodoo Doll: after 1.25 s, every enemy of a random (not elite) enemy's kind takes 5 + 10% of its health (at most 20) and is cursed.
-    /// Mushroom tier 1 1, Death Cloud: a cloud rises over its trap. Cyclone tier 1 1, Blade Dancer: 1.5 s of empowered spins with +1 range and double damage.
+    /// Mushroom tier 1 1, Death Cloud: a cloud rises over its trap; the Mushroom deals 20% more damage inside it. Cyclone tier 1 1, Blade Dancer: 1.5 s of empowered spins with +1 range and double damage.
     /// Divine tier 1 2, Divine Judgement: hammers fall over the map (every 5 units) in groups of nine, each hitting the enemies within 6 for 3 and stunning them 1 s.
     /// Explosive tier 2 2: volcanic geysers rise on the blessed, empty tiles beside the spirit that lie next to a path.
     /// </summary>
@@ -188,12 +188,12 @@ public static partial class Scenes
         Give("Mushroom 1 1", Asset<DeathCloudAbility>("Death Cloud", ("duration", 5f), ("increasedDamage", 0.2f), ("cloudPf", Prefab("Death Cloud Vfx", go =>
         {
             Add<DeathCloud>(go, ("cloudObj", Obj("Cloud", go.transform, false)), ("cloudPs", Add<ParticleSystem>(go)));
-            // The cloud's trigger: each enemy that enters is marked as inside a death cloud for the cloud's 5 s.
+            // The cloud's trigger: each enemy that enters is marked as inside a death cloud for the cloud's 5 s; an elite that dies so marked grows a spore on each trap.
             var cloud = Add<SphereCollider>(go);
             cloud.isTrigger = true;
             cloud.radius = 5f;
             Add<Rigidbody>(go).isKinematic = true;
-            Add<DebuffInCollider>(go, ("debuffs", new List<Debuff> { Asset<DeathCloudDebuff>("Death Cloud Debuff", ("duration", 5f)) }));
+            Add<DebuffInCollider>(go, ("debuffs", new List<Debuff> { Asset<DeathCloudDebuff>("Death Cloud Debuff", ("duration", 5f), ("sporesPerDeath", 1)) }));
         }))), 10f);
         Give("Cyclone 1 1", Asset<BladeDancerAbility>("Blade Dancer", ("abilityDuration", 1.5f), ("abilityRangeBonus", Asset<RangeModifier>("Blade Dancer Range", ("range", 1))),
             ("abilityDamageMulti", Asset<DamageMultiplier>("Blade Dancer Damage", ("damageMultiplier", 2f)))), 10f);
@@ -275,6 +275,10 @@ public static partial class Scenes
         });
 
         MushroomTree = Tree("Mushroom", 2, 3, 1f, (t, i) => null);
+        // Death Cloud's upgrade also carries the cloud's damage: the ability's increasedDamage more on enemies inside a death cloud.
+        var cloud = (DeathCloudAbility)((SetAbility)abilityMods["Mushroom 1 1"]).ability;
+        MushroomTree.upgradeTiers[0].upgrades[0].modifiers.Add(Asset<DamageMultiplier>("Death Cloud Damage", ("damageMultiplier", cloud.increasedDamage),
+            ("conditionals", new[] { Asset<InDeathCloudCondition>("In Death Cloud Condition") })));
         Mushroom = SpiritPrefab<AttackHandler, TargetingHandler, ProjectileHandler, MushroomStatusSaver>("Mushroom", 7, TowerType.Mushroom, MushroomCost, MushroomTree, 2,
             Missile("Mushroom Arrow", false), (go, h) =>
             {

@@ -120,7 +120,7 @@ public class SpiritAbilityTests
     }
 
     [Fact]
-    public void DeathCloudRisesOverTheMushroomTrap()
+    public void DeathCloudRisesOverTheMushroomTrapWhereTheMushroomHurtsMoreAndDyingElitesGrowSpores()
     {
         using var s = Level(6);
         Place(s, 4, "Hex[0,-1,1]");
@@ -128,9 +128,15 @@ public class SpiritAbilityTests
         List<Enemy> grunts = Hold(s, Tile(-1, -1), Tile(2, -2));
         s.Run(Cast, "wait 0.1");
         Assert.Equal(Tile(-1, -1).transform.position, Object.FindObjectOfType<DeathCloud>().transform.position);
-        // The grunt on the trap is inside the cloud, the other is not.
-        var inCloud = ScriptableObject.CreateInstance<InDeathCloudCondition>();
-        Assert.Equal(new[] { true, false }, grunts.Select(inCloud.ConditionFulfilled));
+        // The grunt on the trap is inside the cloud, the other is not: the Mushroom's arrows and trap deal it 20% more.
+        var h = (MushroomUpgradeHandler)Handler(0, -1);
+        Assert.All(new[] { h.damageGroup, h.trapDamageGroup }, g => Assert.Equal(new[] { 1.2f, 1f }, grunts.Select(g.GetMultiplier)));
+        // An elite that dies in the cloud grows a spore on the trap.
+        SporeGenerator spores = h.trapHandler.traps[0].sporeGenerator;
+        int count = spores.sporeCount;
+        grunts[0].stats = EliteScaler.I.ScaleEliteStats(grunts[0].stats);
+        grunts[0].health.DamageBy(5000, 0);
+        Assert.Equal(count + 1, spores.sporeCount);
         Assert.Empty(s.Errors);
     }
 
