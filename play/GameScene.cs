@@ -136,8 +136,8 @@ public static partial class Scenes
 
     /// <summary>
     /// The shrines' parts: Greed's gold, coins and support module; Gluttony's damage multiplier, visualiser and effects;
-    /// Pride's eggs (a soul a wave; the dragon spirit, a Forest here, rises from the first egg at 3 souls); Luring's lure for
-    /// the fliers; Sloth's petrified spirits and blessings.
+    /// Pride's eggs (a soul a wave; the dragon, a free spirit of its own, rises from the first egg at 1 soul, so it fights the
+    /// challenge's second wave); Luring's lure for the fliers; Sloth's petrified spirits and blessings.
     /// </summary>
     static void CreateShrineAssets()
     {
@@ -170,7 +170,7 @@ public static partial class Scenes
         Set(ShrineTypes[1], "modVfxObj", Effect("Gluttony Tile Ps"));
         var eggs = Prefab("Dragon Egg", go => Add<DragonShrineVisualizer>(go, ("tmp", Text("Dragon Egg Souls", go.transform, "")), ("eggObj", Obj("Egg", go.transform)),
             ("myRen", Add<MeshRenderer>(go)), ("myAnim", Add<Animator>(go)), ("settings", new[] { new DragonShrineVisualizer.VisualizerSettings { scale = Vector3.one, mats = new Material[0] } })));
-        foreach (var (field, value) in new (string, object)[] { ("dragonSpirit", Forest.GetComponent<BuildingTile>()), ("dragonSpawnAmount", 3), ("multiPerSoul", 0.05f),
+        foreach (var (field, value) in new (string, object)[] { ("dragonSpirit", Dragon.GetComponent<BuildingTile>()), ("dragonSpawnAmount", 1), ("multiPerSoul", 0.05f),
             ("visualizerPf", eggs.GetComponent<DragonShrineVisualizer>()), ("damageMultiplier", Asset<DamageMultiplier>("Pride Damage")), ("modDict", new DragonShrine.SoulModifierDict[0]),
             ("consumptionVfxList", Enumerable.Range(1, 4).Select(i => Vfx("Pride Consumption Vfx " + i))), ("dragonEntranceVfx", Vfx("Dragon Entrance Vfx")),
             ("soulIncVfx", Vfx("Pride Soul Vfx")), ("modVfxObj", Effect("Pride Tile Ps")) })

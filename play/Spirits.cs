@@ -10,6 +10,8 @@ using UnityEngine.UI;
 public static partial class Scenes
 {
     public static GameObject Forest, Explosive, Sniper, Gatling, Curse, Divine, Mushroom, Cyclone, Laser;
+    /// <summary>The dragon that Pride's egg raises: a spirit of its own, free and off the spirit bar.</summary>
+    public static GameObject Dragon;
     public static UpgradeTree ForestTree, ExplosiveTree, SniperTree, GatlingTree, CurseTree, DivineTree, MushroomTree, CycloneTree, LaserTree;
     public const int ForestCost = 50, ExplosiveCost = 75, SniperCost = 100, GatlingCost = 100, CurseCost = 75, DivineCost = 100, MushroomCost = 75, CycloneCost = 100, LaserCost = 100;
     /// <summary>The spirits with a prefab, in spirit-id order: the spirit bar's tabs.</summary>
@@ -139,6 +141,9 @@ public static partial class Scenes
                 Set(cyclone, "cycloneAnimator", Add<CycloneAnimator>(go.transform.Find("Model").gameObject, ("spinHandler", spin), ("spinReleaseTime", 0.15f)));
             });
         CreateDivineMushroomLaser();
+        // The dragon: it shoots as the Forest does (range 2, 10 damage, 1 attack a second) and costs nothing to raise.
+        Dragon = SpiritPrefab<AttackHandler, TargetingHandler, ProjectileHandler, DragonStatusSaver>("Dragon", 10, TowerType.Misc, 0, Tree("Dragon", 2, 10, 1f, (t, i) => null), 2,
+            Missile("Dragon Fireball", false), (go, h) => { });
         SpiritPrefabs.Clear();
         SpiritPrefabs.AddRange(new[] { Forest, Explosive, Sniper, Gatling, Curse, Divine, Mushroom, Cyclone, Laser });
     }
@@ -441,8 +446,10 @@ public static partial class Scenes
             if (targeting != null)
                 Set(saver, "targetingHandler", targeting);
             Add<SpiritStatHandler>(go, ("myUpgradeHandler", handler), ("myStats", StatsOf(name)));
-            // The spirit's own stat getter (ForestStatGetter, ...), which the upgrade tree's stat rows show.
-            Set(go.AddComponent(typeof(TowerStatGetter).Assembly.GetType(name + "StatGetter")), "aboutDescription", "SPIRITS." + name.ToUpper() + ".ABOUT");
+            // The spirit's own stat getter (ForestStatGetter, ...), which the upgrade tree's stat rows show; the dragon, in no upgrade tree, has none.
+            Type getter = typeof(TowerStatGetter).Assembly.GetType(name + "StatGetter");
+            if (getter != null)
+                Set(go.AddComponent(getter), "aboutDescription", "SPIRITS." + name.ToUpper() + ".ABOUT");
             Set(go.GetComponent<BuildingTile>(), "myStatHandler", go.GetComponent<SpiritStatHandler>());
             special(go, h);
         });

@@ -282,11 +282,13 @@ public class WaveTests
                     Assert.Equal(25, gluttony.SacrificeCost);   // half the resale of the spirit beside it
                     Assert.Contains("Gluttony Cost: 25", s.Run("screen"));
                     break;
-                case DragonShrine _:   // an egg on a blessed, empty tile beside it gains a soul each wave
-                    s.Run("key PlaceBlessings", "click Hex[0,0,0]");
+                case DragonShrine _:   // an egg on a blessed, empty tile beside it gains a soul each wave; a full egg raises the dragon, which costs nothing
+                    s.Run("key PlaceBlessings", "click Hex[0,0,0]", "click Hex[-1,1,0]", "key SelectSpirit1", "click Hex[-1,1,0]", "wait 0.5",
+                        "click Hex[-1,1,0]", "click Upgrade 3 Buy Button");   // souls spent down to 30
                     Assert.Equal(1, SpiritLevel.Tile(0, 0).blessingCostModifier);
                     Waves(s, 1);
-                    Assert.Contains("Dragon Egg Souls: 1", s.Run("screen"));
+                    Assert.InRange(ResourceManager.I.souls.Count, 0, 49);   // fewer than a Forest costs
+                    Assert.Equal(("Dragon", 0), (SpiritLevel.Spirit(0, 0)?.spiritName, SpiritLevel.Spirit(0, 0)?.SoulCost));
                     break;
                 case LuringShrine _:   // the fliers' path passes over it
                     Assert.Contains(at, LureManager.I.flierPaths.Single().path);
