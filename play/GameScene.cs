@@ -524,7 +524,7 @@ public static partial class Scenes
             ("diffTmp", Text("Score Difficulty Text", score.transform, "")), ("scoreGainTmp", Text("Score Gain Text", score.transform, "")),
             ("gainPanel", Panel("Score Gain Panel", score.transform, false)), ("multiPerDiff", 0.25f), ("stageMultipliers", new[] { 1f, 1.5f, 2f }));
         BuildEndGame(hud, gamePanel, blur);
-        // Challenges are played on Marauder: a good build wins them whatever the date's map, shrine and modifiers.
+        // Challenges are played on Marauder: a good build wins them whatever the date's shrine and modifiers.
         var challenges = Add<ChallengeManager>(Obj("Challenge Manager"), ("challengeDifficulty", Difficulties[1]), ("shrinePf", Prefab("Challenge Shrine", go => Add<ChallengeShrine>(go))));
         for (int i = 0; i < 4; i++)
             Obj("Shrine of Greed Coin Ps " + i, hud);

@@ -290,8 +290,18 @@ public class WaveTests
                     Assert.InRange(ResourceManager.I.souls.Count, 0, 49);   // fewer than a Forest costs
                     Assert.Equal(("Dragon", 0), (SpiritLevel.Spirit(0, 0)?.spiritName, SpiritLevel.Spirit(0, 0)?.SoulCost));
                     break;
-                case LuringShrine _:   // the fliers' path passes over it
-                    Assert.Contains(at, LureManager.I.flierPaths.Single().path);
+                case LuringShrine _:   // it stands off the fliers' straight line, and a flier's route passes over it
+                    HexTile spawn = LureManager.I.flierPaths.Single().spawnPoint, home = HexGrid.inst.homeBaseTile;
+                    Assert.True(HexGrid.inst.Distance(spawn, at) + HexGrid.inst.Distance(at, home) > HexGrid.inst.Distance(spawn, home));
+                    s.Run("key StartWave");
+                    Enemy flier = null;
+                    for (int i = 0; i < 100 && flier == null; i++)
+                    {
+                        s.Run("wait 0.1");
+                        flier = Object.FindObjectsOfType<Enemy>().FirstOrDefault(e => e.movement.isFlier);
+                    }
+                    Assert.NotNull(flier);
+                    Assert.Contains(at.transform.position, flier.movement.path);
                     break;
                 case PetrificationShrine _:   // the spirits beside it turn to stone as a breach ends
                     s.Run("key PlaceBlessings", "click Hex[0,0,0]", "key SelectSpirit1", "click Hex[0,0,0]", "wait 1");
