@@ -96,9 +96,9 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// The breach of a third stage and of endless stages: blessings, a fire hellement (souls in endless
-    /// stages where no tile is free for one) or an element tier for the player; armour and an elite
-    /// modifier, health and speed, or extra grunts and a larger wave with regeneration for the enemies.
+    /// The breach of endless stages (and of a third stage, which no map has): blessings, a fire hellement
+    /// (souls in endless stages where no tile is free for one) or an element tier for the player; armour and
+    /// an elite modifier, health and speed, or extra grunts and a larger wave with regeneration for the enemies.
     /// </summary>
     static (PlayerModCollection, PlayerModCollection, EnemyModCollection) RichBreachMods()
     {
@@ -321,7 +321,8 @@ public static partial class Scenes
 
     /// <summary>
     /// Stage 1: a wave of grunts, then its breach wave; stage 2: one breach wave, so its breach opens
-    /// as stage 1 ends. Victory comes after three short waves and two breach choices.
+    /// as stage 1 ends. Victory comes after three short waves and two breach choices. Every map but the
+    /// tutorial has these two stages, the count that endless mode (baseStageCount) goes on from.
     /// </summary>
     static StageData Stages(string name)
     {
@@ -339,14 +340,14 @@ public static partial class Scenes
             stages = new List<Stage> { Asset<Stage>(name + " Stage 1", ("waves", new[] { Grunts(1), Grunts(1) })) };
         if (name == "Map4")
         {
-            // A wave of every enemy type, each its own pack (the flier first on the preview's cards), then the breach.
+            // Stage 1: a wave of every enemy type, each its own pack (the flier first on the preview's cards), then the breach; stage 2 as above.
             Pack P(EnemyStats type, float delay) => new Pack { enemyType = type, amountToSpawn = 1, spawnDelay = delay, timeBetweenSpawns = 0.5f };
             var mixed = new Wave { packs = new List<Pack> { P(Bat, 4f), P(Captain, 0f), P(Grunt, 0.3f), P(Splitter, 2f), P(Troll, 3f) }, elites = new List<Pack>(), waveSouls = 10 };
-            stages = new List<Stage> { Asset<Stage>(name + " Stage 1", ("waves", new[] { mixed, Grunts(1) })) };
+            stages[0] = Asset<Stage>(name + " Stage 1", ("waves", new[] { mixed, Grunts(1) }));
         }
         if (name == "Map2")
         {
-            // Three stages, each opening with a grunt and an elite; stage 1 then has its breach wave. The third stage's breach offers the rich mods.
+            // Two stages, each opening with a grunt and an elite; stage 1 then has its breach wave.
             Wave WithElite()
             {
                 Wave wave = Grunts(1);
@@ -357,7 +358,6 @@ public static partial class Scenes
             {
                 Asset<Stage>(name + " Stage 1", ("waves", new[] { WithElite(), Grunts(1) })),
                 Asset<Stage>(name + " Stage 2", ("waves", new[] { WithElite() })),
-                Asset<Stage>(name + " Stage 3", ("waves", new[] { WithElite() })),
             };
         }
         var data = Asset<StageData>(name + " Stage Data", ("stages", stages), ("startingSouls", 100));

@@ -10,16 +10,11 @@ public class MenuTests
     static GameObject Find(string name) => GameObject.Find(name);
 
     /// <summary>
-    /// From the Play page, wins the map through its breaches (a player level) and goes back to the page:
-    /// Map2 has three one-wave stages, the others two stages.
+    /// From the Play page, wins the map's two stages through their breaches (a player level) and goes back to the page.
     /// </summary>
-    internal static string[] Win(string map) => new[] { "click " + map, "wait 2", "click Imp Button", "wait 1", "click Confirm Button", "wait 3" }
-        .Concat(map == "Map2"
-            ? new[] { "key StartWave", "wait 6", "key StartWave", "wait 1.5", "click Event Mod Card(Clone)", "wait 1", "key StartWave", "wait 7.5",
-                "click Event Mod Card(Clone)", "wait 1", "key StartWave", "wait 7.5", "click Event Mod Card(Clone)", "wait 1" }
-            : new[] { "key StartWave", "wait 8", "key StartWave", "wait 1.5", "click Event Mod Card(Clone)", "wait 0.5", "click Start Wave Button",
-                "wait 10.5", "click Event Mod Card(Clone)" })
-        .Concat(new[] { "key StartWave", "wait 11", "click Continue To Menu Button", "wait 3" }).ToArray();
+    internal static string[] Win(string map) => new[] { "click " + map, "wait 2", "click Imp Button", "wait 1", "click Confirm Button", "wait 3",
+        "key StartWave", "wait 8", "key StartWave", "wait 1.5", "click Event Mod Card(Clone)", "wait 0.5", "click Start Wave Button",
+        "wait 10.5", "click Event Mod Card(Clone)", "key StartWave", "wait 11", "click Continue To Menu Button", "wait 3" };
 
     [Fact]
     public void ChaptersLevelsAndDifficultyWithLockedModifiersLeadIntoTheGame()

@@ -79,12 +79,11 @@ public class WaveTests
     }
 
     [Fact]
-    public void AThirdStageBreachOffersEveryModKindAndClearsItsModsAfterTheWave()
+    public void AnEndlessBreachOffersEveryModKindAndClearsItsModsAfterTheWave()
     {
-        using var s = NewGame("Map2");
-        s.Run("key StartWave", "key ToggleFastForward", "wait 6", "click Event Mod Card(Clone)", "key StartWave", "key ToggleFastForward", "wait 6",
-            "click Event Mod Card(Clone)", "key StartWave", "key ToggleFastForward", "wait 6");
-        Assert.Equal((2, 0), (Level.stageNumber, Level.waveNumber));
+        using var s = NewGame();
+        s.Run(WinAndContinueEndless);
+        s.Run("key StartWave", "wait 12");
         string cards = s.Run("screen");
         foreach (string title in new[] { "ARMOR", "HEALTH", "SPAWN" })
             Assert.Contains("Enemy Mod Title: BREACHMODS.TITLE." + title, cards);
@@ -94,29 +93,29 @@ public class WaveTests
         Assert.Equal(1f, WaveManager.I.countModifier);
         Assert.NotEmpty(SpawnManager.I.eventEnemies);
         s.Run("wait 1", "key StartWave", "wait 0.1");
-        Assert.Equal(1 + 1 + 1 + 2, EnemyCollection.leftToSpawn + EnemyCollection.enemyCollection.Count);   // grunt, elite, the count mod's, two spawned
+        Assert.Equal(3 * 2 + 1 + 2, EnemyCollection.leftToSpawn + EnemyCollection.enemyCollection.Count);   // three grunts doubled by the count mod, the elite, two spawned
         s.Run("wait 1");
-        Enemy elite = EnemyCollection.enemyCollection.Single(e => e.stats.isElite);   // with stage 2's and stage 3's elite mods
-        Assert.Equal((int)(Scenes.Grunt.healthScales[2] * 1.5f), elite.health.maxHealth);
-        Assert.Equal(Scenes.Grunt.armorScales[2] + 2, elite.armorHandler.armor);
-        s.Run("wait 14");
-        Assert.Contains("Victory Text: VICTORY", s.Run("screen"));
+        Enemy elite = EnemyCollection.enemyCollection.Single(e => e.stats.isElite);
+        Assert.Equal(68, elite.health.maxHealth);   // 45, +50 % from stage 2's elite mod
+        Assert.Contains("Elite Stat 2 Value: 7", s.Run("wait 20", "hover Elite Count", "screen"));   // the base speed of 6, +1 from the next endless stage's elite mod
         Assert.Equal(0f, WaveManager.I.countModifier);
         Assert.Empty(SpawnManager.I.eventEnemies);
         Assert.Equal(0, EnemyStatSetter.I.regenModifier);
         Assert.Empty(s.Errors);
     }
 
-    /// <summary>Map1's three waves and their breaches, won, then on into endless mode.</summary>
+    /// <summary>A map's three waves and their breaches, won, then on into endless mode.</summary>
     static readonly string[] WinAndContinueEndless = { "key StartWave", "key ToggleFastForward", "wait 6.5", "click Event Mod Card(Clone)", "key StartWave",
         "wait 10.5", "click Event Mod Card(Clone)", "key StartWave", "wait 9", "click Endless Mode Button", "wait 1", "click Continue Endless Button", "wait 2" };
 
     [Fact]
-    public void AThirdStageBreachOffersAFireHellementThatTheSpiritPlacedOnItTakes()
+    public void AnEndlessBreachOffersAFireHellementThatTheSpiritPlacedOnItTakes()
     {
         using var s = NewGame("Map2");
-        s.Run("key StartWave", "key ToggleFastForward", "wait 6", "click Event Mod Card(Clone)", "key StartWave", "key ToggleFastForward", "wait 6",
-            "click Event Mod Card(Clone)", "key StartWave", "key ToggleFastForward", "wait 6");
+        int stages = Level.stages.Count;
+        s.Run(WinAndContinueEndless);
+        Assert.Contains("Stage Text: " + (stages + 1), s.Run("screen"));   // the first endless stage, as after Map1
+        s.Run("key StartWave", "wait 12");
         EventModHandler.I.modItems.Single(i => i.GetComponentsInChildren<TMPro.TMP_Text>().Any(t => t.text.Contains("PLACEHELLEMENT"))).SelectMod();
         s.Run("wait 0.5", "click Hex[0,0,0]", "wait 0.5", "click Hellement Confirm Button", "wait 1");
         Assert.IsType<BurningTileEffect>(SpiritLevel.Tile(0, 0).moveEffect);
