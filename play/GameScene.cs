@@ -663,12 +663,13 @@ public static partial class Scenes
         Btn("Tutorial Continue Button", tutorial.transform, "CONTINUE", ui.HandleTutorialContinue);
         Btn("View Map Button", p, "VIEW MAP", ui.ViewMap);
         Btn("Return From Map Button", viewMap.transform, "BACK", ui.ReturnFromViewMap);
-        Set(ui, "victoryObjs", new[] { victory });
+        // The victory's high score and the endless prompt's panel go with their sets, so any other outcome hides them.
+        Set(ui, "victoryObjs", new[] { victory, ui.newHighScoreObject });
         Set(ui, "defeatObjs", new[] { defeat });
         Set(ui, "defeatNoRetryObjs", new[] { noRetry });
         Set(ui, "endlessDefeatObjs", new[] { endlessDefeat });
         Set(ui, "tutorialObjs", new[] { tutorial });
-        Set(ui, "endlessObjs", new[] { endlessPrompt });
+        Set(ui, "endlessObjs", new[] { endlessPrompt, endlessPanel.gameObject });
         GameObject bar = Ui("Exp Bar", p);
         Transform b = bar.transform;
         var expBar = Add<ExpBar>(bar, ("xpAnimatedPerFrame", 100), ("animationStartDelay", 0.5f), ("currentLvlTmp", Text("Exp Level Text", b, "")),

@@ -144,7 +144,10 @@ public class WaveTests
         Assert.Equal(4, EndlessModeManager.I.stageNumber);
         Assert.Contains("Stage Text: 4", s.Run("screen"));
         LifeTracker.I.RemoveLife(LifeTracker.I.Count);
-        Assert.Contains("Endless Defeat Text: ENDLESS RUN ENDED", s.Run("wait 2", "screen"));
+        string end = s.Run("wait 2", "screen");
+        Assert.Contains("Endless Defeat Text: ENDLESS RUN ENDED", end);
+        Assert.DoesNotContain("NEW HIGH SCORE", end);   // the victory's
+        Assert.DoesNotContain("Continue Endless Button", end);   // the endless prompt's
         EndlessScore record = MapProgLoader.LoadData(Scenes.Levels[0].myMapProgData).endlessScoreDict.Values.Single();
         Assert.Equal((3, 0), (record.stage, record.wave));   // shown as 4-1
         Assert.Empty(s.Errors);
