@@ -517,7 +517,10 @@ public static partial class Scenes
         Add<TextUpdater>(soulsGo, ("tmps", new[] { Text("Souls Text", soulsGo.transform, "") }), ("resourceToTrack", Souls));
         Add<TileBlesser>(Obj("Tile Blesser"), ("mapLoader", mapLoader), ("counterTmp", Text("Blessings Text", blessingPanel.transform, "")),
             ("blessingPanel", blessingPanel));
-        Add<TileTierHandler>(Obj("Tile Tier Handler"));
+        // One tile effect of each element, the prefab that the terrain builder places: the first of each list, whose tier tables
+        // the tier panel, the hellement effects and the descriptions read; each placed tile adds itself after it.
+        Add<TileTierHandler>(Obj("Tile Tier Handler"), ("fireTiles", new[] { fireTile.GetComponent<BurningTileEffect>() }),
+            ("lightningTiles", new[] { lightningTile.GetComponent<LightningTileEffect>() }), ("windTiles", new[] { windTile.GetComponent<WindyTileEffect>() }));
         GameObject score = Ui("Score", hud);
         Add<ScoreManager>(score, ("textUpdater", Add<TextUpdater>(score, ("tmps", new[] { Text("Score Text", score.transform, "") }))),
             ("pointsTmp", Text("Score Points Text", score.transform, "")), ("stageTmp", Text("Score Stage Text", score.transform, "")),

@@ -542,7 +542,7 @@ public static partial class Scenes
         Set(panels, "cornerPanel", Tooltip("Corner Tooltip", hud));
         Set(panels, "hellementBonusPanel", Add<HellementBonusPanel>(Ui("Hellement Bonus Panel", hud),
             ("hoverPanel", Add<HoverPanel>(Ui("Hellement Bonus Hover", hud, false)))));
-        Set(panels, "hellementTierPanel", Add<HellementTierPanel>(Ui("Hellement Tier Panel", hud, false)));
+        Set(panels, "hellementTierPanel", TierPanel(hud));
 
         MoveablePanel preview = Panel("Spirit Preview", hud, true);
         Transform pt = preview.transform;
@@ -610,6 +610,27 @@ public static partial class Scenes
             ("spiritPanel", spiritPanel));
         // The sniper's aiming arrow, shown while the player picks its angle.
         Add<SniperTargetSetter>(Obj("Sniper Target Setter"), ("rotationSpeed", 10f), ("arrowMat", new Material((Shader)null) { name = "Sniper Arrow" }));
+    }
+
+    /// <summary>
+    /// The tier panel of an empty hellement tile: the element's name and effect, a label for each of its stats, and a row of
+    /// values for each tier, lit up to the element's tier. Fire and lightning show three stats, wind its two in rows of its own;
+    /// each set of rows has its bank of three tier outlines.
+    /// </summary>
+    static HellementTierPanel TierPanel(Transform hud)
+    {
+        GameObject go = Ui("Hellement Tier Panel", hud, false);
+        Transform t = go.transform, rows = Ui("Hellement Tier Rows", t).transform, wind = Ui("Hellement Wind Rows", t).transform;
+        IEnumerable<TextMeshProUGUI> Row(string n, Transform parent, bool tier = false) => Enumerable.Range(1, 3).Select(i => Text(n + " " + i, parent, tier ? "TIER " + i : ""));
+        TextMeshProUGUI[] Label(int stat, Transform parent) => new[] { Text("Hellement Stat " + stat + " Label", parent, "") };
+        return Add<HellementTierPanel>(go, ("titleTmp", Text("Hellement Tier Title", t, "")), ("descTmp", Text("Hellement Tier Description", t, "")),
+            ("fireObjs", new[] { rows.gameObject }), ("lightningObjs", new[] { rows.gameObject }), ("windObjs", new[] { wind.gameObject }),
+            ("outlineObjs", new[] { rows, rows, rows, wind, wind, wind }.Select((p, i) => Ui("Hellement Tier Outline " + (i + 1), p, false))),
+            ("tierLabels", Row("Hellement Tier", rows, true)), ("tierLabelsWind", Row("Hellement Wind Tier", wind, true)),
+            ("stat1Labels", Label(1, t)), ("stat2Labels", Label(2, t)), ("stat3Labels", Label(3, rows)),
+            ("stat1Values", Row("Hellement Stat 1 Value", rows)), ("stat2Values", Row("Hellement Stat 2 Value", rows)), ("stat3Values", Row("Hellement Stat 3 Value", rows)),
+            ("stat1ValuesWind", Row("Hellement Wind Stat 1 Value", wind)), ("stat2ValuesWind", Row("Hellement Wind Stat 2 Value", wind)),
+            ("panelTransform", t), ("tooltipTransform", Ui("Hellement Tier Tooltip", t).transform));
     }
 
     /// <summary>The upgrade panel's parts: three upgrade rows with buy buttons, the sell button, targeting and the spirit-specific movers.</summary>

@@ -203,6 +203,10 @@ public class SpiritMechanicsTests
         Assert.Equal(5, plain.baseFinalValue);
         Assert.True(Spirit(0, 0).upgradeHandler.tree.isOnFire);
         Assert.Contains("Forest Cost", s.Run("screen"));   // the bar is back
+        // Sold, the tile shows the fire's tiers on hover, up to its tier 2.
+        string panel = s.Run("click Hex[0,0,0]", "click Sell Button", "wait 0.5", "hover Hex[1,-1,0]", "hover Hex[0,0,0]", "wait 0.5", "screen");
+        Assert.Contains("Hellement Tier Title: HELLEMENT.FIRE.LABEL", panel);
+        Assert.Contains("Hellement Stat 3 Value 2: 75%", panel);
         Assert.Empty(s.Errors);
     }
 
