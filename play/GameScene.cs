@@ -102,7 +102,12 @@ public static partial class Scenes
     /// </summary>
     static (PlayerModCollection, PlayerModCollection, EnemyModCollection) RichBreachMods()
     {
-        var player = Asset<PlayerModCollection>("Rich Player Mods", ("pModTitleInit", Asset<PmodTitleInitializer>("Rich Player Mod Titles")), ("groups", new[] { new PlayerModGroup
+        // A title for each card the player may get: blessings, souls, an element's tier, a hellement the player places where they like.
+        var pTitles = Asset<PmodTitleInitializer>("Rich Player Mod Titles");
+        foreach (var (field, kind) in new[] { ("onlyBlessings", "BLESSINGS"), ("onlySouls", "SOULS"), ("fireUp1", "FIREUP"), ("lightningUp1", "LIGHTNINGUP"),
+            ("windUp1", "WINDUP"), ("placeAnyHelleAnyTile", "PLACEHELLEMENT") })
+            Set(pTitles, field, new PmodTitleInitializer.TitleSet { title = "BREACHMODS.TITLE." + kind });
+        var player = Asset<PlayerModCollection>("Rich Player Mods", ("pModTitleInit", pTitles), ("groups", new[] { new PlayerModGroup
         {
             mods1 = new List<PlayerEventMod> { Asset<GetBlessingsEventMod>("Blessings Mod", ("bonusRange", new Vector2(2, 4))) },
             mods2 = new List<PlayerEventMod> { Asset<GetSoulsEventMod>("Rich Souls Mod", ("range", new Vector2(40, 60))) },

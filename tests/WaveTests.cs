@@ -141,6 +141,7 @@ public class WaveTests
         Assert.Equal(45, EnemyCollection.enemyCollection[0].health.maxHealth);   // 30, +50 % for the first endless stage
         s.Run("wait 12");
         Assert.Equal(souls + 26, ResourceManager.I.souls.Count);   // the wave's end share of 50 souls and the kills' remainder; none killed
+        Assert.Equal(3, s.Run("screen").Split('\n').Count(l => l.StartsWith("Player Mod Title: BREACHMODS.TITLE.")));   // each endless card's title
         s.Run("click Event Mod Card(Clone)", "key StartWave", "wait 20");
         Assert.Equal(4, EndlessModeManager.I.stageNumber);
         Assert.Contains("Stage Text: 4", s.Run("screen"));
