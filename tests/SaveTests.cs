@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using HeathenEngineering.SteamworksIntegration;
 using UnityEngine;
 using Xunit;
@@ -36,6 +37,9 @@ public class SaveTests
         Assert.DoesNotContain("Map3 Lock Text", chapter2);
         Assert.True(Achieved("Level 2") && Achieved("Gatling Unlocked"));
         Assert.False(Achieved("Level 5") || Achieved("Any Unseal") || Achieved("Chapter 1 Complete"));
+        // A new run of Map3 levels the player to 5, which unlocks the Curse: its reward is named as the spirit.
+        second.Run("click Map3", "wait 1", "click New Game Button");
+        Assert.Contains("Reward 1 Text: Curse\n", second.Run(MenuTests.Win("Map3").Skip(1).SkipLast(2).Append("screen").ToArray()));
         Assert.Empty(second.Errors);
     }
 
