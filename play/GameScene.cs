@@ -102,7 +102,12 @@ public static partial class Scenes
     /// </summary>
     static (PlayerModCollection, PlayerModCollection, EnemyModCollection) RichBreachMods()
     {
-        var player = Asset<PlayerModCollection>("Rich Player Mods", ("pModTitleInit", Asset<PmodTitleInitializer>("Rich Player Mod Titles")), ("groups", new[] { new PlayerModGroup
+        // A title for each card the player may get: blessings, souls, an element's tier, a hellement the player places where they like.
+        var pTitles = Asset<PmodTitleInitializer>("Rich Player Mod Titles");
+        foreach (var (field, kind) in new[] { ("onlyBlessings", "BLESSINGS"), ("onlySouls", "SOULS"), ("fireUp1", "FIREUP"), ("lightningUp1", "LIGHTNINGUP"),
+            ("windUp1", "WINDUP"), ("placeAnyHelleAnyTile", "PLACEHELLEMENT") })
+            Set(pTitles, field, new PmodTitleInitializer.TitleSet { title = "BREACHMODS.TITLE." + kind });
+        var player = Asset<PlayerModCollection>("Rich Player Mods", ("pModTitleInit", pTitles), ("groups", new[] { new PlayerModGroup
         {
             mods1 = new List<PlayerEventMod> { Asset<GetBlessingsEventMod>("Blessings Mod", ("bonusRange", new Vector2(2, 4))) },
             mods2 = new List<PlayerEventMod> { Asset<GetSoulsEventMod>("Rich Souls Mod", ("range", new Vector2(40, 60))) },
@@ -517,7 +522,10 @@ public static partial class Scenes
         Add<TextUpdater>(soulsGo, ("tmps", new[] { Text("Souls Text", soulsGo.transform, "") }), ("resourceToTrack", Souls));
         Add<TileBlesser>(Obj("Tile Blesser"), ("mapLoader", mapLoader), ("counterTmp", Text("Blessings Text", blessingPanel.transform, "")),
             ("blessingPanel", blessingPanel));
-        Add<TileTierHandler>(Obj("Tile Tier Handler"));
+        // One tile effect of each element, the prefab that the terrain builder places: the first of each list, whose tier tables
+        // the tier panel, the hellement effects and the descriptions read; each placed tile adds itself after it.
+        Add<TileTierHandler>(Obj("Tile Tier Handler"), ("fireTiles", new[] { fireTile.GetComponent<BurningTileEffect>() }),
+            ("lightningTiles", new[] { lightningTile.GetComponent<LightningTileEffect>() }), ("windTiles", new[] { windTile.GetComponent<WindyTileEffect>() }));
         GameObject score = Ui("Score", hud);
         Add<ScoreManager>(score, ("textUpdater", Add<TextUpdater>(score, ("tmps", new[] { Text("Score Text", score.transform, "") }))),
             ("pointsTmp", Text("Score Points Text", score.transform, "")), ("stageTmp", Text("Score Stage Text", score.transform, "")),
