@@ -522,10 +522,13 @@ public static partial class Scenes
         Add<TextUpdater>(soulsGo, ("tmps", new[] { Text("Souls Text", soulsGo.transform, "") }), ("resourceToTrack", Souls));
         Add<TileBlesser>(Obj("Tile Blesser"), ("mapLoader", mapLoader), ("counterTmp", Text("Blessings Text", blessingPanel.transform, "")),
             ("blessingPanel", blessingPanel));
-        // One tile effect of each element, the prefab that the terrain builder places: the first of each list, whose tier tables
-        // the tier panel, the hellement effects and the descriptions read; each placed tile adds itself after it.
-        Add<TileTierHandler>(Obj("Tile Tier Handler"), ("fireTiles", new[] { fireTile.GetComponent<BurningTileEffect>() }),
-            ("lightningTiles", new[] { lightningTile.GetComponent<LightningTileEffect>() }), ("windTiles", new[] { windTile.GetComponent<WindyTileEffect>() }));
+        // One tile effect of each element, a copy of the tile that the terrain builder places, inactive in the scene: the first of each
+        // list, whose tier tables the tier panel, the hellement effects and the descriptions read; each placed tile adds itself after it.
+        GameObject tierHandler = Obj("Tile Tier Handler");
+        Transform effects = Obj("Tile Effects", tierHandler.transform, false).transform;
+        T Effect<T>(GameObject tile) where T : Component => UnityEngine.Object.Instantiate(tile, effects).GetComponent<T>();
+        Add<TileTierHandler>(tierHandler, ("fireTiles", new[] { Effect<BurningTileEffect>(fireTile) }),
+            ("lightningTiles", new[] { Effect<LightningTileEffect>(lightningTile) }), ("windTiles", new[] { Effect<WindyTileEffect>(windTile) }));
         GameObject score = Ui("Score", hud);
         Add<ScoreManager>(score, ("textUpdater", Add<TextUpdater>(score, ("tmps", new[] { Text("Score Text", score.transform, "") }))),
             ("pointsTmp", Text("Score Points Text", score.transform, "")), ("stageTmp", Text("Score Stage Text", score.transform, "")),
