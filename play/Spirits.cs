@@ -201,7 +201,7 @@ public static partial class Scenes
             Add<DebuffInCollider>(go, ("debuffs", new List<Debuff> { Asset<DeathCloudDebuff>("Death Cloud Debuff", ("duration", 5f), ("sporesPerDeath", 1)) }));
         }))), 10f);
         Give("Cyclone 1 1", Asset<BladeDancerAbility>("Blade Dancer", ("abilityDuration", 1.5f), ("abilityRangeBonus", Asset<RangeModifier>("Blade Dancer Range", ("range", 1))),
-            ("abilityDamageMulti", Asset<DamageMultiplier>("Blade Dancer Damage", ("damageMultiplier", 2f)))), 10f);
+            ("abilityDamageMulti", Asset<DamageMultiplier>("Blade Dancer Damage", ("damageMultiplier", 1f)))), 10f);
         // The hammer grid and its jitter, as the asset keeps them (SetPositions fills them in the editor).
         var grid = Enumerable.Range(-4, 9).Select(i => i * 5f).ToArray();
         Give("Divine 1 2", Asset<DivineJudgement>("Divine Judgement", ("vfxPrefab", Vfx("Judgement Hammer Vfx")), ("spawnsPerDelay", 9), ("damageDelay", 0.5f),

@@ -141,7 +141,7 @@ public class SpiritAbilityTests
     }
 
     [Fact]
-    public void BladeDancerSpinsEmpoweredWithMoreRangeThenTheCycloneSpinsAsBefore()
+    public void BladeDancerSpinsEmpoweredWithMoreRangeAndDoubleDamageThenTheCycloneSpinsAsBefore()
     {
         using var s = Level(7);
         Place(s, 4, "Hex[0,-1,1]", 1);
@@ -149,7 +149,7 @@ public class SpiritAbilityTests
         Hold(s, Tile(1, -1));
         s.Run(Cast, "wait 0.1");
         Assert.Equal(2, h.rangeGroup.finalValue);
-        Assert.Contains(h.damageGroup.multiModifiers, m => m.name.StartsWith("Blade Dancer"));
+        Assert.Equal(2f, h.damageGroup.GetUnconditionalMultiplier());   // double damage
         s.Run("wait 4");   // 1.5 s of spins, then one attack period (2 s)
         Assert.Equal(1, h.rangeGroup.finalValue);
         Assert.Empty(h.damageGroup.multiModifiers);
