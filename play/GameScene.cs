@@ -629,9 +629,14 @@ public static partial class Scenes
             ("statItemHandler", Add<StatItemHandler>(Ui("Upgrade Tree Stats", b), ("statItems", StatItems("Tree Stat", b, 12)))));
         // Three items in each tier-4 branch, as ClearHighlights walks them by tier 1's count.
         TreeItems(panel, b, 3, "Item");
-        Add<UpgradeHoverPanel>(Ui("Upgrade Hover", hud), ("panel", Panel("Upgrade Hover Panel", hud, false)));
-        GameObject camera = Obj("Spirit Preview Camera");
-        Add<SpiritPreviewCamera>(camera, ("newObjTransform", Obj("Spirit Preview Point", camera.transform).transform));
+        MoveablePanel hover = Panel("Upgrade Hover Panel", hud, false);
+        Transform h = hover.transform;
+        Add<UpgradeHoverPanel>(Ui("Upgrade Hover", hud), ("panel", hover), ("icon", Add<Image>(Ui("Upgrade Hover Icon", h))),
+            ("titleTmp", Text("Upgrade Hover Title", h, "")), ("costTmp", Text("Upgrade Hover Cost", h, "")), ("descTmp", Text("Upgrade Hover Description", h, "")));
+        // A stand for each spirit's default model, in spirit-id order, where the camera looks for a spirit picked in the bar.
+        GameObject camera = Obj("Spirit Preview Camera"), stands = Obj("Spirit Preview Stands");
+        Add<SpiritPreviewCamera>(camera, ("newObjTransform", Obj("Spirit Preview Point", camera.transform).transform),
+            ("defaultSpiritTransforms", SpiritPrefabs.Select(p => Obj(p.name + " Preview Stand", stands.transform).transform)));
     }
 
     /// <summary>

@@ -354,11 +354,14 @@ public static partial class Scenes
                 desc = "", descLong = "", cost = 250 + 50 * i, modifiers = new List<Modifier> { Damage(spirit + " Tier 4 " + b + " " + i + " Damage", 10) } })))),
         });
         foreach (ElementType e in Enum.GetValues(typeof(ElementType)))
+        {
+            Set(tree, e.ToString().ToLower() + "Title", "SPIRITS." + spirit.ToUpper() + "." + e.ToString().ToUpper());
             Set(tree, e.ToString().ToLower() + "Tiers", Enumerable.Range(1, 3).Select(t => new PlacementBonusTier
             {
                 tierDesc = e + " tier " + t + ": +" + t + " damage",
                 modifiers = new List<Modifier> { Damage(spirit + " " + e + " Tier " + t, t) },
             }));
+        }
         return tree;
     }
 
@@ -540,8 +543,17 @@ public static partial class Scenes
         Set(panels, "botCenPanel", Tooltip("Bottom Tooltip", hud));
         Set(panels, "botCenAbvUpgPanel", Tooltip("Upgrade Tooltip", hud));
         Set(panels, "cornerPanel", Tooltip("Corner Tooltip", hud));
-        Set(panels, "hellementBonusPanel", Add<HellementBonusPanel>(Ui("Hellement Bonus Panel", hud),
-            ("hoverPanel", Add<HoverPanel>(Ui("Hellement Bonus Hover", hud, false)))));
+        // The hellement bonus panel: a spirit's bonus tiers for one element, each tier's outline lit up to the tier reached. It follows
+        // the pointer, so it lets the pointer through to the tile or tree item under it.
+        GameObject bonus = Ui("Hellement Bonus Hover", hud, false);
+        Add<CanvasGroup>(bonus, ("blocksRaycasts", false));
+        Transform bt = bonus.transform;
+        List<GameObject> Outlines(string e) => Enumerable.Range(1, 3).Select(t => Ui(e + " Bonus Tier " + t + " Outline", bt, false)).ToList();
+        Set(panels, "hellementBonusPanel", Add<HellementBonusPanel>(Ui("Hellement Bonus Panel", hud), ("hoverPanel", Add<HoverPanel>(bonus)),
+            ("icon", Add<Image>(Ui("Hellement Bonus Icon", bt))), ("title", Text("Hellement Bonus Title", bt, "")),
+            ("tierDescTmps", Enumerable.Range(1, 3).Select(t => Text("Hellement Bonus Tier " + t, bt, ""))), ("fireTierOutlines", Outlines("Fire")),
+            ("lightningTierOutlines", Outlines("Lightning")), ("windTierOutlines", Outlines("Wind")), ("fireOutline", Ui("Fire Bonus Outline", bt, false)),
+            ("lightningOutline", Ui("Lightning Bonus Outline", bt, false)), ("windOutline", Ui("Wind Bonus Outline", bt, false))));
         Set(panels, "hellementTierPanel", Add<HellementTierPanel>(Ui("Hellement Tier Panel", hud, false)));
 
         MoveablePanel preview = Panel("Spirit Preview", hud, true);

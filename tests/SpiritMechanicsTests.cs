@@ -203,6 +203,8 @@ public class SpiritMechanicsTests
         Assert.Equal(5, plain.baseFinalValue);
         Assert.True(Spirit(0, 0).upgradeHandler.tree.isOnFire);
         Assert.Contains("Forest Cost", s.Run("screen"));   // the bar is back
+        // Hovering the spirit on the fire tile shows its fire bonus tiers.
+        Assert.Contains("Hellement Bonus Title: SPIRITS.FOREST.FIRE", s.Run("hover Hex[1,-1,0]", "hover Hex[0,0,0]", "wait 0.5", "screen"));
         Assert.Empty(s.Errors);
     }
 
