@@ -444,8 +444,7 @@ public static partial class Scenes
             if (targeting != null)
                 Set(saver, "targetingHandler", targeting);
             Add<SpiritStatHandler>(go, ("myUpgradeHandler", handler), ("myStats", StatsOf(name)));
-            // The spirit's own stat getter (ForestStatGetter, ...), which the upgrade tree's stat rows show.
-            Set(go.AddComponent(typeof(TowerStatGetter).Assembly.GetType(name + "StatGetter")), "aboutDescription", "SPIRITS." + name.ToUpper() + ".ABOUT");
+            StatGetter(go, name);
             Set(go.GetComponent<BuildingTile>(), "myStatHandler", go.GetComponent<SpiritStatHandler>());
             special(go, h);
         });
@@ -586,11 +585,13 @@ public static partial class Scenes
             var tab = Add<TabButton>(button, ("tabGroup", tabs));
             var shop = Add<TowerButton>(button, ("buildingPrefab", prefab), ("costTmp", Text(n + " Cost", button.transform, "")),
                 ("rt", button.transform), ("outlineGo", Ui(n + " Button Outline", button.transform, false)), ("selectedScale", Vector3.one), ("deselectedScale", Vector3.one));
-            SpiritInfo(Obj(n + " Button Spirit", button.transform), n, spirit.spiritID, spirit.myTowerType, spirit.soulCost, spirit.upgradeHandler);
+            SpiritInfo(BarSpirit(button.transform, spirit), n, spirit.spiritID, spirit.myTowerType, spirit.soulCost, null);
             Add<DisableIfSpiritLocked>(button, ("myProgData", Spirits[spirit.spiritID - 1]));
             tab.onTabSelected.AddListener(shop.HandleSelection);
             return tab;
         }).ToList());
+        // The bar sits after the upgrade panel, so the upgrade handlers of its spirits wake once the panel they read is set.
+        bar.SetSiblingIndex(hud.childCount - 1);
 
         BuildHellementCreation(hud, bar);
         BuildGeysers();
@@ -672,6 +673,64 @@ public static partial class Scenes
         Set(keys, "cloneMover", Mover<CloneMover>(panel, "cloneMover", body));
         Set(keys, "sniperTargetingButton", Mover<SniperTargetingButton>(panel, "sniperTargetingButton", body));
     }
+
+    /// <summary>
+    /// A spirit bar tab's spirit, which the tab's BuildingTile names: an upgrade handler of the spirit's tree, which the BuildingTile
+    /// takes as its own, with the spirit's stat getter over it, as a placed spirit has them. The handler holds only the parts its
+    /// stat getter reads, with the values the prefab gives them (an attack handler's tileless range never finds an enemy), so that
+    /// the tree opened from the bar shows the unplaced spirit's own copy of its tree and its stats.
+    /// </summary>
+    static GameObject BarSpirit(Transform button, BuildingTile spirit)
+    {
+        UpgradeHandler source = spirit.upgradeHandler;
+        GameObject go = Obj(spirit.spiritName + " Button Spirit", button), h = Obj("Upgrade Handler", go.transform);
+        var handler = (UpgradeHandler)h.AddComponent(source.GetType());
+        var speed = Add<AttackSpeedGroup>(h);
+        var range = Add<RangeGroup>(h);
+        foreach (var (field, value) in new (string, object)[] { ("tree", source.tree), ("rangeGroup", range), ("damageGroup", Add<DamageGroup>(h)),
+            ("attackSpeedGroup", speed), ("aoeGroup", Add<AoEGroup>(h)), ("onHitGroup", Add<OnHitGroup>(h)), ("armorPenGroup", Add<ArmorPenGroup>(h)) })
+            Set(handler, field, value);
+        Add<OnHitHandler>(h, ("shockStats", source.GetComponent<OnHitHandler>().shockStats));
+        if (source.projectileHandler != null)
+        {
+            Set(handler, "targetingHandler", Add<TargetingHandler>(h, ("countGroup", Add<TargetCountGroup>(h))));
+            var shots = (ProjectileHandler)h.AddComponent(source.projectileHandler.GetType());
+            Set(shots, "bounceCount", source.projectileHandler.bounceCount);
+            if (source.projectileHandler is PiercingProjectileHandler pierce)
+                Set(shots, "projectileCount", pierce.projectileCount);
+            Set(handler, "projectileHandler", shots);
+        }
+        GameObject parts = source.gameObject;
+        AttackSpeedGroup Speed(AttackSpeedGroup group) => Add<AttackSpeedGroup>(Obj(group.name, h.transform), ("modifiers", group.modifiers));
+        RangeHandler Range() => Add<RangeHandler>(h, ("rangeGroup", range));
+        switch (parts.GetComponent<AttackHandler>())
+        {
+            case RampingAttackHandler ramp:
+                Add<RampingAttackHandler>(h, ("rangeHandler", Range()), ("attackSpeedGroup", speed), ("minSpeedGroup", Speed(ramp.minSpeedGroup)),
+                    ("rampTime", ramp.rampTime), ("maxSpeedDuration", ramp.maxSpeedDuration), ("cooldownDuration", ramp.cooldownDuration));
+                break;
+            case CycloneAttackHandler cyclone:
+                Add<CycloneSpinHandler>(h, ("empoweredMultiplier", parts.GetComponent<CycloneSpinHandler>().empoweredMultiplier));
+                Add<CycloneAttackHandler>(h, ("rangeHandler", Range()), ("attackSpeedGroup", speed), ("spinRate", cyclone.spinRate));
+                break;
+        }
+        if (parts.TryGetComponent(out CurseApplier curse))
+            Add<CurseApplier>(h, ("baseCurseDuration", curse.baseCurseDuration), ("baseSlowStrength", curse.baseSlowStrength));
+        if (parts.TryGetComponent(out DivineSupportGroup _))
+            Add<DivineSupportGroup>(h);
+        if (source is MushroomUpgradeHandler mush)
+        {
+            Set(handler, "trapDamageGroup", Add<DamageGroup>(Obj("Trap Damage", h.transform)));
+            Set(handler, "trapReleaseSpeedGroup", Speed(mush.trapReleaseSpeedGroup));
+            Set(handler, "sporeGenSpeedGroup", Speed(mush.sporeGenSpeedGroup));
+        }
+        StatGetter(go, spirit.spiritName);
+        return go;
+    }
+
+    /// <summary>A spirit's own stat getter (ForestStatGetter, ...), which the upgrade tree's stat rows show.</summary>
+    static void StatGetter(GameObject go, string name)
+        => Set(go.AddComponent(typeof(TowerStatGetter).Assembly.GetType(name + "StatGetter")), "aboutDescription", "SPIRITS." + name.ToUpper() + ".ABOUT");
 
     static T Mover<T>(UpgradePanel panel, string field, Transform parent) where T : Component
     {

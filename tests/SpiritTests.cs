@@ -76,13 +76,25 @@ public class SpiritTests
         string screen = s.Run("click " + Centre, "key OpenUpgradeTree", "wait 1", "screen");
         Assert.Contains("Upgrade Tree Name: SPIRITS.FOREST.TITLE", screen);
         Assert.Contains("Tier 3 3 Label: Forest Tier 3 3", screen);
+        Assert.Contains("Fire Preview Label: SPIRITS.FOREST.FIRE", screen);
         Assert.Contains("Tree Stat 1 Name: Base Damage", screen);
         Assert.Contains("Tree Stat 1 Value: 5", screen);
+        screen = s.Run("hover Wind Preview", "wait 1", "screen");
+        Assert.Contains("Hellement Bonus Title: SPIRITS.FOREST.WIND", screen);
+        Assert.Contains("Hellement Bonus Tier 3: Wind tier 3: +3 damage", screen);
+        screen = s.Run("hover Tier 1 2", "wait 1", "screen");
+        Assert.Contains("Upgrade Hover Title: Forest Tier 1 2", screen);
+        Assert.Contains("Upgrade Hover Cost: UI.UPGRADETREE.SOULCOST", screen);
+        Assert.Contains("Upgrade Hover Description: Forest Tier 1 2 adds 4 damage", screen);
 
         screen = s.Run("key ResetMode", "wait 1", "click " + Centre, "click Upgrade 1 Buy Button", "wait 1", "screen");
         Assert.Contains("Spirit Stat 1 Label: SPIRITSTATS.DAMAGE.LABEL", screen);
         Assert.Contains("Spirit Stat 1 Value: 7", screen);
         Assert.Contains("Tree Stat 1 Value: 7", s.Run("key OpenUpgradeTree", "wait 1", "screen"));
+        // The tree opened from the bar is the unplaced spirit's, with its base stats.
+        screen = s.Run("key ResetMode", "wait 1", "click Forest Button", "key OpenUpgradeTree", "wait 1", "screen");
+        Assert.Contains("Upgrade Tree Name: SPIRITS.FOREST.TITLE", screen);
+        Assert.Contains("Tree Stat 1 Value: 5", screen);
         Assert.Empty(s.Errors);
     }
 
