@@ -17,7 +17,7 @@ public static partial class Scenes
     static (PlayerModCollection player, PlayerModCollection noCreate, EnemyModCollection enemy) richBreachMods;
     public static List<EliteModifier> TitanMods;
     static EliteSpeedModifier eliteBaseSpeed;
-    static List<EliteModifier> eliteStage2, eliteStage3, eliteEndless;
+    static List<EliteModifier> eliteStage2, eliteEndless;
 
     /// <summary>The prefabs and assets a level is built from: tiles, spawn, base, souls, the enemy and its model, breach mods.</summary>
     static void CreateLevelAssets()
@@ -90,13 +90,12 @@ public static partial class Scenes
     {
         eliteBaseSpeed = Asset<EliteSpeedModifier>("Elite Base Speed", ("increaseSpeedBy", 6f));
         eliteStage2 = new List<EliteModifier> { Asset<EliteHealthModifier>("Elite Health 50", ("healthIncreasePercentage", 50f)) };
-        eliteStage3 = new List<EliteModifier> { Asset<EliteArmorModifier>("Elite Armor", ("bonusArmorValue", 2), ("valuesPerStage", new[] { 1, 2, 3 })) };
         eliteEndless = new List<EliteModifier> { Asset<EliteSpeedModifier>("Elite Speed 1", ("increaseSpeedBy", 1f)) };
         TitanMods = new List<EliteModifier> { Asset<EliteHealthModifier>("Titans Elite Health", ("healthIncreasePercentage", 100f)) };
     }
 
     /// <summary>
-    /// The breach of endless stages (and of a third stage, which no map has): blessings, a fire hellement
+    /// The breach of endless stages: blessings, a fire hellement
     /// (souls in endless stages where no tile is free for one) or an element tier for the player; armour and
     /// an elite modifier, health and speed, or extra grunts and a larger wave with regeneration for the enemies.
     /// </summary>
@@ -468,10 +467,10 @@ public static partial class Scenes
         Add<LureManager>(Obj("Lure Manager"));
         Add<PathChecker>(Obj("Path Checker"));
         var elites = Add<EliteScaler>(waves, ("baseSpeedMod", eliteBaseSpeed), ("endlessScaleMods", eliteEndless),
-            ("stageEliteMods", new[] { new EliteScaler.EliteModList { mods = eliteStage2 }, new EliteScaler.EliteModList { mods = eliteStage3 } }));
+            ("stageEliteMods", new[] { new EliteScaler.EliteModList { mods = eliteStage2 } }));
         Add<EliteSpawner>(waves);
-        Add<EventModSelector>(waves, ("playerModCollections", new[] { breachMods.player, breachMods.player, richBreachMods.player }),
-            ("enemyModCollections", new[] { breachMods.enemy, breachMods.enemy, richBreachMods.enemy }), ("playerModsEndless", richBreachMods.player),
+        Add<EventModSelector>(waves, ("playerModCollections", new[] { breachMods.player, breachMods.player }),
+            ("enemyModCollections", new[] { breachMods.enemy, breachMods.enemy }), ("playerModsEndless", richBreachMods.player),
             ("playerModsEndlessNoCreate", richBreachMods.noCreate), ("enemyModsEndless", richBreachMods.enemy));
         MoveablePanel modPanel = Panel("Event Mod Panel", hud, false);
         GameObject hideButtons = Ui("Breach Buttons Hidden", hud, false);

@@ -263,6 +263,8 @@ public static partial class Scenes
     {
         DivineTree = Tree("Divine", 1, 2, 2f, (t, i) => (t, i) == (1, 0) ? Asset<DivineModifier>("Divine Tier 1 1 Divine Ground", ("modType", DivineModifier.ModType.Support),
             ("modSplit", DivineModifier.ModSplit.Shared), ("modifiers", new Modifier[] { Asset<DamageModifier>("Divine Ground Damage", ("damage", 2)) })) : null);
+        // The Divine's beams pick no targets: its tree has no target count.
+        DivineTree.initialModifiers.RemoveAll(m => m is TargetCountModifier);
         Divine = SpiritPrefab<AttackHandler, TargetingHandler, ProjectileHandler, DivineStatusSaver>("Divine", 6, TowerType.Divine, DivineCost, DivineTree, 1, null, (go, h) =>
         {
             var shared = Add<DivineSupportGroup>(h);
