@@ -643,9 +643,10 @@ public static partial class Scenes
         Transform h = hover.transform;
         Add<UpgradeHoverPanel>(Ui("Upgrade Hover", hud), ("panel", hover), ("icon", Add<Image>(Ui("Upgrade Hover Icon", h))),
             ("titleTmp", Text("Upgrade Hover Title", h, "")), ("costTmp", Text("Upgrade Hover Cost", h, "")), ("descTmp", Text("Upgrade Hover Description", h, "")));
-        // A stand for each spirit's default model, in spirit-id order, where the camera looks for a spirit picked in the bar.
+        // The preview's view, which it turns on while it shows a spirit, and a stand for each spirit's default model, in spirit-id order,
+        // where it looks for a spirit picked in the bar.
         GameObject camera = Obj("Spirit Preview Camera"), stands = Obj("Spirit Preview Stands");
-        Add<SpiritPreviewCamera>(camera, ("newObjTransform", Obj("Spirit Preview Point", camera.transform).transform),
+        Add<SpiritPreviewCamera>(camera, ("newObjTransform", Obj("Spirit Preview Point", camera.transform).transform), ("cameraGos", new[] { Obj("Spirit Preview View", camera.transform, false) }),
             ("defaultSpiritTransforms", SpiritPrefabs.Select(p => Obj(p.name + " Preview Stand", stands.transform).transform)));
     }
 
