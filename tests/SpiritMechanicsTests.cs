@@ -30,7 +30,7 @@ public class SpiritMechanicsTests
         s.Run("key StartWave", "wait 5");
         Assert.True(Damage(0, 0) > 0 && Damage(0, 0) % 4 == 0, "explosive damage " + Damage(0, 0));
         Assert.True(Damage(1, -1) > 0 && Damage(1, -1) % 12 == 0, "sniper damage " + Damage(1, -1));
-        Assert.NotEmpty(Object.FindObjectsOfType<ArtilleryMovement>(true).Where(m => m.hasBeenActivated));   // shells were lobbed
+        Assert.Contains(Object.FindObjectsOfType<ArtilleryMovement>(true), m => m.hasBeenActivated);   // shells were lobbed
         Assert.Empty(s.Errors);
     }
 
