@@ -39,6 +39,12 @@ public class WaveManager : MonoBehaviour
     /// </summary>
     bool breachModPending;
 
+    /// <summary>
+    /// The level that has ended (a victory, a skipped tutorial or a defeat): a wave of it that still
+    /// runs never ends. Endless mode after a victory plays another level.
+    /// </summary>
+    StageData endedLevel;
+
     void Awake()
     {
         if (I != null)
@@ -55,6 +61,7 @@ public class WaveManager : MonoBehaviour
     {
         EventWaveManager.I.onEventWaveStart += SetBreachPending;
         EventModHandler.I.onModApplied += ClearBreachPending;
+        GameEndHandler.I.onGameEnd += SetLevelEnded;
     }
 
     /// <summary>
@@ -113,6 +120,11 @@ public class WaveManager : MonoBehaviour
     /// </summary>
     void EndWave()
     {
+        if (selectedLevel == endedLevel)
+        {
+            return;
+        }
+
         waveHasStarted = false;
 
         bool isEndless = EndlessModeManager.I.isInEndlessMode;
@@ -211,10 +223,16 @@ public class WaveManager : MonoBehaviour
         breachModPending = false;
     }
 
+    void SetLevelEnded()
+    {
+        endedLevel = selectedLevel;
+    }
+
     void OnDestroy()
     {
         EnemyCollection.onNoEnemies -= EndWave;
         EventWaveManager.I.onEventWaveStart -= SetBreachPending;
         EventModHandler.I.onModApplied -= ClearBreachPending;
+        GameEndHandler.I.onGameEnd -= SetLevelEnded;
     }
 }

@@ -99,8 +99,13 @@ public class GameUiTests
         s.Run(steps);
         Assert.Contains("Skip Tutorial Text: SKIP THE TUTORIAL?", s.Run("screen"));
         Assert.DoesNotContain("Skip Tutorial Text", s.Run("click Cancel Skip Button", "wait 1", "screen"));
+        // Skipped while the last wave runs: that wave, ending later, wins the tutorial no second time.
+        s.Run("click Tutorial Next Button", "wait 1", "key PlaceBlessings", "click Hex[0,0,0]", "wait 1", "key SelectSpirit1", "click Hex[0,0,0]", "wait 1",
+            "key StartWave", "wait 8", "click Event Mod Card(Clone)", "wait 1", "key StartWave", "wait 3");
         s.Run(steps);
         Assert.Contains("Tutorial Complete Text: TUTORIAL COMPLETE", s.Run("click Skip Tutorial Button", "wait 2", "screen"));
+        s.Run("wait 20");
+        Assert.Equal(500, ES3.Load<PlayerProgData>("myPlayerProgress").currentExp);
         Assert.Empty(s.Errors);
     }
 
