@@ -56,11 +56,16 @@ public class SaveTests
         using (var second = new Session(data))
             second.Run("wait 2");   // the backup now holds level 2
         string file = Path.Combine(data, "SaveFile.es3");
-        File.WriteAllText(file, File.ReadAllText(file).Substring(0, 200));
+        File.WriteAllText(file, File.ReadAllText(file).Substring(0, 2000));   // the settings, first in the file, stay whole
+        SettingsManager.settingsData = null;   // as in a new run of the program
         using var third = new Session(data);
         Assert.Contains("Title: MAIN MENU", third.Run("wait 2", "screen"));
         Assert.NotEmpty(third.Errors);   // the persistent objects read the corrupt file at boot
         Assert.Equal(2, ES3.Load<PlayerProgData>("myPlayerProgress").currentLevel);
+        int errors = third.Errors.Count;
+        Assert.Contains("Title: MAIN MENU", third.Run("click Settings Button", "wait 2", "click Health Bars Toggle", "click Settings Back Button", "wait 2", "screen"));
+        Assert.False(ES3.Load<SettingsSaveData>("settingsSaveData").showHpBars);
+        Assert.Equal(errors, third.Errors.Count);
     }
 
     [Fact]

@@ -5,6 +5,8 @@
 // Resources.Load by that name, else a ScriptableObject is recreated from its values.
 // Loading a saved ScriptableObject refills an existing instance in place. That instance is the one
 // last saved or loaded under the key, else the asset of that name; without either a new one is made.
+// KeyExists and Load read the file from its start up to their key, so a key that stands before damage
+// in the file still loads; one after it throws.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -58,8 +60,9 @@ public static class ES3
     /// <summary>Throws if the file or the key is missing, or the file is corrupt.</summary>
     public static T Load<T>(string key)
     {
-        JObject file = ReadFile() ?? throw new FileNotFoundException("File \"" + FilePath() + "\" could not be found.");
-        if (!(file[key] is JObject entry))
+        if (!File.Exists(FilePath()))
+            throw new FileNotFoundException("File \"" + FilePath() + "\" could not be found.");
+        if (!(ReadEntry(key) is JObject entry))
             throw new KeyNotFoundException("Key \"" + key + "\" was not found in file \"" + FileName + "\".");
         Type type = TypeOf((string)entry["type"]) ?? typeof(T);
         JToken value = entry["value"];
@@ -88,7 +91,7 @@ public static class ES3
 
     public static T Load<T>(string key, T defaultValue) => KeyExists(key) ? Load<T>(key) : defaultValue;
 
-    public static bool KeyExists(string key) => ReadFile()?.ContainsKey(key) == true;
+    public static bool KeyExists(string key) => ReadEntry(key) != null;
 
     public static void DeleteKey(string key)
     {
@@ -120,6 +123,31 @@ public static class ES3
     }
 
     static JObject ReadFile() => File.Exists(FilePath()) ? JObject.Parse(File.ReadAllText(FilePath())) : null;
+
+    /// <summary>The key's entry, read from the file's start up to it; null without the file or the key.</summary>
+    static JToken ReadEntry(string key)
+    {
+        if (!File.Exists(FilePath()))
+            return null;
+        using (var reader = new JsonTextReader(new StreamReader(FilePath())))
+        {
+            if (!reader.Read() || reader.TokenType != JsonToken.StartObject)
+                throw new JsonReaderException("The file does not start with an object.");
+            while (true)
+            {
+                if (!reader.Read() || reader.TokenType != JsonToken.PropertyName && reader.TokenType != JsonToken.EndObject)
+                    throw new JsonReaderException("Unexpected end of file before key \"" + key + "\".");
+                if (reader.TokenType == JsonToken.EndObject)
+                    return null;
+                string name = (string)reader.Value;
+                if (!reader.Read())
+                    throw new JsonReaderException("Unexpected end of file in key \"" + name + "\".");
+                if (name == key)
+                    return JToken.ReadFrom(reader);
+                reader.Skip();
+            }
+        }
+    }
 
     static string TypeName(Type type) =>
         type.IsGenericType || type.IsArray ? type.AssemblyQualifiedName : type.FullName + ", " + type.Assembly.GetName().Name;
