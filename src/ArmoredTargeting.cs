@@ -36,7 +36,7 @@ public class ArmoredTargeting : TargetingMode
         }
         int maxArmor = armorValues.Max();
         // Always returns one enemy, whatever targetCount is.
-        if (lastTargetArmor == maxArmor && lastTarget != null && lastTarget.gameObject.activeSelf)
+        if (lastTargetArmor == maxArmor && lastTarget != null && lastTarget.gameObject.activeSelf && enemiesInRange.Contains(lastTarget))
         {
             enemies.Add(lastTarget);
             return enemies;
