@@ -19,6 +19,10 @@ public class AttackAllAfterXAttacks : TowerModifier, IUniqueModifier
         AttackAllAfterXAttacks oldMod = CheckForOldMod(mono);
         if (oldMod != null)
         {
+            if (oldMod.counter > 0 && oldMod.counter == oldMod.attackCount - 1)
+            {
+                oldMod.RemoveTargetCount();
+            }
             oldMod.attackCount = attackCount;
             oldMod.counter = 0;
             return;
