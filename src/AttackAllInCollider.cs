@@ -100,6 +100,10 @@ public class AttackAllInCollider : MonoBehaviour
         {
             return;
         }
+        if (!myTargetingHandler.canTargetFliers && trueEnemy.stats.isFlier)
+        {
+            return;
+        }
         if (!enemiesInCollider.Contains(trueEnemy))
         {
             enemiesInCollider.Add(trueEnemy);
@@ -123,8 +127,8 @@ public class AttackAllInCollider : MonoBehaviour
         {
             return;
         }
-        // Fliers are not decremented when this tower cannot target fliers. Entry does not check
-        // this, so such a flier stays listed until it dies or is disabled.
+        // Fliers are not decremented when this tower cannot target fliers. Entry skips such
+        // fliers as well, so they are never listed here.
         if(!myTargetingHandler.canTargetFliers && trueEnemy.stats.isFlier)
         {
             return;
