@@ -9,7 +9,6 @@ public class AttackAllInRange : Ability, IUniqueModifier
     public float timeBetweenAttacks;
     public float timeBetweenCasts;
     public int numberOfCasts;
-    private List<Enemy> myEnemyList= new List<Enemy>();
 
     public override bool Cast(List<Enemy> enemiesInRange, Vector3 origin, AbilityCaster parentCaster)
     {
@@ -33,7 +32,7 @@ public class AttackAllInRange : Ability, IUniqueModifier
     {
         // Targets are copied so later changes to the caller's list do not alter the running
         // attack.
-        myEnemyList.Clear();
+        List<Enemy> myEnemyList = new List<Enemy>();
         for (int i = 0; i < enemies.Count; i++)
         {
             myEnemyList.Add(enemies[i]);
