@@ -28,34 +28,34 @@ public class AttackHandler : MonoBehaviour
     {
         // Looks on this object first, then on parents, so the handler can sit on a child of the
         // tower.
-        if (rangeHandler is null)
+        if (rangeHandler == null)
             rangeHandler = GetComponent<RangeHandler>();
 
-        if (targetingHandler is null)
+        if (targetingHandler == null)
             targetingHandler = GetComponent<TargetingHandler>();
 
-        if (projectileHandler is null)
+        if (projectileHandler == null)
             projectileHandler = GetComponent<ProjectileHandler>();
 
-        if (attackSpeedGroup is null)
+        if (attackSpeedGroup == null)
             attackSpeedGroup = GetComponent<AttackSpeedGroup>();
 
-        if (towerAudio is null)
+        if (towerAudio == null)
             towerAudio = GetComponent<TowerAudio>();
 
-        if (rangeHandler is null)
+        if (rangeHandler == null)
             rangeHandler = GetComponentInParent<RangeHandler>();
 
-        if (targetingHandler is null)
+        if (targetingHandler == null)
             targetingHandler = GetComponentInParent<TargetingHandler>();
 
-        if (projectileHandler is null)
+        if (projectileHandler == null)
             projectileHandler = GetComponentInParent<ProjectileHandler>();
 
-        if (attackSpeedGroup is null)
+        if (attackSpeedGroup == null)
             attackSpeedGroup = GetComponentInParent<AttackSpeedGroup>();
 
-        if (towerAudio is null)
+        if (towerAudio == null)
             towerAudio = GetComponentInParent<TowerAudio>();
 
         SetListeners();

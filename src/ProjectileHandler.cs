@@ -62,7 +62,7 @@ public class ProjectileHandler : MonoBehaviour
 
         // If no AoEGroup is on this object, the search widens to the parents. GetAoe then needs a
         // non-null group.
-        if (aoeGroup is null)
+        if (aoeGroup == null)
         {
             aoeGroup = GetComponentInParent<AoEGroup>();
         }
