@@ -120,7 +120,9 @@ public class BaneManager : MonoBehaviour, IDamageTracker
     private void HandleIsolatedDamage(Enemy enemy)
     {
         // Needs the enemy to hold stored damage; an enemy under continuous damage but never cursed
-        // throws here.
+        // is skipped here.
+        if (!storedDamage.ContainsKey(enemy))
+            return;
         var damage = (int)(storedDamage[enemy]);
         liveVfx.Play(enemy.colliderModel.center);
         
