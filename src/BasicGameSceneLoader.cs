@@ -33,7 +33,8 @@ public static class BasicGameSceneLoader
         var levelLoader = GameObject.FindGameObjectWithTag("Save and Load").GetComponent<LevelLoader>();
 
         // load a saved game
-        if(loadSaved && LevelSelector.I.selectedLevel.saveData.isInProgress)
+        bool loadedSave = loadSaved && LevelSelector.I.selectedLevel.saveData.isInProgress;
+        if(loadedSave)
         {
             levelLoader.LoadSavedLevel(LevelSelector.I.selectedLevel);
         }
@@ -46,7 +47,7 @@ public static class BasicGameSceneLoader
         ProgressionManager.I.mapCompletionHandler.SetSelectedMap(LevelSelector.I.selectedLevel.myMapProgData, LevelSelector.I.selectedLevel.myChapterProgData);
 
         // only apply event modifiers if we're going into a new game
-        if(!loadSaved)
+        if(!loadedSave)
         {
             levelLoader.ApplyDifficultyModifiers(LevelSelector.I.difficultyModifiers);
         }
