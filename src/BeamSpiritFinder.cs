@@ -58,8 +58,7 @@ public class BeamSpiritFinder : MonoBehaviour
     bool BeamHasPassed()
     {
         float angle = DetermineAngle();
-        // Uses angleIndex before InitializeAngleIndex could have left it at -1 if the closest tile
-        // is not a neighbour.
+        // Relies on InitializeAngleIndex having set angleIndex to a valid neighbour index.
         float arrayAngle = arrayToCheck[angleIndex];
 
         angleTest = angle;
@@ -112,7 +111,23 @@ public class BeamSpiritFinder : MonoBehaviour
         thisTile = HexTile.GetClosestTileFrom(transform.position, false, false);
         // IndexOf returns -1 when the nearest tile is not in the neighbour list.
         angleIndex = tiles.IndexOf(thisTile);
+        if (angleIndex < 0)
+        {
+            angleIndex = ClosestNeighbourIndex();
+            thisTile = tiles[angleIndex];
+        }
         arrayToCheck = anglesClockwise;
+    }
+
+    private int ClosestNeighbourIndex()
+    {
+        int best = 0;
+        for (int i = 1; i < tiles.Count; i++)
+        {
+            if ((tiles[i].transform.position - transform.position).sqrMagnitude <
+                (tiles[best].transform.position - transform.position).sqrMagnitude) best = i;
+        }
+        return best;
     }
 
     private void SetSupportHandler()
