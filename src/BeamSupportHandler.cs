@@ -91,9 +91,8 @@ public class BeamSupportHandler : MonoBehaviour
             myTiles.Remove(myTile);
             for (int i = 0; i < myTiles.Count; i++)
             {
-                // No duplicate check here, so a tower near both the beam and this tower is listed
-                // twice and gets the shared modifiers twice.
-                if (myTiles[i].buildingTile != null) supportedSpirits.Add(myTiles[i].buildingTile);
+                // A tower near both the beam and this tower is listed once.
+                if (myTiles[i].buildingTile != null && !supportedSpirits.Contains(myTiles[i].buildingTile)) supportedSpirits.Add(myTiles[i].buildingTile);
             }
         }
 
