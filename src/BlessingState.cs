@@ -24,6 +24,7 @@ public class BlessingState : IInputState
                 // A click on a built tile is passed on to the selecting state.
                 InputStateManager.SwitchStateTo(InputStateManager.selectingState);
                 InputStateManager.currentState.ClickAction(tile);
+                return;
             }
             if (tile.isInactive || tile.terrainData.blessable == false) { return; }
             if (!PathChecker.I.PathsAreValid(tile))
