@@ -30,11 +30,14 @@ public class BulletStorm : Ability, IUniqueModifier
         {
             GetGroups(parentCaster);
         }
-        upgradeHandler.ApplyModifier(rangeToAdd);
-        upgradeHandler.ApplyModifier(targetsToAdd);
-        if(attackSpeedToAdd != null)
+        if(removeCo == null)
         {
-            upgradeHandler.ApplyModifier(attackSpeedToAdd);
+            upgradeHandler.ApplyModifier(rangeToAdd);
+            upgradeHandler.ApplyModifier(targetsToAdd);
+            if(attackSpeedToAdd != null)
+            {
+                upgradeHandler.ApplyModifier(attackSpeedToAdd);
+            }
         }
         projHandler.onlyTriggerOnTarget = true;
         // The cooldown is stopped so the max-speed phase is not cut short by it.
@@ -46,13 +49,13 @@ public class BulletStorm : Ability, IUniqueModifier
         {
             onHitHandler.ignoresArmor = true;
         }
-        if(listenForKills)
+        if(listenForKills && removeCo == null)
         {
             onHitHandler.onKill += IncrementDamage;
         }
         atk.BeginMaxSpeed();
-        // Recasting while active restarts the timer instead of ending early, but modifiers are
-        // applied again.
+        // Recasting while active restarts the timer instead of ending early; modifiers are
+        // applied only once.
         if(removeCo != null)
         {
             atk.StopCoroutine(removeCo);
@@ -82,6 +85,7 @@ public class BulletStorm : Ability, IUniqueModifier
         {
             onHitHandler.onKill -= IncrementDamage;
         }
+        removeCo = null;
         atk.BeginCooldown();
     }
     private void IncrementDamage(Enemy e)
