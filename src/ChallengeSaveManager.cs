@@ -73,6 +73,7 @@ public class ChallengeSaveManager : MonoBehaviour
     public void SetupCollections()
     {
         challenges.Clear();
+        freeSaves.Clear();
         saveDataDict = new Dictionary<int, ShrineSaveData>();
         for (int i = 0; i < saveDataList.Count; i++)
         {
