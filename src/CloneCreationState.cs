@@ -119,10 +119,16 @@ public class CloneCreationState : IInputState
             return;
         }
 
-        var r = Random.Range(0, validTiles.Count);
+        var freeTiles = validTiles.FindAll(t => t.buildingTile == null);
 
-        var tile = validTiles[r];
+        while(cloneHandler.clones.Count < cloneHandler.cloneCt && freeTiles.Count > 0)
+        {
+            var r = Random.Range(0, freeTiles.Count);
 
-        cloneHandler.HandleCloneTileSelection(tile);
+            var tile = freeTiles[r];
+            freeTiles.RemoveAt(r);
+
+            cloneHandler.HandleCloneTileSelection(tile);
+        }
     }
 }
