@@ -175,9 +175,9 @@ public class CrowdControlHandler
     public void Reset()
     {
         stunTime = 0;
-        // RemoveSlow divides speedMultiplier unconditionally, so calling Reset with no active slow
-        // still divides by (1 - slowPercent).
-        RemoveSlow();
+        // RemoveSlow divides speedMultiplier unconditionally, so it is only called while a slow is active.
+        if (isSlowed)
+            RemoveSlow();
         slowTime = 0;
         isBeingDisplaced = false;
         myEnemyStats = null;
