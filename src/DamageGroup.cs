@@ -258,6 +258,10 @@ public class DamageGroup : ModifierGroup
         {
             multiModifiers.Remove(multiplierMod);
             conditionalMultis.Remove(multiplierMod);
+            if (mod is IRestrictedFloat restrictedMod)
+            {
+                restrictedMultis.Remove(restrictedMod);
+            }
         }
         else if (mod is ReducedDamageMultiplier reducedMultiplierMod)
         {
