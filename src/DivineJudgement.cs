@@ -86,8 +86,8 @@ public class DivineJudgement : Ability
             {
                 devIndex = 0;
             }
-            float xDev = xDeviations[devIndeces[devIndex]];
-            float zDev = zDeviations[devIndeces[devIndex]];
+            float xDev = devIndeces.Count > 0 ? xDeviations[devIndeces[devIndex]] : 0f;
+            float zDev = devIndeces.Count > 0 ? zDeviations[devIndeces[devIndex]] : 0f;
             var pos = new Vector3(basePos.x + xDev, 0, basePos.z + zDev);
 
             var vfx = vfxPrefab.Play(pos, 0f);
@@ -122,8 +122,8 @@ public class DivineJudgement : Ability
             {
                 devIndex = 0;
             }
-            float xDev = xDeviations[devIndeces[devIndex]];
-            float zDev = zDeviations[devIndeces[devIndex]];
+            float xDev = devIndeces.Count > 0 ? xDeviations[devIndeces[devIndex]] : 0f;
+            float zDev = devIndeces.Count > 0 ? zDeviations[devIndeces[devIndex]] : 0f;
             eList.Clear();
             AreaOfEffect.GetEnemiesIn(new Vector3(basePos.x + xDev, 0, basePos.z + zDev), aoeRadius, eList, includeFliers: true);
 
