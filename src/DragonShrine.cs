@@ -116,6 +116,13 @@ public class DragonShrine : ShrineScriptable
     {
         myTile = HexGrid.inst.TileAt(myTileIndex);
         dragonHasSpawned = false;
+        prideStatus.dragonHasSpawned = false;
+        for (int i = 0; i < prideStatus.tileData.Count; i++)
+        {
+            prideStatus.tileData[i].eggIsConsumed = false;
+            prideStatus.tileData[i].soulsConsumed = 0;
+            prideStatus.tileData[i].soulsStored = 0;
+        }
 
         ModifyBlessingCosts();
         ResetEggs();

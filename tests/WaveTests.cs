@@ -292,6 +292,8 @@ public class WaveTests
                     Waves(s, 1);
                     Assert.InRange(ResourceManager.I.souls.Count, 0, 49);   // fewer than a Forest costs
                     Assert.Equal(("Dragon", 0), (SpiritLevel.Spirit(0, 0)?.spiritName, SpiritLevel.Spirit(0, 0)?.SoulCost));
+                    s.Run("key EnterEscMenu", "click Esc Restart Button", "wait 1");
+                    Assert.False(((PrideStatus)shrine.GetShrineStatus()).dragonHasSpawned);   // a restart saves no dragon, so it can rise again
                     break;
                 case LuringShrine _:   // it stands off the fliers' straight line, and a flier's route passes over it
                     HexTile spawn = LureManager.I.flierPaths.Single().spawnPoint, home = HexGrid.inst.homeBaseTile;
