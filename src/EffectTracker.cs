@@ -98,7 +98,7 @@ public class EffectTracker : MonoBehaviour
 
     private void ClearEffects()
     {
-        for (int i = 0; i < activeEffects.Count; i++)
+        for (int i = activeEffects.Count - 1; i >= 0; i--)
         {
             activeEffects[i].RemoveEffect();
         }
