@@ -94,7 +94,7 @@ public class Enemy : PooledMonoBehaviour
 
     IEnumerator DelayedDisable()
     {
-        float duration = enemyAnimator.HandleDeathAnimation();
+        float duration = enemyAnimator != null ? enemyAnimator.HandleDeathAnimation() : 0f;
         yield return new WaitForSeconds(duration);
         gameObject.SetActive(false);
     }
