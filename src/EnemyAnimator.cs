@@ -76,9 +76,10 @@ public class EnemyAnimator : MonoBehaviour
 
         LeanTween.moveLocal(gameObject, Vector3.zero, 0.5f).setEaseInCubic();
         animator.SetTrigger(dieHash);
-        // Reads the state that is current before the Die trigger takes effect, so the length may
-        // belong to the previous clip.
-        float animTime = animator.GetCurrentAnimatorStateInfo(0).length + deathAnimOffset;
+        // Applies the Die trigger at once so the length is read from the death state.
+        animator.Update(0f);
+        AnimatorStateInfo dieState = animator.IsInTransition(0) ? animator.GetNextAnimatorStateInfo(0) : animator.GetCurrentAnimatorStateInfo(0);
+        float animTime = dieState.length + deathAnimOffset;
         StartCoroutine(GoUnderground(animTime));
 
         // The extra second gives callers time for the 0.5 second underground move that follows.

@@ -264,6 +264,19 @@ namespace UnityEngine
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer)
             => new AnimatorStateInfo { length = current?.length ?? 0f };
+        // States switch at once here, so there is never a transition or a next state.
+        public bool IsInTransition(int layer) => false;
+        public AnimatorStateInfo GetNextAnimatorStateInfo(int layer) => default;
+
+        /// <summary>Evaluates the animator now: moves the current clip on by deltaTime.</summary>
+        public void Update(float deltaTime)
+        {
+            if (current == null)
+                return;
+            float from = clipTime;
+            clipTime += deltaTime * speed;
+            Fire(from, clipTime);
+        }
 
         void Fire(float from, float to)
         {
@@ -291,11 +304,8 @@ namespace UnityEngine
                 return;
             }
             wasLive = live;
-            if (!live || current == null)
-                return;
-            float from = clipTime;
-            clipTime += dt * speed;
-            Fire(from, clipTime);
+            if (live)
+                Update(dt);
         }
 
         internal static void TickAll(float dt)
