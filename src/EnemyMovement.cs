@@ -112,9 +112,13 @@ public class EnemyMovement : MonoBehaviour
 
     public void FindNewPath(HexTile start)
     {
-        List<Vector3> newPath = Pathfinder.ToVector(Pathfinder.FindPathFrom(start, HexGrid.inst.homeBaseTile, isFlier));
+        List<HexTile> tilePath = Pathfinder.FindPathFrom(start, HexGrid.inst.homeBaseTile, isFlier);
+        List<Vector3> newPath = tilePath != null ? Pathfinder.ToVector(tilePath) : null;
         if (newPath == null)
+        {
             Debug.LogError("Error: New path is invalid!");
+            return;
+        }
 
         path = newPath;
         GetTargetPosition();
