@@ -72,7 +72,7 @@ public class EnemyMovement : MonoBehaviour
             // Remaining distance is estimated from the points left, using 8.66 per point.
             distToBase = distToNextPoint + (8.66f * path.Count - 1);
 
-            if (distToNextPoint < 0.001f)
+            if (distToNextPoint < 0.001f && path.Count > 0)
             {
                 // The reached point is dropped so path[0] always holds the current target.
                 path.RemoveAt(0); 
@@ -98,8 +98,12 @@ public class EnemyMovement : MonoBehaviour
         if (health.isDead)
             return;
 
+        // With no point left the enemy holds its place.
         if (path.Count == 0)
+        {
+            target = transform.position;
             return;
+        }
 
         target = path[0];
         onNewTarget?.Invoke(target);

@@ -25,9 +25,9 @@ public class EnemySpawner : MonoBehaviour
         e.gameObject.transform.position = transform.position;
 
         if (isFlier)
-            e.movement.path = new List<Vector3>(flierPath.pathVector);
+            e.movement.path = flierPath.pathVector != null ? new List<Vector3>(flierPath.pathVector) : new List<Vector3>();
         else
-            e.movement.path = new List<Vector3>(runnerPath.pathVector);
+            e.movement.path = runnerPath.pathVector != null ? new List<Vector3>(runnerPath.pathVector) : new List<Vector3>();
 
         e.movement.mySpawnContainer = myContainer;
 

@@ -24,7 +24,7 @@ public class GlobalEnemySpawner : MonoBehaviour
     {
         Enemy enemy = enemyPf.Get<Enemy>();
         enemy.gameObject.transform.position = pos;
-        enemy.movement.path = new List<Vector3>(path);
+        enemy.movement.path = path != null ? new List<Vector3>(path) : new List<Vector3>();
         EnemyStatSetter.I.SetStats(enemy, enemyStats);
         return enemy;
     }
