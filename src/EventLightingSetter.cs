@@ -14,9 +14,10 @@ public class EventLightingSetter : EventSwitcher
     public float transitionSpeed = 3;
 
     /// <summary>
-    /// Only the colour fade is tracked, so a new switch stops the previous colour fade.
+    /// The colour fade is tracked here, so a new switch stops the previous colour fade.
     /// </summary>
     Coroutine myCoroutine = null;
+    Coroutine intensityCoroutine = null;
 
     public void Awake()
     {
@@ -58,7 +59,11 @@ public class EventLightingSetter : EventSwitcher
     IEnumerator SetColor(Color newColor, float newIntensity)
     {
         // The intensity fade runs in its own coroutine, which is not stored in myCoroutine.
-        StartCoroutine(SetIntensity(newIntensity));
+        if (intensityCoroutine != null)
+        {
+            StopCoroutine(intensityCoroutine);
+        }
+        intensityCoroutine = StartCoroutine(SetIntensity(newIntensity));
         // Each frame covers a fraction of the remaining gap. At 60 fps with speed 3 that is 5%, so
         // the colour approaches the target gradually.
         while (myLight.color != newColor)
