@@ -174,8 +174,12 @@ public class GameStatTracker : MonoBehaviour
             statName = I2.Loc.LocalizationManager.GetTranslation("UI.ENDGAMESTATS.BESTSPIRIT", localizeParametersRTL: true),
         };
 
-        // damageTrackers must not be empty. Because the comparison uses <=, a tie picks the later
+        // An empty damageTrackers list returns null. Because the comparison uses <=, a tie picks the later
         // tracker.
+        if (damageTrackers.Count == 0)
+        {
+            return null;
+        }
         TowerDamageTracker bestDamageTracker = damageTrackers[0];
         for (int i = 1; i < damageTrackers.Count; i++)
         {
