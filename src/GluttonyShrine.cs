@@ -382,7 +382,7 @@ public class GluttonyShrine : ShrineScriptable
     }
     private void OnDestroy()
     {
-        EventWaveManager.I.onEventWaveEnd -= AttemptSoulConsumption;
+        WaveManager.I.onPreEndWave -= AttemptSoulConsumption;
         TilePainter.I.onBuildingPainted -= RecalibrateAdjacentSpirits;
 
         TowerSeller.I.onSellTower -= RecalibrateAdjacentSpirits;
