@@ -35,6 +35,7 @@ public class GluttonyVisualizer : MonoBehaviour
         CheckSacrificeStatus();
         // Removed again in OnDestroy; without that the handler would keep running against a
         // destroyed visualizer.
+        ResourceManager.I.souls.OnChange -= CheckSacrificeStatus;
         ResourceManager.I.souls.OnChange += CheckSacrificeStatus;
     }
     public void RecalibrateCosts()
