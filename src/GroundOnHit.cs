@@ -9,13 +9,15 @@ public class GroundOnHit : OnHitModifier
     /// </summary>
     public float cooldown;
     bool ready = true;
+    float readyTime;
 
     public override void HandleHit(Enemy enemy)
     {
-        if (ready)
+        if (ready || Time.time >= readyTime)
         {
             Grounder.I.GroundFlier(enemy);
             ready = false;
+            readyTime = Time.time + cooldown;
             onHitGroup.StartCoroutine(Cooldown());
         }
     }
@@ -23,7 +25,9 @@ public class GroundOnHit : OnHitModifier
     IEnumerator Cooldown()
     {
         yield return new WaitForSeconds(cooldown);
-        ready = true;
+        // A later grounding has started a new cooldown, which this one must not cut short.
+        if (Time.time >= readyTime)
+            ready = true;
     }
 
     private void OnEnable()
