@@ -74,6 +74,7 @@ public class HGCenterSpirit : MonoBehaviour
             spiritObjs[i].SetActive(false);
         }
         runeCtObj.SetActive(true);
+        playerStatsObj.SetActive(true);
         isSelected = false;
 
         // Materials are reset only when a spirit was chosen.

@@ -28,6 +28,7 @@ public class MenuJobsTests
         Assert.Contains("Left Path Unsealed Text: UNSEALED", s.Run("click Unseal Button", "wait 1", "screen"));
         Assert.False(ES3.Load<SpiritProgData>("ForestSpiritProgData").t4LeftSealed);
         Assert.Contains("HG Rune Count: 0", s.Run("click Unsealer Back Button", "wait 1", "screen"));
+        Assert.True(Find("HG Player Stats"));   // hidden while a spirit was chosen, shown again on Back
         Assert.Equal(new[] { "HG Hover", "HG Select", "HG Upgrade Select", "HG Unseal" }, MasterAudio.PlayedSounds);
 
         s.Run("click Hallowed Back Button", "wait 2");
