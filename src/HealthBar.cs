@@ -41,6 +41,7 @@ public class HealthBar : MonoBehaviour
     WaitForSeconds armorCheckWait = new WaitForSeconds(0.25f);
 
     Coroutine listenerCo;
+    Coroutine checkCo;
 
     void Awake()
     {
@@ -59,7 +60,7 @@ public class HealthBar : MonoBehaviour
         SetBarVisibility();
 
         // Armour is polled every 0.25 seconds, not every frame.
-        StartCoroutine(CheckLoop());
+        checkCo = StartCoroutine(CheckLoop());
     }
 
     void SetHashes()
@@ -79,6 +80,8 @@ public class HealthBar : MonoBehaviour
         if (listenerCo != null)
             StopCoroutine(listenerCo);
         listenerCo = StartCoroutine(SetListeners());
+        if (checkCo != null)
+            checkCo = StartCoroutine(CheckLoop());
         // On the first enable Awake has already run, but the parent can still be missing, so skip
         // the triggers.
         if (enemy == null)
