@@ -226,6 +226,9 @@ public class KeyboardInput : MonoBehaviour
 		controls.Keyboard.ToggleFastForward.performed -= ToggleFF;
 		controls.Keyboard.StartWave.performed -= StartWave;
 
+		controls.Keyboard.OpenUpgradeTree.performed -= OpenTreePanel;
+		controls.Keyboard.OpenUpgradeTree.performed -= OpenUpgradeTree;
+
 		controls.Keyboard.SelectSpirit1.performed -= SelectSpirit;
 		controls.Keyboard.SelectSpirit2.performed -= SelectSpirit;
 		controls.Keyboard.SelectSpirit3.performed -= SelectSpirit;
