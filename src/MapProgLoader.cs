@@ -17,7 +17,7 @@ public class MapProgLoader : MonoBehaviour
 
         // Make a new copy of the reference bool list to pick up any new values, then copy the saved values over it
         var newList = new System.Collections.Generic.List<bool>(refData.diabloModCompletion);
-        for (int i = 0; i < data.diabloModCompletion.Count; i++)
+        for (int i = 0; i < data.diabloModCompletion.Count && i < newList.Count; i++)
         {
             newList[i] = data.diabloModCompletion[i];
         }

@@ -77,7 +77,7 @@ public class SaveTests
             data = first.DataPath;
             first.Run("wait 2");
         }
-        // A save from before the updates: a map with 10 chaos orbs, another with one modifier, the old dojo run.
+        // A save from before the updates: a map with 10 chaos orbs, another with one modifier and one since taken out, the old dojo run.
         var map1 = ES3.Load<MapProgData>("Map1ProgData");
         map1.impCompleted = map1.marauderCompleted = map1.baronCompleted = map1.diabloCompleted = true;
         for (int i = 0; i < 6; i++)
@@ -85,6 +85,7 @@ public class SaveTests
         ES3.Save("Map1ProgData", map1);
         var tutorial = ES3.Load<MapProgData>("TutorialProgData");
         tutorial.diabloModCompletion[2] = true;
+        tutorial.diabloModCompletion.Add(true);
         ES3.Save("TutorialProgData", tutorial);
         ES3.Save("Map13SaveData", 1);
         ES3.DeleteKey("anarchyHasPatched");
@@ -100,6 +101,7 @@ public class SaveTests
             Assert.False(ES3.KeyExists("Map13SaveData"));
             Assert.True(Achieved("Diablo Difficulty") && Achieved("Diablo Mod") && Achieved("1 Orbs"));
             Assert.False(Achieved("Anarchy Any") || Achieved("10 Orbs"));
+            Assert.Empty(second.Errors);
         }
         ES3.Save("Map13SaveData", 1);
         using var third = new Session(data);
