@@ -99,6 +99,12 @@ public class MegaDamageSupport : TowerModifier, IUniqueModifier
     /// </summary>
     void GetSpirits()
     {
+        if (rangeGroup == null)
+        {
+            TilePainter.I.onBuildingPainted -= GetSpirits;
+            return;
+        }
+
         List<HexTile> tilesInRange = HexGrid.inst.TilesInRange(myTile, rangeGroup.finalValue);
         // The tower's own tile is excluded so it does not buff itself.
         tilesInRange.Remove(myTile);
