@@ -27,7 +27,7 @@ public class MoveablePanel : MonoBehaviour
 
     Coroutine animCo;
 
-    WaitForSeconds waitTime;
+    float waitTime;
 
     void Awake()
     {
@@ -38,7 +38,7 @@ public class MoveablePanel : MonoBehaviour
             Debug.LogError("Error: You forgot to add a canvasgroup to " + gameObject.name);
         }
         // Cached once, so later tweenTime changes do not alter the wait.
-        waitTime = new WaitForSeconds(tweenTime);
+        waitTime = tweenTime;
     }
 
     public void AnimateIn()
@@ -86,7 +86,7 @@ public class MoveablePanel : MonoBehaviour
         LeanTween.move(rt, pos, tweenTime).setEase(tweenType).setIgnoreTimeScale(true);
 
         // After the move finishes the panel is disabled on exit, or kept active on entry.
-        yield return waitTime;
+        yield return new WaitForSecondsRealtime(waitTime);
 
         if (disableOnExit)
             gameObject.SetActive(setActive);

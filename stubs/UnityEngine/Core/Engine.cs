@@ -455,6 +455,23 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) => this.seconds = seconds;
     }
 
+    /// <summary>Waits in real seconds, so a zero time scale does not hold it: a nested routine
+    /// that waits a frame at a time until then.</summary>
+    public class WaitForSecondsRealtime : IEnumerator
+    {
+        readonly float seconds;
+        float until = -1f;
+        public WaitForSecondsRealtime(float time) => seconds = time;
+        public object Current => null;
+        public bool MoveNext()
+        {
+            if (until < 0f)
+                until = Time.realtimeSinceStartup + seconds;
+            return Time.realtimeSinceStartup < until - 1e-5f;
+        }
+        public void Reset() => until = -1f;
+    }
+
     public sealed class WaitForFixedUpdate : YieldInstruction { }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
