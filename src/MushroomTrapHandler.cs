@@ -252,6 +252,10 @@ public class MushroomTrapHandler : MonoBehaviour
             // again.
             currentTrapIndex++; //So we don't fire again
 
+            if(currentTrapIndex >= trapCount)
+
+                return;
+
 
 
             // With traps still owed and no free tile left, the rest is planted on the tower's own
@@ -404,13 +408,23 @@ public class MushroomTrapHandler : MonoBehaviour
 
 
 
-        // No free tile means the trap is built on parentTile and marked invalid instead of opening
+        // No free tile means the owed traps are built on parentTile and marked invalid instead of opening
         // the picker.
         if (traps.Count < trapCount && MushroomTrapState.GetAvailableTileCount(parentTile, trapRange) == 0)
 
         {
 
-            CreateInvalidTrap();
+            while (traps.Count < trapCount)
+
+            {
+
+                currentTrapIndex = traps.Count;
+
+                CreateInvalidTrap();
+
+            }
+
+            InputStateManager.resettable = true;
 
             return;
 

@@ -95,6 +95,10 @@ public class SpiritMoreTests
         s.Run("click Hex[-1,1,0]", "wait 0.5");
         MushroomTrap trap = traps.traps.Single();
         Assert.Same(Tile(-1, 1), trap.myTile);
+        s.Run("click Hex[0,0,0]", "key MoveSpiritAccessory", "click Hex[1,-1,0]", "wait 0.5");
+        Assert.Same(Tile(1, -1), trap.myTile);
+        Assert.True(GameObject.Find("Upgrade Panel Body"));   // moving the last trap hands back to the spirit's upgrades
+        s.Run("key MoveSpiritAccessory", "click Hex[-1,1,0]", "wait 0.5");
 
         s.Run("key StartWave");
         for (int i = 0; i < 300 && trap.sporeGenerator.sporeCount > 0; i++)
