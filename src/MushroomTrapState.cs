@@ -76,6 +76,10 @@ public class MushroomTrapState : IInputState
 
         HighlightAvailableTiles();
 
+        // With no free tile the state has already been reset and exited.
+        if(trapHandler == null)
+            return;
+
         CanvasPanelManager.I.botCenPanel.FillPanelDesc("UI.TOOLTIPS.TRAPMOVEMENT", 0f, true);
 
         CanvasPanelManager.I.spiritPanel.AnimateOut();
