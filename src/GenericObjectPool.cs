@@ -18,6 +18,7 @@ public abstract class GenericObjectPool<T> : MonoBehaviour where T : Component
         if(I != null)
         {
             Destroy(gameObject);
+            return;
         }
         I = this;
     }

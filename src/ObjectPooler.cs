@@ -24,6 +24,7 @@ public class ObjectPooler : MonoBehaviour
         if (I != null)
         {
             Destroy(gameObject);
+            return;
         }
         I = this;
     }

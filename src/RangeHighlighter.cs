@@ -16,6 +16,7 @@ public class RangeHighlighter : MonoBehaviour
     {
         if (I != null) {
             Destroy(this.gameObject);
+            return;
         }
 
         I = this;
