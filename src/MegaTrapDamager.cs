@@ -120,7 +120,7 @@ public class MegaTrapDamager : TrapDamager
             for (int onHitIndex = 0; onHitIndex < onHitGroup.modifiers.Count; onHitIndex++)
             {
                 // On-hit effects stop as soon as the enemy dies, even partway through the list.
-                if (!enemies[i].health.isDead)
+                if (!enemies[i].health.isDead && onHitGroup.modifiers[onHitIndex].ConditionalsFullfilled(enemies[i]))
                 {
                     onHitGroup.modifiers[onHitIndex].HandleHit(enemies[i]);
                 }

@@ -125,12 +125,11 @@ public class OnHitHandler : MonoBehaviour
             {
                 return;
             }
-            for (int j = 0; j < onHitGroup.modifiers[i].conditionals.Count; j++)
+            // Every conditional must hold for HandleHit to get the enemy.
+            if (onHitGroup.modifiers[i].ConditionalsFullfilled(enemy))
             {
-                // The conditional results are discarded here; HandleHit gets the enemy either way.
-                onHitGroup.modifiers[i].conditionals[j].ConditionFulfilled(enemy);
+                onHitGroup.modifiers[i].HandleHit(enemy);
             }
-            onHitGroup.modifiers[i].HandleHit(enemy);
         }
     }
     List<Enemy> enemyHitList = new List<Enemy>();

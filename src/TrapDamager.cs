@@ -122,7 +122,7 @@ public class TrapDamager : MonoBehaviour
             {
                 // Checked per modifier because an earlier modifier or the damage itself can kill
                 // the enemy.
-                if (!enemies[i].health.isDead)
+                if (!enemies[i].health.isDead && onHitGroup.modifiers[j].ConditionalsFullfilled(enemies[i]))
                     onHitGroup.modifiers[j].HandleHit(enemies[i]);
             }
             hitVfx.Play(enemies[i].colliderModel.center);
