@@ -28,7 +28,7 @@ public class Pathfinder : MonoBehaviour
             {
                 if (openSet[i].FCost < currentHex.FCost || openSet[i].FCost == currentHex.FCost)
                 {
-                    if (openSet[i].HCost < currentHex.HCost)
+                    if (openSet[i].FCost < currentHex.FCost || openSet[i].HCost < currentHex.HCost)
                     {
                         currentHex = openSet[i];
                     }
