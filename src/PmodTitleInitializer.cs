@@ -559,26 +559,50 @@ public class PmodTitleInitializer : ScriptableObject
         // Check for a reward eventmod that follows
         else if (secondaryMod is GetSoulsEventMod)
         {
-            switch (primarySelection.selectedElements[0])
+            if (primarySelection.upgradeMode == UpgradeElementTier.UpgradeMode.SetMultipleEquivalent)
             {
-                case ElementType.Fire:
-                    secondarySelection = soulsAndFireUp1; break;
-                case ElementType.Lightning:
-                    secondarySelection = soulsAndLightningUp1; break;
-                case ElementType.Wind:
-                    secondarySelection = soulsAndWindUp1; break;
+                if (primarySelection.selectedElements.Contains(ElementType.Fire) && primarySelection.selectedElements.Contains(ElementType.Lightning))
+                    secondarySelection = soulsAndFireLightningUp;
+                else if (primarySelection.selectedElements.Contains(ElementType.Fire) && primarySelection.selectedElements.Contains(ElementType.Wind))
+                    secondarySelection = soulsAndFireWindUp;
+                else if (primarySelection.selectedElements.Contains(ElementType.Lightning) && primarySelection.selectedElements.Contains(ElementType.Wind))
+                    secondarySelection = soulsAndLightningWindUp;
+            }
+            else
+            {
+                switch (primarySelection.selectedElements[0])
+                {
+                    case ElementType.Fire:
+                        secondarySelection = primarySelection.tierUpCount == 2 ? soulsAndFireUp2 : soulsAndFireUp1; break;
+                    case ElementType.Lightning:
+                        secondarySelection = primarySelection.tierUpCount == 2 ? soulsAndLightningUp2 : soulsAndLightningUp1; break;
+                    case ElementType.Wind:
+                        secondarySelection = primarySelection.tierUpCount == 2 ? soulsAndWindUp2 : soulsAndWindUp1; break;
+                }
             }
         }
         else if (secondaryMod is GetBlessingsEventMod)
         {
-            switch (primarySelection.selectedElements[0])
+            if (primarySelection.upgradeMode == UpgradeElementTier.UpgradeMode.SetMultipleEquivalent)
             {
-                case ElementType.Fire:
-                    secondarySelection = blessingsAndFireUp1; break;
-                case ElementType.Lightning:
-                    secondarySelection = blessingsAndLightningUp1; break;
-                case ElementType.Wind:
-                    secondarySelection = blessingsAndWindUp1; break;
+                if (primarySelection.selectedElements.Contains(ElementType.Fire) && primarySelection.selectedElements.Contains(ElementType.Lightning))
+                    secondarySelection = blessingsAndFireLightningUp;
+                else if (primarySelection.selectedElements.Contains(ElementType.Fire) && primarySelection.selectedElements.Contains(ElementType.Wind))
+                    secondarySelection = blessingsAndFireWindUp;
+                else if (primarySelection.selectedElements.Contains(ElementType.Lightning) && primarySelection.selectedElements.Contains(ElementType.Wind))
+                    secondarySelection = blessingsAndLightningWindUp;
+            }
+            else
+            {
+                switch (primarySelection.selectedElements[0])
+                {
+                    case ElementType.Fire:
+                        secondarySelection = primarySelection.tierUpCount == 2 ? blessingsAndFireUp2 : blessingsAndFireUp1; break;
+                    case ElementType.Lightning:
+                        secondarySelection = primarySelection.tierUpCount == 2 ? blessingsAndLightningUp2 : blessingsAndLightningUp1; break;
+                    case ElementType.Wind:
+                        secondarySelection = primarySelection.tierUpCount == 2 ? blessingsAndWindUp2 : blessingsAndWindUp1; break;
+                }
             }
         }
 
