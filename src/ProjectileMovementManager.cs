@@ -87,14 +87,15 @@ public class ProjectileMovementManager : MonoBehaviour
         // Now we can use the final data. If we use it earlier, we will force the schedule to complete, 
         // stalling out the main thread.
 
-        for (int i = 0; i < movementScripts.Count; i++)
+        // CheckForArrival can invoke onEndPath handlers that change the list, so a copy taken
+        // before the loop keeps each projectile paired with its own hasArrived entry.
+        ProjectileMovement[] arrivalScripts = movementScripts.ToArray();
+        for (int i = 0; i < arrivalScripts.Length; i++)
         {
-            // CheckForArrival can invoke onEndPath handlers that change the list, so the bounds
-            // are checked again on every pass.
-            if (i >= movementScripts.Count || i >= hasArrived.Length)
+            if (i >= hasArrived.Length)
                 break;
 
-            movementScripts[i].CheckForArrival(hasArrived[i]);
+            arrivalScripts[i].CheckForArrival(hasArrived[i]);
         }
 
         transAccessArr.Dispose();
