@@ -92,7 +92,7 @@ public class RandomHellementTilePicker
             // The first pass needs a distance greater than 2 from every forbidden tile, and the
             // second pass only needs the tile not to be forbidden; minDistance 2 goes to 0 and
             // then the loop ends.
-            while(minDistance > 0)
+            while(minDistance >= 0)
             {
                 // Up to 101 draws per distance pass before the spacing is relaxed.
                 for (int j = 100; j >= 0; j--)
@@ -165,12 +165,15 @@ public class RandomHellementTilePicker
 
     private static HexTile PickTileFrom(List<HexTile> tiles)
     {
+        if (tiles.Count == 0)
+            return PickRandomTile();
+
         HexTile tile;
         int count = 0;
         do
         {
-            // Throws on an empty list, for example when there are no blessed tiles. After 101
-            // invalid draws the last one is returned anyway, valid or not.
+            // An empty list, for example when there are no blessed tiles, falls back to any tile.
+            // After 101 invalid draws the last one is returned anyway, valid or not.
             tile = tiles[Random.Range(0, tiles.Count)];
             count++;
         } while (count <= 100 && !IsTileValid(tile));
