@@ -35,10 +35,12 @@ public class SecondaryFinder : MonoBehaviour
         if(enemyCollider == null) { return; }
 
         Enemy enemy = enemyCollider.enemy;
-        // Exit also removes entries this finder never added, including ones the primary finder
+        // Exit removes only entries this finder added, leaving ones the primary finder
         // listed itself.
-        myEnemies.Remove(enemy);
-        primaryFinder.flierList.Remove(enemy);
+        if (myEnemies.Remove(enemy))
+        {
+            primaryFinder.flierList.Remove(enemy);
+        }
     }
 
     /// <summary>
