@@ -168,6 +168,13 @@ public class SpawnManager : MonoBehaviour, IResettable
     /// </summary>
     private IEnumerator SpawnEventEnemy(SpawnEnemiesMod.EnemyCounts e)
     {
+        // With no spawn tile of their kind none can spawn, so they leave the count made at wave
+        // start, before the other enemies can all die.
+        if ((e.enemy.isFlier ? flierSpawns : groundSpawns).Count == 0)
+        {
+            EnemyCollection.leftToSpawn -= e.count;
+            yield break;
+        }
         float waitTime = 0f;
         while (waitTime < 5f)
         {
