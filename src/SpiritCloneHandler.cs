@@ -64,7 +64,7 @@ public class SpiritCloneHandler : MonoBehaviour
     }
     /// <summary>
     /// Creates a clone only while under the cap. Either way, the clone at currentCloneIndex is then
-    /// moved, so this index has to be valid after any creation.
+    /// moved, if that index is still a clone's; once it reaches cloneCt every slot is filled.
     /// </summary>
     public void HandleCloneTileSelection(HexTile tile)
     {
@@ -72,7 +72,10 @@ public class SpiritCloneHandler : MonoBehaviour
         {
             cloneCreator.CreateCloneAt(tile);
         }
-        clones[currentCloneIndex].MoveTo(tile);
+        if(currentCloneIndex < clones.Count)
+        {
+            clones[currentCloneIndex].MoveTo(tile);
+        }
 
         // Input can be reset again only once every clone slot is filled.
         if(clones.Count == cloneCt)
