@@ -85,8 +85,8 @@ public class SporeBasedDamage : DamageModifier, IUniqueModifier, IInitializedMod
 
 
 
-                // Added even when null, after logging.
-                generators.Add(generator);
+                // Added only when found; a missing one is logged above.
+                if (generator != null) generators.Add(generator);
 
             }
 
@@ -110,7 +110,7 @@ public class SporeBasedDamage : DamageModifier, IUniqueModifier, IInitializedMod
 
 
 
-                megaTraps.Add(generator);
+                if (generator != null) megaTraps.Add(generator);
 
             }
 
