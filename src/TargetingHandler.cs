@@ -246,8 +246,8 @@ public class TargetingHandler : MonoBehaviour
         }
         else if (mod is TargetingMode)
         {
-            // Each added mode is cloned; RemoveModifier compares against the asset passed in, so
-            // it finds only entries that are that same instance.
+            // Each added mode is cloned; RemoveModifier matches either the instance passed in or
+            // a clone made from that asset.
             var newMode = Instantiate(mod as TargetingMode);
             modes.Add(newMode);
         }
@@ -292,9 +292,26 @@ public class TargetingHandler : MonoBehaviour
         }
         else if (mod is TargetingMode)
         {
-            if (modes.Contains((TargetingMode)mod))
+            var modeToRemove = (TargetingMode)mod;
+            if (!modes.Contains(modeToRemove))
             {
-                modes.Remove((TargetingMode)mod);
+                // A clone's targeter copies the shared list's modes again, adding another suffix.
+                modeToRemove = modes.Find(m => m != null && m.name.StartsWith(mod.name + "(Clone)"));
+            }
+            if (modeToRemove != null)
+            {
+                modes.Remove(modeToRemove);
+                if (modeIndex >= modes.Count)
+                    modeIndex = 0;
+                // Cloned targeters share this modes list.
+                if (clonedTargeters != null)
+                {
+                    for (int j = 0; j < clonedTargeters.Count; j++)
+                    {
+                        if (clonedTargeters[j].modeIndex >= modes.Count)
+                            clonedTargeters[j].modeIndex = 0;
+                    }
+                }
             }
         }
         else if (mod is ModifyAirTargeting)
@@ -306,6 +323,10 @@ public class TargetingHandler : MonoBehaviour
                 clonedTargeters[j].airTargetingMods.Remove(mod as ModifyAirTargeting);
                 clonedTargeters[j].CheckFlierTargetability();
             }
+        }
+        else if (mod is SetOnlyAirTargeting)
+        {
+            onlyTargetsFliers = false;
         }
     }
     #endregion Targeting Modes
