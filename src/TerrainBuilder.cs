@@ -365,7 +365,7 @@ public class TerrainBuilder : MonoBehaviour
 
         // Only one base is kept: the previous base tile is set back to standard. That call does
         // not remove the old base's child object.
-        if (hexGrid.homeBaseTile != null)
+        if (hexGrid.homeBaseTile != null && hexGrid.homeBaseTile != tile)
         {
             SetStandard(hexGrid.homeBaseTile);
         }
@@ -385,21 +385,21 @@ public class TerrainBuilder : MonoBehaviour
     
     /// <summary>
     /// Pooled children are only deactivated so they can go back to their pool. Other children are
-    /// destroyed at once so that childCount drops. The cap of 50 stops the loop from spinning
-    /// forever, since a deactivated pooled child that stays parented never leaves the tile.
+    /// destroyed at once. Children are visited from last to first, since a deactivated pooled child
+    /// stays parented and never leaves the tile; the loop stops after 50 children.
     /// </summary>
     private void ResetTileTransform(HexTile tile)
     {
         int depth = 0;
-        while (tile.transform.childCount > 0)
+        for (int i = tile.transform.childCount - 1; i >= 0; i--)
         {
-            if (tile.transform.GetChild(0).GetComponent<PooledObject>() != null)
+            if (tile.transform.GetChild(i).GetComponent<PooledObject>() != null)
             {
-                tile.transform.GetChild(0).gameObject.SetActive(false);
+                tile.transform.GetChild(i).gameObject.SetActive(false);
             }
             else
             {
-                DestroyImmediate(tile.transform.GetChild(0).gameObject);
+                DestroyImmediate(tile.transform.GetChild(i).gameObject);
             }
 
             depth++;
@@ -410,8 +410,8 @@ public class TerrainBuilder : MonoBehaviour
         }
         
         // Each tile ends up with a fresh TerrainTile, which every Set method then writes into.
-        Instantiate(terrainDataObj, tile.transform);
-        tile.terrainData = tile.GetComponentInChildren<TerrainTile>();
+        GameObject terrainGo = Instantiate(terrainDataObj, tile.transform);
+        tile.terrainData = terrainGo.GetComponentInChildren<TerrainTile>();
         tile.isBlessed = false;
         tile.terrainData.isCorrupted = false;;
     }
