@@ -63,10 +63,11 @@ public class TierUpPlayerModCollection : PlayerModCollection
 
         for (int i = 0; i < comboList.mods.Count; i++)
         {
-            PlayerEventMod mod = comboList.mods[i];
+            PlayerEventMod mod = Instantiate(comboList.mods[i]);
+            mod.name = comboList.mods[i].name;
 
-            // Combo assets are shared, so this writes the element onto the asset itself; the same
-            // asset in two choices ends with the last element set.
+            // Combo assets are shared, so the element and the title are written onto a copy of
+            // the asset made for this choice.
             if (mod is CreateHellementsEventMod cHellementMod)
                 cHellementMod.selectedElementType = ElementType.Fire;
 
@@ -97,7 +98,8 @@ public class TierUpPlayerModCollection : PlayerModCollection
 
         for (int i = 0; i < comboList.mods.Count; i++)
         {
-            PlayerEventMod mod = comboList.mods[i];
+            PlayerEventMod mod = Instantiate(comboList.mods[i]);
+            mod.name = comboList.mods[i].name;
 
             if (mod is CreateHellementsEventMod cHellementMod)
                 cHellementMod.selectedElementType = ElementType.Lightning;
@@ -129,7 +131,8 @@ public class TierUpPlayerModCollection : PlayerModCollection
 
         for (int i = 0; i < comboList.mods.Count; i++)
         {
-            PlayerEventMod mod = comboList.mods[i];
+            PlayerEventMod mod = Instantiate(comboList.mods[i]);
+            mod.name = comboList.mods[i].name;
 
             if (mod is CreateHellementsEventMod cHellementMod)
                 cHellementMod.selectedElementType = ElementType.Wind;
