@@ -108,6 +108,7 @@ public class TileBlesser : MonoBehaviour
         PooledObject fx;
         if (isDivine)
         {
+            tile.blessingIsDivine = true;
             fx = divineBlessedGroundFx.Get<PooledObject>(tile.transform);
         }
         else
