@@ -17,8 +17,9 @@ public class TileHighlighter : MonoBehaviour
     {
         if (I != null)
         {
-            // There is no return here, so a duplicate still overwrites I.
+            // A duplicate is destroyed and leaves I pointing at the existing instance.
             Destroy(this.gameObject);
+            return;
         }
 
         I = this;
