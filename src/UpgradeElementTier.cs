@@ -71,13 +71,12 @@ public class UpgradeElementTier : PlayerEventMod
                 return false;
         }
 
-        if(validElements == null || validElements.Count == 0)
+        if(validElements == null || validElements.Count == 0 || validElements.Count < elementsToUpgrade)
         {
             return false;
         }
 
-        // Picks without replacement; if elementsToUpgrade exceeds the valid count in Flat mode,
-        // Random.Range(0, 0) returns 0 and the indexer throws.
+        // Picks without replacement; the check above ensures enough valid elements remain.
         for(int i = 0; i < elementsToUpgrade; i++)
         {
             int randomIndex = UnityEngine.Random.Range(0, validElements.Count);
