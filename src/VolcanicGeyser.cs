@@ -180,7 +180,7 @@ public class VolcanicGeyser : MonoBehaviour
         windDebuff = Instantiate(windDebuff);
         windDebuff.debuffToApply = Instantiate(windDebuff.debuffToApply);
         windDebuff.onHitGroup = onHitHandler.onHitGroup;
-        onHitHandler.onHitGroup.modifiers.Add(windDebuff);
+        CheckForWind();
     }
 
     /// <summary>
