@@ -25,6 +25,8 @@ public class VolumeBlur : MonoBehaviour
 
     public void BlurScreen()
     {
+        // A reset still waiting to turn the mode off must not turn this blur off.
+        StopAllCoroutines();
         depth.mode = depthBokeh;
         // Ignoring time scale keeps the tween running while the game is paused, e.g. with
         // timeScale at 0.
@@ -39,11 +41,12 @@ public class VolumeBlur : MonoBehaviour
 
     private IEnumerator ReserBlurCo()
     {
-        // The tween reverses 110 to 1 but mode stays Bokeh, so a little blur remains at focal
+        // The tween reverses 110 to 1, then mode is turned off so no blur remains at focal
         // length 1.
         LeanTween.value(gameObject, OverrideFocalLength, 110, 1, 0.25f).setEaseInOutCirc().setIgnoreTimeScale(true);
         tintPanel.AnimateOut();
-        yield return new WaitForSeconds(0.25f);
+        yield return new WaitForSecondsRealtime(0.25f);
+        depth.mode = depthOff;
         
     }
 

@@ -1,5 +1,7 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Rendering;
+using UnityEngine.Rendering.Universal;
 using Xunit;
 
 /// <summary>
@@ -113,11 +115,14 @@ public class LevelTests
         Assert.True(GameObject.Find("Settings Panel"));
         s.Run("key EnterEscMenu", "wait 1");
         Assert.False(GameObject.Find("Settings Panel"));   // closing the menu hides the settings opened from it
-        s.Run("key EnterEscMenu");
+        s.Run("key EnterEscMenu", "wait 1");
         Assert.Equal(0f, Time.timeScale);
+        Assert.False(GameObject.Find("Game Panel"));   // its exit ends in real time while the game stands still
         Assert.Contains("Resume Button Text: RESUME", s.Run("screen"));
         s.Run("click Resume Button", "wait 1");
         Assert.Equal(1f, Time.timeScale);
+        GameObject.Find("Global Volume").GetComponent<Volume>().profile.TryGet(out DepthOfField blur);
+        Assert.Equal(DepthOfFieldMode.Off, blur.mode.value);   // no blur is left once the menu closes
         Assert.DoesNotContain("Resume Button Text", s.Run("screen"));
         s.Run("wait 5", "key EnterEscMenu", "click Esc Restart Button", "wait 1");
         Assert.Contains("Lives Text: 30", s.Run("screen"));
