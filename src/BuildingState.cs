@@ -12,7 +12,7 @@ public class BuildingState : IInputState
     public void ClickAction(HexTile tile)
     {
         // Checks run in a fixed order: inactive tile, equilibrium, soul cost, blessing, then the
-        // spiritID 6 rules. Only one tooltip is shown per click.
+        // Divine's rules. Only one tooltip is shown per click.
         if (tile.isInactive) { return; }
         if (CheckForEquilibrium(tile) == false) { return; }
 
@@ -29,7 +29,7 @@ public class BuildingState : IInputState
             }
             return;
         }
-        if (selectedBuilding != null && selectedBuilding.spiritID == 6)
+        if (selectedBuilding != null && selectedBuilding.spiritID == SpiritID.divine)
         {
             if (TileIsDivineInvalid(tile))
             {
@@ -65,7 +65,7 @@ public class BuildingState : IInputState
         }
         if (TilePaintSelector.I.selectedTileType is BuildingTile && tile.isBlessed)
         {
-            if (selectedBuilding.spiritID == 6)
+            if (selectedBuilding.spiritID == SpiritID.divine)
             {
                 if (TileIsDivineInvalid(tile))
                 {
@@ -88,9 +88,9 @@ public class BuildingState : IInputState
     {
         if (tile.isInactive) { return; }
         RangeHighlighter.I.ClearRange();
-        if (selectedBuilding != null && selectedBuilding.spiritID == 6)
+        if (selectedBuilding != null && selectedBuilding.spiritID == SpiritID.divine)
         {
-            // Re-applies the divine tile highlight for spiritID 6 once the range highlight is
+            // Re-applies the divine tile highlight for the Divine once the range highlight is
             // cleared.
             InputStateManager.divineBeamState.HighlightDivineTiles();
         }
@@ -120,7 +120,7 @@ public class BuildingState : IInputState
         // The as-cast leaves selectedBuilding null when the selected tile type is not a
         // BuildingTile.
         selectedBuilding = TilePainter.I.selector.selectedTileType as BuildingTile;
-        if (selectedBuilding != null && selectedBuilding.spiritID == 6)
+        if (selectedBuilding != null && selectedBuilding.spiritID == SpiritID.divine)
         {
             InputStateManager.divineBeamState.HighlightDivineTiles();
         }

@@ -164,13 +164,13 @@ public class DivineBeamHandler : MonoBehaviour
     {
         for (int i = 0; i < beams.Count; i++)
         {
-            TileHighlighter.I.SpecialHighlight(0, beams[i].tile);
+            TileHighlighter.I.SpecialHighlight(TileSpecialType.RANGETILE, beams[i].tile);
         }
     }
 
     private void DisableHighlights()
     {
-        TileHighlighter.I.ClearAllSpecialsOf(0);
+        TileHighlighter.I.ClearAllSpecialsOf(TileSpecialType.RANGETILE);
     }
 
     private void OnDestroy()

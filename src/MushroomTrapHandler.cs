@@ -547,7 +547,7 @@ public class MushroomTrapHandler : MonoBehaviour
 
         {
 
-            TileHighlighter.I.SpecialHighlight(0, traps[i].myTile);
+            TileHighlighter.I.SpecialHighlight(TileSpecialType.RANGETILE, traps[i].myTile);
 
         }
 
@@ -559,7 +559,7 @@ public class MushroomTrapHandler : MonoBehaviour
 
     {
 
-        TileHighlighter.I.ClearAllSpecialsOf(0);
+        TileHighlighter.I.ClearAllSpecialsOf(TileSpecialType.RANGETILE);
 
     }
 
