@@ -52,8 +52,7 @@ public class DamageGroup : ModifierGroup
     public int GetUnconditionalWithMulti()
     {
         // Truncates toward zero. Example: 7 damage × 1.5 gives 10, not 11.
-        int val = (int)(GetUnconditionalStat() * GetUnconditionalMultiplier());
-        return val;
+        return (int)(GetUnconditionalStat() * GetUnconditionalMultiplier());
     }
 
     /// <summary>

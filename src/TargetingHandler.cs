@@ -242,7 +242,7 @@ public class TargetingHandler : MonoBehaviour
     {
         if (mod is TargetCountModifier)
         {
-            countGroup.AddModifier((TargetCountModifier)mod);
+            countGroup.AddModifier(mod);
         }
         else if (mod is TargetingMode)
         {
@@ -288,7 +288,7 @@ public class TargetingHandler : MonoBehaviour
     {
         if (mod is TargetCountModifier)
         {
-            countGroup.RemoveModifier((TargetCountModifier)mod);
+            countGroup.RemoveModifier(mod);
         }
         else if (mod is TargetingMode)
         {
