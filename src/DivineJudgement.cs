@@ -53,23 +53,23 @@ public class DivineJudgement : Ability
 
     public override bool Cast(List<Enemy> enemiesInRange, Vector3 origin, AbilityCaster parentCaster)
     {
-        List<int> randomizedPositions = new List<int>();
+        List<int> positionIndices = new List<int>();
         for (int i = 0; i < hammerPositions.Count; i++)
         {
-            randomizedPositions.Add(i);
+            positionIndices.Add(i);
         }
 
         // Both coroutines get the same shuffled lists so each damage area lines up with its hammer
         // effect.
-        List<int> randomizedPositions2 = randomizedPositions.OrderBy(x => Random.value).ToList();
-        List<int> randomizedDeviations = new List<int>();
+        List<int> randomizedPositions = positionIndices.OrderBy(x => Random.value).ToList();
+        List<int> deviationIndices = new List<int>();
         for (int i = 0; i < xDeviations.Count; i++)
         {
-            randomizedDeviations.Add(i);
+            deviationIndices.Add(i);
         }
-        List<int> randomizedDeviations2 = randomizedDeviations.OrderBy(x => Random.value).ToList();
-        parentCaster.StartCoroutine(SpawnHammers(randomizedPositions2, randomizedDeviations2));
-        parentCaster.StartCoroutine(DealDamage(randomizedPositions2, randomizedDeviations2));
+        List<int> randomizedDeviations = deviationIndices.OrderBy(x => Random.value).ToList();
+        parentCaster.StartCoroutine(SpawnHammers(randomizedPositions, randomizedDeviations));
+        parentCaster.StartCoroutine(DealDamage(randomizedPositions, randomizedDeviations));
         return true;
     }
     private IEnumerator SpawnHammers(List<int> indexList, List<int> devIndeces)
