@@ -157,25 +157,25 @@ public class MushroomTrapState : IInputState
 
     {
 
-        List<HexTile> tmp = HexGrid.inst.TilesInRange(trapHandler.parentTile, trapHandler.trapRange);
+        List<HexTile> freeTiles = HexGrid.inst.TilesInRange(trapHandler.parentTile, trapHandler.trapRange);
 
 
 
         // The tower's own tile is never a trap spot.
-        tmp.Remove(trapHandler.parentTile);
+        freeTiles.Remove(trapHandler.parentTile);
 
 
 
-        for(int i = 0; i < tmp.Count; i++)
+        for(int i = 0; i < freeTiles.Count; i++)
 
         {
 
-            if(tmp[i].isInactive || tmp[i].terrainData.isAirSpace || MushroomTrap.trapTileDict.ContainsValue(tmp[i]))
+            if(freeTiles[i].isInactive || freeTiles[i].terrainData.isAirSpace || MushroomTrap.trapTileDict.ContainsValue(freeTiles[i]))
 
             {
 
                 // The index steps back so the element that shifts into slot i is checked too.
-                tmp.Remove(tmp[i--]);
+                freeTiles.Remove(freeTiles[i--]);
 
             }
 
@@ -183,7 +183,7 @@ public class MushroomTrapState : IInputState
 
 
 
-        availableTiles = tmp;
+        availableTiles = freeTiles;
 
 
 
@@ -216,23 +216,23 @@ public class MushroomTrapState : IInputState
 
     {
 
-        List<HexTile> tmp = HexGrid.inst.TilesInRange(tile, range);
+        List<HexTile> freeTiles = HexGrid.inst.TilesInRange(tile, range);
 
 
 
-        tmp.Remove(tile);
+        freeTiles.Remove(tile);
 
 
 
-        for (int i = 0; i < tmp.Count; i++)
+        for (int i = 0; i < freeTiles.Count; i++)
 
         {
 
-            if (tmp[i].isInactive || tmp[i].terrainData.isAirSpace || MushroomTrap.trapTileDict.ContainsValue(tmp[i]))
+            if (freeTiles[i].isInactive || freeTiles[i].terrainData.isAirSpace || MushroomTrap.trapTileDict.ContainsValue(freeTiles[i]))
 
             {
 
-                tmp.Remove(tmp[i--]);
+                freeTiles.Remove(freeTiles[i--]);
 
             }
 
@@ -240,7 +240,7 @@ public class MushroomTrapState : IInputState
 
 
 
-        return tmp.Count;
+        return freeTiles.Count;
 
     }
 
