@@ -618,15 +618,14 @@ public static partial class Scenes
         foreach (string n in new[] { "Bless Button", "Unbless Button" })
             GameObject.Find(n).transform.SetParent(blessButtons.transform, false);
         Set(director, "blessingBtns", blessButtons);
-        if (UnityEngine.Object.FindObjectOfType<UpgradeTreePanel>(true) == null)
-            UpgradeTreeFallback(hud, blur, wavePreview, upgradeBody);
+        BuildUpgradeTree(hud, blur, wavePreview, upgradeBody);
     }
 
     /// <summary>
     /// The upgrade tree's panel (the spirit's name, its tiers and hellements, its stats and about text), hover panel and
-    /// preview camera; only where the spirits' part of the scene has not built them.
+    /// preview camera.
     /// </summary>
-    static void UpgradeTreeFallback(Transform hud, VolumeBlur blur, MoveablePanel enemyPreview, MoveablePanel upgrade)
+    static void BuildUpgradeTree(Transform hud, VolumeBlur blur, MoveablePanel enemyPreview, MoveablePanel upgrade)
     {
         GameObject tree = Ui("Upgrade Tree", hud);
         Add<PanelDeselectionGroup>(tree);
