@@ -104,7 +104,7 @@ public class SpiritTests
         using var s = Level();
         Place(s);
         s.Run("click " + Centre, "click Upgrade 2 Buy Button", "wait 1");
-        Assert.Equal(200 - 50 - 60, Souls);
+        Assert.Equal(200 - Scenes.ForestCost - 60, Souls);
         s.Run("click Sell Button", "wait 1");
         Assert.Equal(200, Souls);
         Assert.Null(Tile(0, 0).buildingTile);

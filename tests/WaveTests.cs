@@ -331,7 +331,7 @@ public class WaveTests
         Assert.Contains("Wave Enemy 1 Count: 3", s.Run("hover Wave Marker 2", "screen"));
         s.Run("hover Stage Text", "key StartWave", "wait 9");
         Assert.Contains("Enemy Card 1 Count: 3", s.Run("screen"));
-        Assert.Equal((int)(ResourceManager.I.souls.Count * 1f), ScoreManager.I.score);
+        Assert.Equal(ResourceManager.I.souls.Count, ScoreManager.I.score);   // a point a soul
         Assert.Contains("Score Text: " + ScoreManager.I.score, s.Run("screen"));
         Assert.Empty(s.Errors);
     }
