@@ -8,7 +8,7 @@ using Xunit;
 /// The Divine (its spirit and beam only on divine-beam tiles, the beam's damage, Divine Ground), the Mushroom (trap placement,
 /// spores, trap releases), the Laser (beam and damage ramp) and the damage statistics the upgrade panel shows.
 /// </summary>
-public class SpiritMoreTests
+public class DivineMushroomLaserTests
 {
 
 
