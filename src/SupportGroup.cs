@@ -113,6 +113,7 @@ public class SupportGroup : ModifierGroup
         {
             tile = GetComponentInParent<HexTile>();
         }
+        RemoveMods();
         tilesInRange.Clear();
 
          // The list is filled in place, which is why it was cleared first.
@@ -128,7 +129,6 @@ public class SupportGroup : ModifierGroup
             tilesInRange.Remove(tile);
         }
 
-        RemoveMods();
         supportedSpirits.Clear();
         RadiateAllMods();
     }

@@ -278,6 +278,13 @@ public class WaveTests
                     s.Run("wait 5");   // the wave's end saved the run
                     Assert.Equal(gold + souls / 4, greed.gold.Count);
                     Assert.Contains("Gold Text: " + greed.gold.Count, s.Run("screen"));
+                    // its support reaches the spirit beside it, and leaves it once the neighbours are excluded from its range
+                    s.Run("key PlaceBlessings", "click Hex[0,0,0]", "key SelectSpirit1", "click Hex[0,0,0]", "wait 1");
+                    var multis = SpiritLevel.Spirit(0, 0).upgradeHandler.damageGroup.multiModifiers;
+                    Assert.Single(multis);
+                    ChallengeManager.I.shrine.GetComponentInChildren<SupportGroup>().AddExcludedTiles(1);
+                    s.Run("wait 0.1");
+                    Assert.Empty(multis);
                     break;
                 case GluttonyShrine gluttony:   // the spirit beside it is priced for sacrifice
                     Assert.Contains("Gluttony Cost: 0", s.Run("screen"));
