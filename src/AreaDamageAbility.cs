@@ -37,13 +37,12 @@ public class AreaDamageAbility : Ability
 
     private IEnumerator DamageEnemies(Vector3 origin)
     {
-        // eList lives on the shared asset, so overlapping casts during the delay share and clear
-        // the same list.
-        eList.Clear();
         yield return new WaitForSeconds(delay);
 
         // Enemies are gathered after the delay, so it hits whatever is in the area then, not at
-        // cast time.
+        // cast time. The list is cleared only now, so casts that overlap in the delay each get
+        // their own enemies.
+        eList.Clear();
         AreaOfEffect.GetEnemiesIn(origin, radius, eList);
         for(int i = 0; i < eList.Count; i++)
         {
