@@ -5,6 +5,8 @@ using UnityEngine;
 /// </summary>
 public class CursedHalvedArmor : Effect
 {
+    private int removedArmor;
+
     public CursedHalvedArmor(Enemy _targetEnemy, float _timeLeft)
     {
         targetEnemy = _targetEnemy;
@@ -15,12 +17,13 @@ public class CursedHalvedArmor : Effect
 
     public override void HandleEffect()
     {
-        targetEnemy.health.armorHandler.armor = (int)(targetEnemy.health.armorHandler.armor * 0.5f);
+        removedArmor = targetEnemy.health.armorHandler.armor - (int)(targetEnemy.health.armorHandler.armor * 0.5f);
+        targetEnemy.health.armorHandler.armor -= removedArmor;
     }
 
     public override void EndEffect()
     {
-        // Doubling may not restore the original: 5 halves to 2 and returns as 4.
-        targetEnemy.health.armorHandler.armor = targetEnemy.health.armorHandler.armor * 2;
+        // The amount taken is given back, so an odd armour returns whole: 5 halves to 2 and returns as 5.
+        targetEnemy.health.armorHandler.armor += removedArmor;
     }
 }
