@@ -79,6 +79,8 @@ public class SettingsManager : MonoBehaviour
 
     void InitializeVideo()
     {
+        // The quality level goes first, as setting it also resets the level's vsync.
+        QualitySettings.SetQualityLevel(settingsData.qualityIndex);
         showBreachEffects = settingsData.showBreachVFX;
         if (settingsData.vsync)
         {
