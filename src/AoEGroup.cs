@@ -114,9 +114,8 @@ public class AoEGroup : ModifierGroup
             return;
         }
 
-        // Raised before the cache is rebuilt, so listeners reading unconditionalValue here still
-        // get the old value.
-        onModifierRemoved?.Invoke();
+        // Raised after the cache is rebuilt, so listeners read the new unconditionalValue.
         RecalculateValue();
+        onModifierRemoved?.Invoke();
     }
 }
