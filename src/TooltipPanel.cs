@@ -84,8 +84,8 @@ public class TooltipPanel : MonoBehaviour
         if (myPanel != null)
         {
             myPanel.AnimateIn();
-            gameObject.SetActive(true);
         }
+        gameObject.SetActive(true);
     }
 
     public void DeactivatePanel()
